@@ -1,0 +1,52 @@
+using UnityEngine;
+
+public class MasterFunctionReleaseItemCondition : MasterData 
+{
+	public MasterFunctionReleaseItemCondition () : base(){
+	}
+	
+	public string ItemId{
+		get {return data["item_id"];}
+		set {data["item_id"]=value;}
+	}
+	
+	public string FunctionReleaseId{
+		get {return data["function_release_id"];}
+		set {data["function_release_id"]=value;}
+	}
+
+	public string BundleId{
+		get {return data["bundle_id"];}
+		set {data["bundle_id"]=value;}
+	}
+	
+	public string MysteryProgress{
+		get {return data["mystery_progress"];}
+		set {data["mystery_progress"]=value;}
+	}
+	
+	public string Level{
+		get {return data["level"];}
+		set {data["level"]=value;}
+	}
+	
+	public string CharId{
+		get{return data ["char_id"];}
+		set{data["char_id"] = value;}
+	}
+	
+	public string ResidentQuest{
+		get {return data["resident_quest"];}
+		set {data["resident_quest"] = value;}
+	}
+	
+	public string ResidentFriendLv{
+		get {return data["resident_friend_lv"];}
+		set {data["resident_friend_lv"] = value;}
+	}
+
+	public string EventId{
+		get {return data["event_id"];}
+		set {data["event_id"] = value;} 
+	}
+}

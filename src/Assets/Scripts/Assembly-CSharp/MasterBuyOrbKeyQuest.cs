@@ -1,0 +1,121 @@
+using UnityEngine;
+
+public class MasterBuyOrbKeyQuest : MasterData {
+	public MasterBuyOrbKeyQuest(){
+	}
+
+	public string SellId{
+		get{
+			return data["sell_id"];
+		}
+		set{
+			data["sell_id"] = value;
+		}
+	}
+
+	public string FuncReleaseId{
+		get{
+			return data["func_release_id"];
+		}
+		set{
+			data["func_release_id"] = value;
+		}
+	}
+	public string PayOrb{
+		get{
+			return data["pay_orb"];
+		}
+		set{
+			data["pay_orb"] = value;
+		}
+	}
+
+	public string Price{
+		get{
+			return data["price"];
+		}
+		set{
+			data["price"] = value;
+		}
+	}
+
+	public string Banner{
+		get{
+			return data["banner"];
+		}
+		set{
+			data["banner"] = value;
+		}
+	}
+
+	public string BuyScreen{
+		get{
+			return data["buy_screen"];
+		}
+		set{
+			data["buy_screen"] = value;
+		}
+	}
+
+	public string BonusItemId{
+		get{
+			return data["bonus_item_id"];
+		}
+		set{
+			data["bonus_item_id"] = value;
+		}
+	}
+	
+	public string BonusItemNum{
+		get{
+			return data["bonus_item_num"];
+		}
+		set{
+			data["bonus_item_num"] = value;
+		}
+	}
+	public string EndDateOffset{
+		get{
+			return data["end_date_offset"];
+		}
+		set{
+			data["end_date_offset"] = value;
+		}
+	}
+
+	public string BuyLimitCount{
+		get{
+			return data["buy_limit_count"];
+		}
+		set{
+			data["buy_limit_count"] = value;
+		}
+	}
+
+	public string ProductIdAndroid{
+		get{
+			return data["product_id_android"];
+		}
+		set{
+			data["product_id_android"] = value;
+		}
+	}
+
+	public string ProductIdIOS{
+		get{
+			return data["product_id_ios"];
+		}
+		set{
+			data["product_id_ios"] = value;
+		}
+	}
+
+	public string ProductId{
+		get{
+			return data["product_id_android"];
+		}
+		set{
+			data["product_id_android"] = value;
+		}
+	}
+}

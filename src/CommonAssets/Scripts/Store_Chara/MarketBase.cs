@@ -1,0 +1,9 @@
+using Master;
+using UnityEngine;
+
+public class MarketBase : BuildingBase
+{
+	public MarketBase()
+	{
+	}
+}

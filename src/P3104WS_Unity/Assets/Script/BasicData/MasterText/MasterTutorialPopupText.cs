@@ -1,0 +1,20 @@
+using UnityEngine;
+
+public class MasterTutorialPopupText : MasterData {
+	
+	public MasterTutorialPopupText()
+	{
+	}
+	
+	public string Id
+	{
+		get { return this.data["id"]; }
+		set { this.data["id"] = value; }
+	}
+	
+	public string Text
+	{
+		get { return this.data["text"]; }
+		set { this.data["text"] = value; }
+	}
+}

@@ -1,0 +1,18 @@
+using UnityEngine;
+
+public class NpcJake : NpcBase
+{
+    protected override void Awake()
+    {
+        base.Awake();
+    }
+    protected override void Update()
+    {
+        base.Update();
+    }
+
+    protected override void ArrivedAtTargetPosition()
+    {
+        base.ArrivedAtTargetPosition();
+    }
+}

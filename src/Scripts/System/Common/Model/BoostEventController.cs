@@ -1,0 +1,35 @@
+using UnityEngine;
+/// <summary>
+/// ブーストイベントアイコン制御クラス
+/// </summary>
+public class BoostEventController : MonoBehaviour
+{
+	Transform charactorTran;
+	void Awake(){
+		//キャラ取得
+		this.charactorTran = transform.parent.parent.FindChild("Charactor");
+	}
+
+	/// <summary>
+	/// タッチ処理
+	/// </summary>
+	public void OnClickEvent()
+	{
+		CommonFunc.CreateWindow( "Prefabs/Common/Window/BoostEventWindow", "BoostEventWindow", SoundManager.SeName.WindowOpen, false );
+	}
+
+	void Update(){
+		//ブーストイベントが切れたら削除
+		if( !CommonFunc.IsNetworkBoost() ){
+			this.gameObject.SetActive( false );
+		}
+	}
+	void LateUpdate(){
+		//キャラが非表示の場合はアイコンも非表示にする
+		if( this.charactorTran.gameObject.activeSelf ){
+			this.gameObject.SetActive( true );
+		}else{
+			this.gameObject.SetActive( false );
+		}
+	}
+}
