@@ -946,13 +946,13 @@ public class DebugManager : MonoBehaviour {
 		treasureDebugLabel.text += "今日の友達の宝箱取得回数" + data.TodayFriendIslandGetTreasureCount + " " + '\n';
 
 
-		if (data.MyIslandTreasureType != CommonConst.TreasureType.NONE) {
+		if (data.MyIslandTreasureType != TreasureData.TreasureType.NONE) {
 			treasureDebugLabel.text += "\n自分の島の宝箱:" + '\n' + data.MyIslandTreasureDropAreaName + ":" + data.MyIslandTreasureDropAreaPos;
 		} else {
 			treasureDebugLabel.text += "\n自分の島の宝箱:なし" + "  次のドロップ時間" + '\n' + data.NextMyIslandTreasureDropTime;
 		}
 
-		if (data.FriendIslandTreasureType != CommonConst.TreasureType.NONE 
+		if (data.FriendIslandTreasureType != TreasureData.TreasureType.NONE 
 		    || data.NextFriendIslandTreasureDropTime == null) {
 			treasureDebugLabel.text += "\n友達の島の宝箱:あり" + '\n';
 		} else {

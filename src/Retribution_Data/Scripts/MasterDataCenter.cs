@@ -1,6 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
-using CommonConst;
+using static CommonConst;
 
 //マスターデータを置いておくクラス
 public class MasterDataCenter

@@ -248,7 +248,8 @@ public class NpcBase : MonoBehaviour
         Walk,
         Joy,
         Ask,
-        Count
+        Count,
+        Some
     }
 
     public void SetAnimation(AnimationTypeNpc t, int count = 0, string action_name = "")

@@ -20,6 +20,9 @@ public static class PlayerDataCoreVersionConverter
 
 public class PlayerDataCenter
 {
+    // セーブの種類（SavePlayerDataのeditType）
+    public static class SaveType { public const int UPDATE = 0, GLOBAL_AND_TOKIYOM = 4, EVENT_DATA = 5; }
+
     private static PlayerDataCore _core;
 
     private static CommonConst.Weather weather;

@@ -937,7 +937,7 @@ public class TouchEventManager : MonoBehaviour {
 		}
 		
 		for(int i = 0; i < objSize; i++) {
-            StageData.Area area = nowStageData.GetAreaData(checkAreaList[i]);
+            AreaData area = nowStageData.GetAreaData(checkAreaList[i]);
 
 			if(area.IsBuilding) {
 				if(nowStageData.GetAreaData(checkAreaList[i]).IsBuilding && originalAreaList.Contains(checkAreaList[i])){

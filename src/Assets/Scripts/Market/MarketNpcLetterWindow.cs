@@ -97,7 +97,7 @@ public class MarketNpcLetterWindow : WindowBase
                 CommonFunc.getUIController().storageGauge.GetComponent<UIPanel>().depth = 24;
 
                 EffectItem effectItem = EffObj.GetComponent<EffectItem>();
-                effectItem.SetItem("2025002901", count);
+                effectItem.SetItem("2025002901", count, true);
                 effectItem.SetCallBack(MoveEnd);
                 EffObj.layer = 5;
                 EffObj.GetComponent<UIPanel>().depth = 50;

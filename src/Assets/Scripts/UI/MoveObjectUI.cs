@@ -131,7 +131,7 @@ public class MoveObjectUI : MonoBehaviour {
 				}
 			}else{
 				// 解放チェック
-				if(areaDatalist[areatmp].IsOpen && !nowStageData.noEditAreaList.Contains(areatmp)  && areaDatalist[areatmp].BuildType == AreaData.AreaBuildType.None){ 
+				if(areaDatalist[areatmp].IsOpen && !nowStageData.noEditAreaList.Contains(areatmp)  && areaDatalist[areatmp].BuildType == CommonConst.BuildType.NONE){ 
 						createCopy(gameObject, origParent, CommonFunc.GetBuildingPosition(areatmp, 1));
 				}
 			}

@@ -3,5 +3,5 @@ using UnityEngine;
 public class AppInfo
 {
 	public static string identifier = "jp.renviro.i";
-	public static string app_id = "YOUR_APP_ID";
+	public static string Id = "YOUR_APP_ID";
 }

@@ -116,6 +116,12 @@ public partial class DebugPrint : MonoBehaviour
         }
     }
 
+    // レポートをメールで送る
+    private void Sbuject(string body)
+    {
+        Application.OpenURL("mailto:" + Address + "?subject=BugReport&body=" + Uri.EscapeDataString(body));
+    }
+
     public void onCallBack(string str)
     {
         if( str.Contains("beginning of /dev/log/main") == true  )

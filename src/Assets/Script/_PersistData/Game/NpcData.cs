@@ -15,7 +15,9 @@ public class NpcData
 		/// <summary> 納品待ち </summary>
 		WAIT_DELIVERY,
 		/// <summary> 終了イベント </summary>
-		END_EVENT
+		END_EVENT,
+		/// <summary> 未開始 </summary>
+		BEFORE_START = NONE
 	}
 
 	#region フィールド

@@ -230,7 +230,7 @@ public class MysteryQuestManager : MonoBehaviour {
 		if(isEventFlg){
 			CommonFunc.SceneChange(CommonFunc.prevSceneName);
 		}else{
-			PlayerDataCenter.SavePlayerData(SaveType.GLOBAL_AND_TOKIYOM, 
+			PlayerDataCenter.SavePlayerData(PlayerDataCenter.SaveType.GLOBAL_AND_TOKIYOM, 
 			                                new System.Action<bool>((bool b) => {
 				Debug.Log("RequestUserSave : " + (b ? "Success" : "Failed"));
 				

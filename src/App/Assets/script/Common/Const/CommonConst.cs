@@ -743,6 +743,7 @@ public class CommonConst
 		NORMAL,		// 通常
 		BUILD,		// 建築中
 		OPEN_WAIT,	// 解凍待ち
+		NONE = NORMAL, OPEN = NORMAL,	// 通常（開放済み）
 	}
 
 	public enum PayType
@@ -783,6 +784,7 @@ public class CommonConst
 		NONE,
 		FIELD,				// 畑
 		ACTION_POINT,		// それ以外
+		DEFAULT = NONE, NORMAL = NONE,	// 空き地
 	}
 
 	// 作物成長状態
@@ -801,6 +803,7 @@ public class CommonConst
 		NONE,		// なし
 		BUILDING,	// 建物（1x1）
 		TREE,		// ツリー（1x2 or 2x2）
+		DEFAULT = NONE,	// 空き
 	}
 
 	// 島の種類
@@ -808,6 +811,7 @@ public class CommonConst
 	{
 		MY_ISLAND,
 		FRIEND_ISLAND,
+		HOME = MY_ISLAND, LEGINA_ISLAND = MY_ISLAND,	// 自分の島
 	}
 
 	public enum MoveType
@@ -849,6 +853,7 @@ public class CommonConst
 	{
 		DAYTIME,
 		NIGHT,
+		MORNING = DAYTIME,
 	}
 
 	// 釣果スタンプ
@@ -867,10 +872,11 @@ public class CommonConst
 		EMPTY,
 		SELL,
 		BUY,
+		NONE = EMPTY,
 	}
 
 	// アクションアイテム種類
-	public enum ItemKind
+	public enum ItemKindKey
 	{
 		SEED,
 		TREE,
@@ -880,6 +886,12 @@ public class CommonConst
 		COLLECT,
 	}
 	
+	// アイテム種類（マスターのkind）
+	public enum ItemKind { CROP, GATHERING, FELLING, FISHING, MINING, PROCESSING, COOKING, RARE, SYSTEM = 9 }
+
+	// セーブの種類（SavePlayerDataのeditType）
+	public static class SAVE_NONCE { public const int PLAYER_DATA = 0; }
+
 	// 天気
 	public enum Weather
 	{

@@ -37,7 +37,7 @@ public class TreasureNotifyWindowManager : WindowBase {
 	}
 	
 	public override void CloseWindow() {
-		if (CommonFunc.islandKind == IslandKind.MY_ISLAND) {
+		if (CommonFunc.islandKind == CommonConst.IslandKind.MY_ISLAND) {
 			PlayerDataCenter.TreasureData.ResetMyIslandTreasure();
 		} else {
 			PlayerDataCenter.TreasureData.ResetFriendIslandTreasure();

@@ -1,0 +1,78 @@
+// Stand-in for Unity (UnityEngine): the device and platform holders: screen, system info, asset-bundle cache, quality level, full-screen movies, profiler, crash reports and key codes. Fixed plain values; there is no device here.
+using System;
+using System.Security.Cryptography;
+using System.Text;
+
+namespace UnityEngine
+{
+	public static class Screen
+	{
+		public static int width => 1136;
+		public static int height => 640;
+		public static float dpi => 326f;
+	}
+
+	// A desktop, as Application.platform (WindowsEditor) says.
+	public static class SystemInfo
+	{
+		public static string operatingSystem => "Windows 10  (10.0.0) 64bit";
+		public static string deviceModel => "PC";
+		public static string deviceName => Environment.MachineName;
+		public static string deviceUniqueIdentifier { get; } = Convert.ToHexString(SHA1.HashData(Encoding.UTF8.GetBytes(Environment.MachineName))).ToLowerInvariant();
+		public static string processorType => "x86_64";
+		public static string graphicsDeviceName => "Direct3D 11 GPU";
+		public static string graphicsDeviceVersion => "Direct3D 11.0 [level 11.1]";
+		public static int graphicsMemorySize => 1024;
+		public static int systemMemorySize => 8192;
+		public static bool supportsImageEffects => true;
+	}
+
+	// No asset bundle is ever cached here, so there is never anything to clean.
+	public static class Caching
+	{
+		public static bool ready => true;
+		public static long spaceOccupied => 0;
+		public static long maximumAvailableDiskSpace { get; set; } = 4L * 1024 * 1024 * 1024;
+		public static long spaceFree => maximumAvailableDiskSpace - spaceOccupied;
+		public static bool CleanCache() => false;
+	}
+
+	public static class QualitySettings
+	{
+		static int level;
+		public static int GetQualityLevel() => level;
+		public static void SetQualityLevel(int index) => level = index;
+	}
+
+	public enum FullScreenMovieControlMode { Full, Minimal, CancelOnInput, Hidden }
+	public enum FullScreenMovieScalingMode { None, AspectFit, AspectFill, Fill }
+
+	public static class Handheld
+	{
+		// There is no movie player: returns at once, having played nothing.
+		public static bool PlayFullScreenMovie(string path, Color bgColor, FullScreenMovieControlMode controlMode, FullScreenMovieScalingMode scalingMode = FullScreenMovieScalingMode.AspectFit) => false;
+	}
+
+	public static class Profiler
+	{
+		public static uint GetMonoUsedSize() => (uint)GC.GetTotalMemory(false);
+		public static uint GetMonoHeapSize() => (uint)GC.GetGCMemoryInfo().HeapSizeBytes;
+		public static uint GetTotalAllocatedMemory() => (uint)GC.GetTotalAllocatedBytes();
+		public static uint GetTotalReservedMemory() => (uint)Environment.WorkingSet;
+	}
+
+	public sealed class CrashReport
+	{
+		public static CrashReport[] reports => new CrashReport[0];
+		public static void RemoveAll() { }
+	}
+
+	public enum KeyCode
+	{
+		None = 0, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32,
+		Alpha0 = 48, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
+		A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
+		UpArrow = 273, DownArrow, RightArrow, LeftArrow,
+		Mouse0 = 323, Mouse1, Mouse2
+	}
+}
