@@ -313,10 +313,14 @@ namespace GameServer
 						text = Answer(path.StartsWith("/Pandora/") ? path.Substring(9) : path, body, context.Request.Headers["PROJ_MI_APP_VERSION"]);
 				}
 				byte[] bytes = Encoding.UTF8.GetBytes(text);
-				context.Response.ContentType = type + "; charset=utf-8";
-				context.Response.ContentLength64 = bytes.Length;
-				context.Response.OutputStream.Write(bytes, 0, bytes.Length);
-				context.Response.Close();
+				try
+				{
+					context.Response.ContentType = type + "; charset=utf-8";
+					context.Response.ContentLength64 = bytes.Length;
+					context.Response.OutputStream.Write(bytes, 0, bytes.Length);
+					context.Response.Close();
+				}
+				catch (Exception) { }	// the client went away
 			}
 		}
 
@@ -347,7 +351,7 @@ namespace GameServer
 				answer["code"] = f.Code.ToString();
 				answer["message"] = f.Message;
 			}
-			catch (JsonException e)
+			catch (Exception e)
 			{
 				answer["code"] = "-1";
 				answer["message"] = e.Message;

@@ -199,7 +199,14 @@ public static class CommonFunc
 	#region シーンのオブジェクト
 	public static GameObject GetUIRoot()
 	{
-		return GameObject.Find("UI Root");
+		GameObject root = GameObject.Find("UI Root");
+		if (root == null)
+		{
+			// タイトルなど「UI Root」のないシーンはそのシーンのUIRoot
+			UIRoot uiRoot = (UIRoot)UnityEngine.Object.FindObjectOfType(typeof(UIRoot));
+			root = uiRoot != null ? uiRoot.gameObject : null;
+		}
+		return root;
 	}
 
 	public static UIController getUIController()
@@ -999,7 +1006,7 @@ public static class CommonFunc
 			}
 		} else if (npc.PeopleQuestState == NpcData.QuestStatus.BEFORE_EVENT) {
 			npcBase.ShowCharaBalloon(CharactorBalloon.CharaBalloonType.EXCRA, CharactorBalloon.EventType.EVENT_PEOPLE_QUEST);
-		} else if (npc.PeopleQuestState == NpcData.QuestStatus.WAIT_ORDER && MasterDataCenter.getMasterResidentQuest.ContainsKey(npc.PeopleQuestId ?? string.Empty)) {
+		} else if ((npc.PeopleQuestState == NpcData.QuestStatus.WAIT_ORDER || npc.PeopleQuestState == NpcData.QuestStatus.WAIT_DELIVERY) && MasterDataCenter.getMasterResidentQuest.ContainsKey(npc.PeopleQuestId ?? string.Empty)) {
 			MasterResidentQuest q = MasterDataCenter.getMasterResidentQuest[npc.PeopleQuestId];
 			npcBase.ShowCharaBalloon(HasItems(QuestItems(q.SubId1, q.Num1, q.SubId2, q.Num2, q.SubId3, q.Num3, q.SubId4, q.Num4, q.SubId5, q.Num5, q.SubId6, q.Num6))
 				? CharactorBalloon.CharaBalloonType.CHECK : CharactorBalloon.CharaBalloonType.NOTE, CharactorBalloon.EventType.SHOW_PEOPLE_QUEST);
@@ -1070,20 +1077,25 @@ public static class CommonFunc
 	}
 
 	/// <summary>
-	/// 終了イベントが終わったので物語を進め、次の鍵クエストを出す（ミステリーメーターを動かす）
+	/// 終了イベントが終わったので物語を進め（ミステリーメーターを動かす）、次の鍵クエストがあれば受けられる状態にする
 	/// </summary>
 	public static void EndKeyQuestEventEnd()
 	{
 		PlayerData player = PlayerDataCenter.PlayerData;
+		string keyQuest = player.KeyQuest;
 		NpcData npc;
-		if (!string.IsNullOrEmpty(player.KeyQuest) && PlayerDataCenter.NpcList.TryGetValue("Char" + player.KeyQuest.Substring(4, 2), out npc)) {
+		if (!string.IsNullOrEmpty(keyQuest) && PlayerDataCenter.NpcList.TryGetValue("Char" + keyQuest.Substring(4, 2), out npc)) {
 			npc.KeyQuestState = NpcData.QuestStatus.NONE;
 		}
 		player.MysteryProgress++;
 		player.EventStatus = EventState.FINISH_KEYQUEST_END_EVENT;
 		mysteryMeterMoveFlg = true;
 		ReleaseBundle(player.MysteryProgress);
-		UpdateQuest();
+		if (player.KeyQuest != keyQuest) {
+			StartKeyQuestEventStart();
+		} else {
+			UpdateQuest();
+		}
 	}
 
 	// 物語の進行で解放される鍵クエストと随時クエストを出す（MasterFunctionReleaseBundle…）

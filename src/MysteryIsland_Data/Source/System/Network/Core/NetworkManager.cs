@@ -25,7 +25,10 @@ public class NetworkManager : SingletonMonoBehaviour<NetworkManager>
 	/// <summary>
 	/// 通信中かエラーウィンドウの返事待ちか
 	/// </summary>
-	public static bool _isWaiting;
+	public static bool _isWaiting
+	{
+		get { return instance != null && instance._pending > 0; }
+	}
 
 	/// <summary>
 	/// 今の通信の進み具合（0〜1）
@@ -216,7 +219,6 @@ public class NetworkManager : SingletonMonoBehaviour<NetworkManager>
 	{
 		NetworkManager nm = Instance;
 		nm._pending++;
-		_isWaiting = true;
 		nm.StartCoroutine(nm.Communicate(path, request, onAnswer, errorWindow));
 	}
 
@@ -253,7 +255,10 @@ public class NetworkManager : SingletonMonoBehaviour<NetworkManager>
 			}
 		}
 
-		Action retry = () => StartCoroutine(Communicate(path, request, onAnswer, errorWindow));
+		Action retry = () => {
+			NetworkCommon.CleanMessageWindowObject();
+			StartCoroutine(Communicate(path, request, onAnswer, errorWindow));
+		};
 		if (res == null)
 		{
 			ShowError(NetworkMessageWindow.NetworkMessageType.NETWORK_DOWN, 1, retry);
@@ -294,7 +299,6 @@ public class NetworkManager : SingletonMonoBehaviour<NetworkManager>
 		}
 
 		_pending--;
-		_isWaiting = _pending > 0;
 		progressFromSub = 1f;
 		onAnswer(res);
 	}
@@ -321,7 +325,6 @@ public class NetworkManager : SingletonMonoBehaviour<NetworkManager>
 		NetworkManager nm = Instance;
 		nm.StopAllCoroutines();
 		nm._pending = 0;
-		_isWaiting = false;
 		if (nm._isQuestCheckStarted)
 		{
 			NetworkEventManager.Finish();
@@ -840,18 +843,6 @@ public class NetworkManager : SingletonMonoBehaviour<NetworkManager>
 		request.data = receipt;
 		request.signature = signature;
 		Send<ResponseObjectPurchase>("purchase/exec", Session(request), res => onFinish(res.IsSuccess, res.Code));
-	}
-
-	/// <summary>
-	/// 今月の課金額
-	/// </summary>
-	public static void RequestPurchaseAmount(Action<bool, int> onFinish)
-	{
-		Send<ResponseObjectPurchaseAmount>("purchase/amount", Session(new RequestObjectPurchaseAmount()), res => {
-			int amount = 0;
-			bool ok = res.IsSuccess && int.TryParse(res.data.price, out amount);
-			onFinish(ok, amount);
-		});
 	}
 	#endregion
 
