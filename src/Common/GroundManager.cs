@@ -480,6 +480,58 @@ public class GroundManager : MonoBehaviour {
 	}
 
 	/// <summary>
+	/// StageDataの畑・建物・木・装飾品をエリアに置く（CreateGroundの後）
+	/// </summary>
+	public void CreateStageObjects()
+	{
+		Transform root = CommonFunc.GetSceneRootTran();
+		foreach (AreaData area in stageData.GetAreaDataList().Values) {
+			for (int i = 0; i < 3; i++) {
+				if (area.GetGround(i).GroundType == CommonConst.GroundType.FIELD) {
+					CreateFieldRidge(area.GetGround(i));
+				}
+			}
+			if (area.IsBuilding && area.BuildingLeftStartFlg) {
+				if (area.BuildType == CommonConst.BuildType.TREE) {
+					MasterTree tree = MasterDataCenter.getMasterTree[area.BuildingId];
+					TreeManager treeManager = CreateObject("Prefabs/Crop/", tree.PrefabName, root.FindChild("Building"), CommonFunc.GetBuildingPosition(area.AreaNo, int.Parse(tree.Size))).GetComponent<TreeManager>();
+					treeManager.SetPosition(area.AreaNo, area.GrowStartTime, area.HarvestCount, area.BuildingId);
+					treeManager.CropGrowStatus = CommonConst.CropGrowStatus.GROW;
+				} else {
+					MasterBuilding building = MasterDataCenter.getMasterBuilding[area.BuildingId];
+					GameObject obj = CreateObject("Prefabs/Building/", building.PrefabName, root.FindChild("Building"), CommonFunc.GetBuildingPosition(area.AreaNo, int.Parse(building.Size)));
+					if (obj.GetComponent<WorkShopBase>() != null) {
+						obj.GetComponent<WorkShopBase>().WorkShopId = area.BuildingId;
+					}
+					if (obj.GetComponent<BuildingBase>() != null) {
+						obj.GetComponent<BuildingBase>().setData(area.AreaNo, int.Parse(building.Size), area.BuildingId);
+						obj.GetComponent<BuildingBase>().SetAreaData(area);
+					}
+				}
+			}
+			for (int i = 0; i < 2; i++) {
+				if (area.IsDecoration(i) && area.GetDecorationLeftStartFlg(i)) {
+					MasterDecoration decoration = MasterDataCenter.getMasterDecoration[area.GetDecorationId(i)];
+					GameObject obj = CreateObject("Prefabs/Decoration/", decoration.PrefabName, root.FindChild("Decoration"), CommonFunc.GetDecrationPosition(area.AreaNo, i, int.Parse(decoration.Size)));
+					if (obj.GetComponent<DecorationBase>() != null) {
+						obj.GetComponent<DecorationBase>().setData(area.AreaNo, i, int.Parse(decoration.Size));
+					}
+				}
+			}
+		}
+	}
+
+	GameObject CreateObject(string folder, string prefabName, Transform parent, Vector3 position)
+	{
+		GameObject obj = Instantiate(ResourceManager.Load(folder + prefabName)) as GameObject;
+		obj.name = prefabName;
+		obj.transform.parent = parent;
+		obj.transform.localScale = Vector3.one;
+		obj.transform.localPosition = position;
+		return obj;
+	}
+
+	/// <summary>
 	/// 地面の全体の大きさを取得する.
 	/// </summary>
 	/// <returns>地面の全体の大きさ.</returns>

@@ -23,12 +23,7 @@ namespace Game.Tests
 		public void EveryTableLoadsAndTheDefaultPlayerIsBuiltFromThem()
 		{
 			GameMain gameMain = new GameObject("GameMain").AddComponent<GameMain>();
-			gameMain.WaitStep(true);	// hold the boot steps: only the master loading runs here
-			typeof(GameMain).GetMethod("InitialLoadMaster", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(gameMain, null);
-			gameMain.StartLoadMasterData();
-
-			// the last table of the list is the bottle letter lottery
-			Assert.True(Player.RunUntil(() => MasterDataCenter.getMasterBottleLetterLottery.Count > 0, 30f));
+			GameWorld.LoadMasterData(gameMain);
 			Assert.Empty(Player.Exceptions);
 			foreach (PropertyInfo table in typeof(MasterDataCenter).GetProperties(BindingFlags.Public | BindingFlags.Static))
 			{
@@ -58,21 +53,22 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void TheAssetBundleStepEndsAtOnceUnlessTheCacheClearHoldsIt()
+		public void TheAssetBundleStepChecksTheServersVersionsAndWaitsWhileTheCacheClearHoldsIt()
 		{
-			ResourceManager resources = ResourceManager.Instance;
-			float rate;
-			resources.LoadAssetBundle();
-			Assert.True(resources.IsLoadAssetBundleEnd(out rate));
-			Assert.Equal(1f, rate);
+			using (new GameServerHost())
+			{
+				ResourceManager resources = ResourceManager.Instance;
+				float rate;
+				resources.LoadAssetBundle();
+				Assert.False(resources.IsLoadAssetBundleEnd(out rate));
+				Assert.True(Player.RunUntil(() => resources.IsLoadAssetBundleEnd(out rate), 10f));
+				Assert.Equal("[]", PlayerPrefs.GetString(CommonConst.PREFS_KEY_ASSETBUNDLE_INDIVIDUAL_VERSION));
 
-			resources.AssetBundleLoadWait(true);
-			Assert.False(resources.IsLoadAssetBundleEnd(out rate));
-			resources.AssetBundleLoadWait(false);
-			Assert.True(resources.IsLoadAssetBundleEnd(out rate));
-
-			resources.ResetAssetBundleLoading();
-			Assert.False(resources.IsLoadAssetBundleEnd(out rate));
+				resources.AssetBundleLoadWait(true);
+				Assert.False(resources.IsLoadAssetBundleEnd(out rate));
+				resources.AssetBundleLoadWait(false);
+				Assert.True(resources.IsLoadAssetBundleEnd(out rate));
+			}
 		}
 	}
 }

@@ -1,58 +1,10 @@
 using System;
-using System.IO;
 using Pathfinding.Serialization.JsonFx;
 using UnityEngine;
 using Xunit;
 
 namespace Game.Tests
 {
-	/// <summary>The stand-in server on a free port, NetworkManager pointed at it, and a fresh install (empty PlayerPrefs) per test.</summary>
-	public sealed class GameServerHost : IDisposable
-	{
-		public readonly GameServer.Server Server = new GameServer.Server();
-		string dataPath;
-
-		public GameServerHost()
-		{
-			Server.Start(0);
-			NetworkManager.ServerRoot = Server.Root;
-			NewInstall();
-		}
-
-		/// <summary>Another device: its own PlayerPrefs, no objects, a new player.</summary>
-		public void NewInstall()
-		{
-			dataPath = Path.Combine(Path.GetTempPath(), "GameTests-" + Guid.NewGuid().ToString("N"));
-			Directory.CreateDirectory(dataPath);
-			Application.persistentDataPath = dataPath;
-			Player.Reset();
-			PlayerDataCenter.Init();
-		}
-
-		/// <summary>Starts a call and steps frames until its callback has run; returns what the callback got.</summary>
-		public static T Wait<T>(Action<Action<T>> call)
-		{
-			T result = default(T);
-			bool done = false;
-			call(r => { result = r; done = true; });
-			Assert.True(Player.RunUntil(() => done, 10f), "no answer");
-			return result;
-		}
-
-		/// <summary>Registers this install as a new user named name.</summary>
-		public static void AddUser(string name)
-		{
-			PlayerDataCenter.PlayerData.Name = name;
-			Assert.True(Wait<bool>(cb => NetworkManager.RequestUserAdd(name, (ok, message) => cb(ok))));
-		}
-
-		public void Dispose()
-		{
-			Server.Stop();
-			Player.Reset();
-		}
-	}
-
 	// The client's own NetworkManager against the stand-in server: one test per job, then the rules behind them.
 	[Collection("Player")]
 	public class NetworkTests : IDisposable

@@ -1,5 +1,6 @@
 using UnityEngine;
 using System;
+using Pathfinding.Serialization.JsonFx;
 
 /// <summary>
 /// リソース読み込み
@@ -44,11 +45,15 @@ public class ResourceManager : SingletonMonoBehaviour<ResourceManager>
 	}
 
 	/// <summary>
-	/// アセットバンドルの読み込みを始める（読み込むものはない）
+	/// アセットバンドルのバージョンを確認する（中身はResourcesにあるので、読み込むものはない）
 	/// </summary>
 	public void LoadAssetBundle()
 	{
-		_isLoadEnd = true;
+		NetworkManager.RequestAssetBundleVersion(bundles =>
+		{
+			PlayerPrefs.SetString(CommonConst.PREFS_KEY_ASSETBUNDLE_INDIVIDUAL_VERSION, JsonWriter.Serialize(bundles));
+			_isLoadEnd = true;
+		});
 	}
 
 	/// <summary>

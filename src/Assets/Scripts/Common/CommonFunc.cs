@@ -89,7 +89,7 @@ public static class CommonFunc
 	public static string animationChar = string.Empty;
 	public static string animationState = string.Empty;
 	public static bool _isLoading;
-	public static bool _isPinch;
+	public static bool _isPinch = true;
 	public static bool _isObstruction;
 	public static bool mysteryMeterMoveFlg;
 	public static bool cameraLimitFlg;

@@ -44,6 +44,13 @@ public abstract class SceneBase : MonoBehaviour
 	protected void Start()
 	{
 		SetBackGroundColor();
+		// 地面とStageDataの配置物を作る
+		GroundManager groundManager = GetComponentInChildren<GroundManager>();
+		if (groundManager != null)
+		{
+			groundManager.CreateGround();
+			groundManager.CreateStageObjects();
+		}
 		foreach (WorkShopBase workShop in GetComponentsInChildren<WorkShopBase>())
 		{
 			if (workShop.WorkShopId != null)

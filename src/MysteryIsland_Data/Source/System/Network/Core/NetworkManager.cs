@@ -781,6 +781,18 @@ public class NetworkManager : SingletonMonoBehaviour<NetworkManager>
 	}
 	#endregion
 
+	#region アセットバンドル
+	/// <summary>
+	/// サーバーにあるアセットバンドルとそのバージョン
+	/// </summary>
+	public static void RequestAssetBundleVersion(Action<ResponseAssetBundleVersionData[]> onFinish)
+	{
+		RequestAssetBundleViewsionObject request = new RequestAssetBundleViewsionObject();
+		request.os = (int)Application.platform;
+		Send<ResponseAssetBundleVersionObject>("assetbundle/version", Session(request), res => onFinish(res.data), true);
+	}
+	#endregion
+
 	#region イベント・エリア
 	public static void RequestEventList(Action<bool, NetworkQuestData> onFinish)
 	{

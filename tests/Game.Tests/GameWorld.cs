@@ -1,0 +1,142 @@
+// The shared test world: a new player booted against the stand-in server, and the area scenes built as the engine would load them.
+//
+//   using GameServerHost host = GameWorld.NewPlayer();   // in AreaHome, GameMain at GameStep.Game, CommonFunc.gameState NORMAL
+//   PlayerDataCenter.PlayerData.MysteryProgress = 2;      // a new player is at the story's start (0): raise it for functions it unlocks
+//   SceneBase forest = GameWorld.OpenArea("AreaForest");  // another area (Application.LoadLevel): its objects, Awake and Start done
+//
+// - NewPlayer: Player.Reset, a fresh Application.persistentDataPath and the stand-in server in-process (GameServerHost), the Title scene
+//   as the start opens it ("GameMain" with GameMain, EventManager, SoundBgm; stubs/Player/Program.cs), then GameMain's own steps one by one:
+//   the master tables (LoadMasterData), SetPlayerDefaultData, the user added on the server (RequestUserAdd, so saves work), and the end of a
+//   new player's prologue (FirstPlayScenEnd): NetworkCheckBoot, GotoGame, CommonFunc.SceneChange("AreaHome").
+// - Area scenes: from then on every Application.LoadLevel of an area (CommonFunc.SceneChange included) builds it from two scene descriptions
+//   under Scenes/ (prefab description format, stubs/UnityEngine/Resources.cs). "<area>": the scene root (its SceneBase controller,
+//   TouchEventManager, GroundManager; children GroundObject/Extend, Building, Charactor, EventCharactor, Decoration, Effect, CloseLeft/Right).
+//   "Area", what every area holds: "MainCamera" (Camera, MainCameraManager, child EasyTouch) and "UI Root" (UIRoot, UIController with its
+//   HUD and buttons, "UICamera", "loadingLogo", "ItemMovePoint"). Each description's root is an inactive holder whose children become the
+//   scene's roots: every object is there before the first Awake, as when a scene loads. The scene root's Start (SceneBase) has GroundManager
+//   build the closed ground and extend marks and place what StageData holds: fields, buildings, trees, decorations, from their prefab
+//   descriptions under src/Assets/Resources/Prefabs/{Crop,Building,Decoration} (one without a description is a blank object named after it).
+//   The fader is not a scene object (CommonFunc.FadeOut makes it). Other scenes (MysteryMap, MysteryQuest, FirstPlay) are not written.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using StandInPlayer;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+	public static class GameWorld
+	{
+		/// <summary>A new player named name, booted into AreaHome. Dispose the host at the end of the test (it stops the server).</summary>
+		public static GameServerHost NewPlayer(string name = "テスト島")
+		{
+			var host = new GameServerHost();
+			CommonFunc.SceneChangeForTitleBack();	// the game's own reset of its static state (what a new process starts with)
+			TouchEventManager.MouseUpCheckSkipFlg = TouchEventManager.DragFlg = false;	// touch statics left by an earlier test
+			GameMain main = Program.OpenTitle();
+			LoadMasterData(main);
+			SingletonMonoBehaviour<NetworkEventManager>.Instance.Init();
+			Assert.True(GameServerHost.Wait<bool>(NetworkManager.UpdateNetworkSystem));
+			main.SetPlayerDefaultData();
+			GameServerHost.AddUser(name);
+			Action<string> title = Player.OnLevelLoaded;
+			Player.OnLevelLoaded = level => { title?.Invoke(level); if (CommonConst.SCENE_LIST.Contains(level)) BuildScene(level); };
+			main.FirstPlayScenEnd();
+			Assert.True(Player.RunUntil(() => main.getStep() == GameMain.GameStep.Game && !CommonFunc.isLoad, 10f), "the boot did not reach the game");
+			return host;
+		}
+
+		/// <summary>GameMain's master data step: every table of GameMain.MasterDataFileName through ResourceManager, one a frame. GameMain's other steps are held.</summary>
+		public static void LoadMasterData(GameMain main)
+		{
+			main.WaitStep(true);
+			typeof(GameMain).GetMethod("InitialLoadMaster", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(main, null);
+			main.StartLoadMasterData();
+			// the last table of the list is the bottle letter lottery
+			Assert.True(Player.RunUntil(() => MasterDataCenter.getMasterBottleLetterLottery.Count > 0, 30f));
+		}
+
+		/// <summary>Loads the area (Application.LoadLevel, as CommandChangeArea does) and returns its controller once its Start has run.</summary>
+		public static SceneBase OpenArea(string sceneName)
+		{
+			Application.LoadLevel(sceneName);
+			Player.Step();	// the level loads at the end of the frame
+			SceneBase scene = CommonFunc.GetSceneRootTran().GetComponent<SceneBase>();
+			Assert.True(Player.RunUntil(() => scene.isAreaChange, 1f));
+			return scene;
+		}
+
+		static void BuildScene(string level)
+		{
+			var roots = new List<(GameObject, bool)>();
+			string resources = Resources.Root;
+			Resources.Root = Path.Combine(AppContext.BaseDirectory, "Scenes");
+			try
+			{
+				foreach (string scene in new[] { level, "Area" })
+				{
+					GameObject holder = (GameObject)UnityEngine.Object.Instantiate(Resources.Load<GameObject>(scene));
+					foreach (Transform t in holder.transform.Cast<Transform>().ToArray())
+					{
+						roots.Add((t.gameObject, t.gameObject.activeSelf));
+						t.gameObject.SetActive(false);
+						t.parent = null;
+					}
+					UnityEngine.Object.DestroyImmediate(holder);
+				}
+			}
+			finally { Resources.Root = resources; }
+			foreach (var (go, active) in roots) go.SetActive(active);
+		}
+	}
+
+	/// <summary>The stand-in server on a free port, NetworkManager pointed at it, and a fresh install (empty PlayerPrefs) per test.</summary>
+	public sealed class GameServerHost : IDisposable
+	{
+		public readonly GameServer.Server Server = new GameServer.Server();
+		string dataPath;
+
+		public GameServerHost()
+		{
+			Server.Start(0);
+			NetworkManager.ServerRoot = Server.Root;
+			NewInstall();
+		}
+
+		/// <summary>Another device: its own PlayerPrefs, no objects, a new player.</summary>
+		public void NewInstall()
+		{
+			dataPath = Path.Combine(Path.GetTempPath(), "GameTests-" + Guid.NewGuid().ToString("N"));
+			Directory.CreateDirectory(dataPath);
+			Application.persistentDataPath = dataPath;
+			Player.Reset();
+			PlayerDataCenter.Init();
+		}
+
+		/// <summary>Starts a call and steps frames until its callback has run; returns what the callback got.</summary>
+		public static T Wait<T>(Action<Action<T>> call)
+		{
+			T result = default(T);
+			bool done = false;
+			call(r => { result = r; done = true; });
+			Assert.True(Player.RunUntil(() => done, 10f), "no answer");
+			return result;
+		}
+
+		/// <summary>Registers this install as a new user named name.</summary>
+		public static void AddUser(string name)
+		{
+			PlayerDataCenter.PlayerData.Name = name;
+			Assert.True(Wait<bool>(cb => NetworkManager.RequestUserAdd(name, (ok, message) => cb(ok))));
+		}
+
+		public void Dispose()
+		{
+			Server.Stop();
+			Player.Reset();
+		}
+	}
+}
