@@ -147,7 +147,7 @@ public sealed class EventManager : MonoBehaviour
             EventManager.command.Init(this, dto.Param);
             EventManager.command.Exec();
 
-            this.commandIdx++;
+            if (!CommonFunc.EventKeepFlg) this.commandIdx++;
         }
         else
         {

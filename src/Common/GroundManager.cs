@@ -480,7 +480,7 @@ public class GroundManager : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// StageDataの畑・建物・木・装飾品をエリアに置く（CreateGroundの後）
+	/// StageDataの畑・建物・木・装飾品とMasterAreaObjectのポイントをエリアに置く（CreateGroundの後）
 	/// </summary>
 	public void CreateStageObjects()
 	{
@@ -495,8 +495,9 @@ public class GroundManager : MonoBehaviour {
 				if (area.BuildType == CommonConst.BuildType.TREE) {
 					MasterTree tree = MasterDataCenter.getMasterTree[area.BuildingId];
 					TreeManager treeManager = CreateObject("Prefabs/Crop/", tree.PrefabName, root.FindChild("Building"), CommonFunc.GetBuildingPosition(area.AreaNo, int.Parse(tree.Size))).GetComponent<TreeManager>();
-					treeManager.SetPosition(area.AreaNo, area.GrowStartTime, area.HarvestCount, area.BuildingId);
+					treeManager.ItemId = area.BuildingId;
 					treeManager.CropGrowStatus = CommonConst.CropGrowStatus.GROW;
+					treeManager.SetPosition(area.AreaNo, area.GrowStartTime, area.HarvestCount);
 				} else {
 					MasterBuilding building = MasterDataCenter.getMasterBuilding[area.BuildingId];
 					GameObject obj = CreateObject("Prefabs/Building/", building.PrefabName, root.FindChild("Building"), CommonFunc.GetBuildingPosition(area.AreaNo, int.Parse(building.Size)));
@@ -517,6 +518,14 @@ public class GroundManager : MonoBehaviour {
 						obj.GetComponent<DecorationBase>().setData(area.AreaNo, i, int.Parse(decoration.Size));
 					}
 				}
+			}
+		}
+		// 採集・採掘・釣り・伐採のポイント（開いている区画のものが動く）
+		List<MasterAreaObject> points;
+		if (MasterDataCenter.getMasterAreaObject.TryGetValue(Application.loadedLevelName, out points)) {
+			foreach (MasterAreaObject point in points) {
+				GameObject obj = CreateObject("Prefabs/GroundObject/", point.PrefabName, groundObjTran, new Vector3(float.Parse(point.X), float.Parse(point.Y), 0f));
+				obj.GetComponent<GroundActionBase>().SetData(stageData.GetAreaData(point.Area).IsOpen, point);
 			}
 		}
 	}

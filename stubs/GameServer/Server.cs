@@ -32,7 +32,7 @@
 //   cutdown/list    S  target_client_id/_server_id -> that user's open requests
 //   cutdown/execute S  target_*, area_id, stage_id, data: fell a friend's tree
 //   shrine/list     S  the wish costs                shrine/exec S wish (one of the costs), data: a random prize present
-//   quest/list      S  events not yet ended with the user's last_quest_id, next_request_time (seconds to the next change)
+//   quest/list      S  events not yet ended with the user's last_quest_id (null before a clear), next_request_time (seconds to the next change)
 //   quest/clear     S  event_id, quest_id, data (event open now): the event's prize as a present
 //   area/change     S  weather (CommonConst.Weather index), now
 //   purchase/exec   S  product_id, price, data (receipt), signature: the product's paid orbs as a present
@@ -40,7 +40,8 @@
 // Codes: -1 bad request, -2 hash does not match, -3 no such user or session, -4 not found, -17 no such takeover code,
 //   -33 a takeover code of the wrong length, -29 takeover code expired, -3000 purchase refused, -3002 receipt used,
 //   -10001 this install's data was taken over.
-// Operator data the host sets: Events, News, Products (product id -> paid orbs); Maintenance, RequiredVersion, Shift.
+// Operator data the host sets: Events, News, Products (product id -> paid orbs); Maintenance, RequiredVersion, Shift; Weather (the
+// weather area/change answers; none set: a random one of sunny, rainy and storm, the ones the client's clouds have).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -120,6 +121,7 @@ namespace GameServer
 		public bool Maintenance;
 		public int RequiredVersion = 100001000;
 		public TimeSpan Shift;
+		public int? Weather;
 		public DateTime Now { get { return DateTime.Now + Shift; } }
 		public string Root { get; private set; }
 
@@ -250,7 +252,7 @@ namespace GameServer
 						["next_request_time"] = ((int)Math.Clamp(Math.Ceiling(next), 1, 600)).ToString(),
 						["events"] = new JArray(open.Select(e => new JObject {
 							["type"] = e.Type.ToString(), ["event_id"] = e.EventId, ["comment"] = e.Comment, ["start_date_time"] = D(e.Start), ["end_date_time"] = D(e.End),
-							["last_quest_id"] = me.LastQuest.TryGetValue(e.EventId, out string q) ? q : "",
+							["last_quest_id"] = me.LastQuest.TryGetValue(e.EventId, out string q) ? q : null,
 							["event_params"] = new JArray(e.Params.Select(p => new JObject { ["type"] = p.Key, ["value"] = p.Value })) })) }); }),
 				["quest/clear"] = (Auth.Session, (r, me) => {
 					Event e = Events.Find(x => x.EventId == (string)r["event_id"] && x.Start <= Now && Now < x.End) ?? throw new Fail(-4, "no such event open now");
@@ -260,7 +262,7 @@ namespace GameServer
 					if (e.PrizeItemId != null)
 						prizes.Add(PresentJson(Give(me, e.PrizeItemId, e.PrizeNum, "クエスト報酬", e.Comment, 0)));
 					return Data(prizes); }),
-				["area/change"] = (Auth.Session, (r, me) => Data(new JObject { ["weather"] = random.Next(4).ToString(), ["now"] = D(Now) })),
+				["area/change"] = (Auth.Session, (r, me) => Data(new JObject { ["weather"] = (Weather ?? random.Next(3)).ToString(), ["now"] = D(Now) })),
 				["purchase/exec"] = (Auth.Session, Purchase),
 				["purchase/amount"] = (Auth.Session, (r, me) => Data(new JObject {
 					["price"] = purchases.Where(p => p.User == me.Id && p.At.Year == Now.Year && p.At.Month == Now.Month).Sum(p => p.Price).ToString() })),

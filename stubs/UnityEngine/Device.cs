@@ -49,8 +49,14 @@ namespace UnityEngine
 
 	public static class Handheld
 	{
-		// There is no movie player: returns at once, having played nothing.
-		public static bool PlayFullScreenMovie(string path, Color bgColor, FullScreenMovieControlMode controlMode, FullScreenMovieScalingMode scalingMode = FullScreenMovieScalingMode.AspectFit) => false;
+		/// <summary>The last movie the game asked to play (for the host).</summary>
+		public static string LastMovie { get; internal set; }
+		// There is no movie player: it notes the movie and returns at once, having played nothing.
+		public static bool PlayFullScreenMovie(string path, Color bgColor, FullScreenMovieControlMode controlMode, FullScreenMovieScalingMode scalingMode = FullScreenMovieScalingMode.AspectFit)
+		{
+			LastMovie = path;
+			return false;
+		}
 	}
 
 	public static class Profiler

@@ -16,7 +16,7 @@ namespace UnityEngine
 		{
 			public int frame;
 			public KeyCode key;
-			public bool mouse, up;
+			public bool mouse, up, move;
 			public Vector3 position;
 			public Vector2[] touches;
 		}
@@ -50,6 +50,14 @@ namespace UnityEngine
 			Queue(new Event { mouse = true, up = true, position = position }, 2 + (int)Math.Round(holdSeconds * 60.0));
 		}
 
+		/// <summary>A drag with the left mouse button: down at from in the next frame, moved to to in the frame after, held there for holdSeconds, then up.</summary>
+		public static void QueueMouseDrag(Vector3 from, Vector3 to, float holdSeconds = 0f)
+		{
+			Queue(new Event { mouse = true, position = from }, 1);
+			Queue(new Event { mouse = true, move = true, position = to }, 2);
+			Queue(new Event { mouse = true, up = true, position = to }, 3 + (int)Math.Round(holdSeconds * 60.0));
+		}
+
 		/// <summary>Fingers on the screen at these positions during the next frame.</summary>
 		public static void QueueTouch(params Vector2[] positions) => Queue(new Event { touches = positions }, 1);
 
@@ -73,7 +81,7 @@ namespace UnityEngine
 				else
 				{
 					mousePosition = e.position;
-					mouseDown = !e.up;
+					mouseDown = !e.up && !e.move;
 					mouseHeld = !e.up;
 					mouseUp = e.up;
 				}

@@ -120,6 +120,7 @@ namespace UnityEngine
 			Application.loadedLevelName = "Title";
 			Application.targetFrameRate = -1;
 			Application.LastOpenedURL = null;
+			Handheld.LastMovie = null;
 			Application.HasQuit = false;
 		}
 

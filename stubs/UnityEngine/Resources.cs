@@ -16,8 +16,9 @@
 //   Any other JSON object makes an instance of the field's class with its fields set the same way.
 // The template is built once per path and kept out of the scene (its scripts get no messages) until Instantiate puts a copy in.
 //
-// Other loads: a path with no description gives a blank GameObject named after the path's last part (missing art); TextAsset comes from a file at the path
-// with any extension; any other asset type (Texture, Sprite, AudioClip, Material ...) is a blank placeholder of that type. Paths match without regard to case, as in Unity.
+// Other loads: a path with no description gives a blank GameObject named after the path's last part (missing art; an empty "<path>.prefab" file stands for
+// such art where the editor lists the folder's prefabs); TextAsset comes from a file at the path with any other extension; any other asset type (Texture, Sprite,
+// AudioClip, Material ...) is a blank placeholder of that type. Paths match without regard to case, as in Unity.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -54,7 +55,7 @@ namespace UnityEngine
 			bool any = type == typeof(Object), prefab = any || type == typeof(GameObject);
 			if (prefab && (file = Find(path, n => n.Equals(last + ".prefab.json", StringComparison.OrdinalIgnoreCase))) != null)
 				o = PrefabDescription.Load(file);
-			else if ((any || type == typeof(TextAsset)) && (file = Find(path, n => Path.GetFileNameWithoutExtension(n).Equals(last, StringComparison.OrdinalIgnoreCase))) != null)
+			else if ((any || type == typeof(TextAsset)) && (file = Find(path, n => Path.GetFileNameWithoutExtension(n).Equals(last, StringComparison.OrdinalIgnoreCase) && !n.EndsWith(".prefab", StringComparison.OrdinalIgnoreCase))) != null)
 				o = new TextAsset(File.ReadAllBytes(file)) { name = last };
 			else if (type == typeof(TextAsset))
 				return null;

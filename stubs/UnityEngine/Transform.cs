@@ -67,7 +67,8 @@ namespace UnityEngine
 		public Transform Find(string name)
 		{
 			Transform t = this;
-			foreach (string part in name.Split('/'))
+			// An empty part (a trailing '/') names nothing more, as in Unity.
+			foreach (string part in name.Split('/', System.StringSplitOptions.RemoveEmptyEntries))
 				if ((t = t.children.Find(c => c.name == part)) is null) return null;
 			return t;
 		}

@@ -1,4 +1,4 @@
-// Stand-in for NGUI (grid and scrolling): UIGrid lays out its active children in cells; UIScrollView, UIDragScrollView and UICenterOnChild keep their state.
+// Stand-in for NGUI (grid and scrolling): UIGrid lays out its active children in cells; UIScrollView and UIDragScrollView keep their state; UICenterOnChild centers on a child.
 using UnityEngine;
 
 public class UIGrid : MonoBehaviour
@@ -52,6 +52,8 @@ public class UIDragScrollView : MonoBehaviour
 	public UIScrollView scrollView;
 }
 
+// Centering moves the clipping of the scroll view's panel (on the same object) onto the child. As in NGUI, at Start and whenever it is enabled
+// it centers on the active child nearest to the clipping's center.
 public class UICenterOnChild : MonoBehaviour
 {
 	public delegate void OnCenterCallback(GameObject centeredObject);
@@ -60,8 +62,25 @@ public class UICenterOnChild : MonoBehaviour
 	public OnCenterCallback onCenter;
 	public GameObject centeredObject { get; private set; }
 
+	void Start() { Recenter(); }
+
+	void OnEnable() { Recenter(); }
+
+	void Recenter()
+	{
+		UIPanel panel = GetComponent<UIPanel>();
+		Vector3 center = panel != null ? (Vector3)panel.clipOffset : Vector3.zero;
+		Transform nearest = null;
+		foreach (Transform child in transform)
+			if (child.gameObject.activeSelf && (nearest == null || (child.localPosition - center).sqrMagnitude < (nearest.localPosition - center).sqrMagnitude))
+				nearest = child;
+		if (nearest != null) CenterOn(nearest);
+	}
+
 	public void CenterOn(Transform target)
 	{
+		UIPanel panel = GetComponent<UIPanel>();
+		if (target != null && panel != null) panel.clipOffset = target.localPosition;
 		centeredObject = target != null ? target.gameObject : null;
 		if (onCenter != null) onCenter(centeredObject);
 	}

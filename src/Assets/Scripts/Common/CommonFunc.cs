@@ -107,23 +107,35 @@ public static class CommonFunc
 
 	#region シーン
 	/// <summary>
-	/// シーン移動：フェードアウトしてから読み込み、フェードインしてシーンのBGMを鳴らす
+	/// シーン移動：フェードアウトしてから読み込み、フェードインしてシーンのBGMを鳴らす。
+	/// フレンドの島（islandKind）へは、その島のデータと伐採の依頼を読んでから移る
 	/// </summary>
 	public static void SceneChange(string sceneName)
 	{
 		isLoad = true;
 		FadeOut(s => {
-			prevSceneName = Application.loadedLevelName;
-			Application.LoadLevel(sceneName);
-			FadeIn(t => {
-				isLoad = false;
-				PlaySceneBgm();
-				if (gameState == GameState.EVENT_SCENE_CHANGE_WAIT) {
-					GetGameMain().SendMessage("SceneChangeEnd", SendMessageOptions.DontRequireReceiver);
-				} else if (!EventManager.IsEvent) {
-					UpdateQuest();
-				}
-			});
+			Action load = () => {
+				prevSceneName = Application.loadedLevelName;
+				Application.LoadLevel(sceneName);
+				FadeIn(t => {
+					isLoad = false;
+					PlaySceneBgm();
+					EventQuestManager eventQuest = (EventQuestManager)UnityEngine.Object.FindObjectOfType(typeof(EventQuestManager));
+					if (eventQuest != null) {
+						eventQuest.FadeInCompleate();	// シーンに入り終わったのでイベントクエストの演出を始めてよい
+					}
+					if (gameState == GameState.EVENT_SCENE_CHANGE_WAIT) {
+						GetGameMain().SendMessage("SceneChangeEnd", SendMessageOptions.DontRequireReceiver);
+					} else if (!EventManager.IsEvent) {
+						UpdateQuest();
+					}
+				});
+			};
+			if (islandKind == CommonConst.IslandKind.FRIEND_ISLAND) {
+				FriendDataCenter.LoadFriendData(visitFriendData, b => FriendDataCenter.LoadTreeStatus(visitFriendData, c => load()));
+			} else {
+				load();
+			}
 		}, null, 0.5f, true, Color.black, true);
 	}
 
@@ -142,6 +154,7 @@ public static class CommonFunc
 		actionObject = null;
 		moveObjectUI = null;
 		harvestBalloon = null;
+		waitAchieveReward.Clear();
 		isLoad = false;
 		loadingCount = 0;
 		prevSceneName = Application.loadedLevelName;
@@ -155,15 +168,11 @@ public static class CommonFunc
 		return MasterDataCenter.getMasterArea.TryGetValue(sceneName, out area) ? area.Name : sceneName;
 	}
 
-	/// <summary>エリアIDからシーン名</summary>
+	/// <summary>エリア番号（1から、SCENE_LISTの順）からシーン名</summary>
 	public static string GetSceneStr(string areaId)
 	{
-		foreach (KeyValuePair<string, MasterArea> area in MasterDataCenter.getMasterArea) {
-			if (area.Value.Id == areaId) {
-				return area.Key;
-			}
-		}
-		return areaId;
+		int no;
+		return int.TryParse(areaId, out no) && no >= 1 && no <= CommonConst.SCENE_LIST.Length ? CommonConst.SCENE_LIST[no - 1] : areaId;
 	}
 
 	public static void PlaySceneBgm()
@@ -437,8 +446,11 @@ public static class CommonFunc
 		fader.Play();
 	}
 
+	// 外している最中の覆いがなくなったら呼ぶもの
+	static Action<string> fadeInEnd;
+
 	/// <summary>
-	/// フェードイン：覆いを外し、外し終わったらoscを呼んで覆いを消す（覆いがなければすぐ呼ぶ）
+	/// フェードイン：覆いを外して消し、なくなったらoscを呼ぶ（覆いがなければすぐ、外している最中ならその終わりに、シーンが覆いを自分で消した時も呼ぶ）
 	/// </summary>
 	public static void FadeIn(Action<string> osc, Action<string> fc = null, float speed = 0.5f, bool autoFadeIn = true, Color ac = default(Color), bool sound = true)
 	{
@@ -447,13 +459,25 @@ public static class CommonFunc
 			osc(string.Empty);
 			return;
 		}
+		fadeInEnd += osc;
+		if (fader.IsFadeIn) {
+			return;
+		}
 		fader.SetDuration(speed);
 		fader.SetFadeIn();
-		fader.SetOnFinishedDelegate(() => {
-			UnityEngine.Object.Destroy(fader.gameObject);
-			osc(string.Empty);
-		});
+		fader.SetOnFinishedDelegate(() => UnityEngine.Object.Destroy(fader.gameObject));
 		fader.Play();
+		GetGameMain().GetComponent<GameMain>().StartCoroutine(WaitFadeInEnd(fader));
+	}
+
+	static IEnumerator WaitFadeInEnd(FaderController fader)
+	{
+		while (fader != null) {
+			yield return null;
+		}
+		Action<string> end = fadeInEnd;
+		fadeInEnd = null;
+		end(string.Empty);
 	}
 	#endregion
 
@@ -484,7 +508,7 @@ public static class CommonFunc
 
 	public static void CreateBuyWindow(CommonConst.BuyKind buyKind)
 	{
-		BuyWindowManager manager = CreateWindow(CommonConst.PREFAB_BUY_WINDOW, "BuyWindow").GetComponent<BuyWindowManager>();
+		BuyWindowManager manager = CreateWindow(CommonConst.PREFAB_BUY_WINDOW, "BuyWindow", SoundManager.SeName.WindowOpen, false).GetComponent<BuyWindowManager>();	// 購入ウィンドウから別の購入ウィンドウ（オーブ）を開くことがある
 		manager.SetData(buyKind);
 		if (buyKind != CommonConst.BuyKind.ORB) {
 			return;
@@ -844,12 +868,19 @@ public static class CommonFunc
 		return int.TryParse(s, out value) ? value : 0;
 	}
 
+	/// <summary>チュートリアル中だけ触れる操作（CommonConstSystem.SYSTEM_WORKSHOP_WINDOW・SYSTEM_HOUSE_CLICK）と、それを教える手順</summary>
+	static readonly Dictionary<string, string[]> TutorialActions = new Dictionary<string, string[]> {
+		{ CommonConstSystem.SYSTEM_WORKSHOP_WINDOW, new[] { CommonConstSystem.TUTORIAL_BUILD_OPEN, CommonConstSystem.TUTORIAL_CRAFTING, CommonConstSystem.TUTORIAL_CRAFTING_SHORT_CUT, CommonConstSystem.TUTORIAL_COOKING } },
+		{ CommonConstSystem.SYSTEM_HOUSE_CLICK, new[] { CommonConstSystem.TUTORIAL_BUILD_HOUSE } },
+	};
+
 	/// <summary>
-	/// 機能に触ってよいか：解放済みで、isEventCheckならイベント中でなく、isStateCheckなら演出・移動・読み込み中でない。isSeなら断る時に音
+	/// 機能に触ってよいか：解放済み（チュートリアルの操作はその手順の最中）で、isEventCheckならイベント中でなく、isStateCheckなら演出・移動・読み込み中でない。isSeなら断る時に音
 	/// </summary>
 	public static bool TouchEventCheck(string functionId, bool isEventCheck = false, bool isStateCheck = false, bool isSe = false)
 	{
-		bool isOk = SystemOpenCheckSystem(functionId)
+		string[] steps;
+		bool isOk = (TutorialActions.TryGetValue(functionId, out steps) ? Array.IndexOf(steps, TutorialNo) >= 0 : SystemOpenCheckSystem(functionId))
 			&& !(isEventCheck && gameState == GameState.EVENT)
 			&& !(isStateCheck && (_isLoading || gameState == GameState.EFFECT_OVERRAY || gameState == GameState.MOVE_ITEM));
 		if (!isOk && isSe) {
@@ -864,7 +895,10 @@ public static class CommonFunc
 	public static void StartTutorial(string tutorialNo)
 	{
 		TutorialNo = tutorialNo;
-		TutorialActionCount = 1;
+		// 種まきは空いている畑すべてに植えるまで（次の手順は育っている畑すべてを見る）
+		Transform root = GetSceneRootTran();
+		TutorialActionCount = tutorialNo == CommonConstSystem.TUTORIAL_PLANT_SEED && root != null
+			? Mathf.Max(1, root.GetComponentsInChildren<FieldRidgeManager>().Count(f => f.CropManager == null)) : 1;
 		TutorialNowActionCount = 0;
 		if (MasterDataCenter.getMasterTutorial.ContainsKey(tutorialNo)) {
 			CreateWindow(CommonConst.PREFAB_TUTORIAL_WINDOW, "TutorialWindow").GetComponent<TutorialWindowManager>().SetTutorial(tutorialNo);
@@ -946,15 +980,13 @@ public static class CommonFunc
 	}
 
 	/// <summary>
-	/// エリアに住人を出す（いなければ作る）
+	/// エリアに住人を出す（呼ぶ側が前の住人を消してから作り直す）
 	/// </summary>
 	public static void ShowChara(string charaId, Vector3 pos, MasterCharaActionPattern action, MasterCharaPosition charaPos)
 	{
-		Transform chara = GetSceneRootTran().FindChild("Charactor/" + charaId);
-		GameObject obj = chara != null ? chara.gameObject : CreateChara(GetSceneRootTran().FindChild("Charactor"), charaId, pos);
-		obj.transform.localPosition = pos;
-		obj.GetComponent<NpcBase>().SetMasters(action, charaPos);
-		ShowCharaBalloon(charaId);
+		NpcBase npcBase = CreateChara(GetSceneRootTran().FindChild("Charactor"), charaId, pos).GetComponent<NpcBase>();
+		npcBase.SetMasters(action, charaPos);
+		ShowCharaBalloon(npcBase);
 	}
 
 	static GameObject CreateChara(Transform parent, string charaId, Vector3 pos)
@@ -989,11 +1021,18 @@ public static class CommonFunc
 	{
 		Transform root = GetSceneRootTran();
 		Transform chara = root != null ? root.FindChild("Charactor/" + charaId) : null;
+		if (chara != null) {
+			ShowCharaBalloon(chara.GetComponent<NpcBase>());
+		}
+	}
+
+	static void ShowCharaBalloon(NpcBase npcBase)
+	{
+		string charaId = npcBase.name;
 		NpcData npc;
-		if (chara == null || !PlayerDataCenter.NpcList.TryGetValue(charaId, out npc)) {
+		if (!PlayerDataCenter.NpcList.TryGetValue(charaId, out npc)) {
 			return;
 		}
-		NpcBase npcBase = chara.GetComponent<NpcBase>();
 		PlayerData player = PlayerDataCenter.PlayerData;
 		if (!string.IsNullOrEmpty(player.KeyQuest) && "Char" + player.KeyQuest.Substring(4, 2) == charaId
 			&& (player.EventStatus == EventState.WAIT_KEYQUEST_BEFORE_EVENT || player.EventStatus == EventState.WAIT_ORDER_KEYQUSET)) {
@@ -1077,7 +1116,7 @@ public static class CommonFunc
 	}
 
 	/// <summary>
-	/// 終了イベントが終わったので物語を進め（ミステリーメーターを動かす）、次の鍵クエストがあれば受けられる状態にする
+	/// 鍵クエストが終わったので物語を進め（ミステリーメーターを動かす）、次の鍵クエストを出す。受けられるのは終了イベントの会話の後（CommandTalkEnd）
 	/// </summary>
 	public static void EndKeyQuestEventEnd()
 	{
@@ -1091,11 +1130,7 @@ public static class CommonFunc
 		player.EventStatus = EventState.FINISH_KEYQUEST_END_EVENT;
 		mysteryMeterMoveFlg = true;
 		ReleaseBundle(player.MysteryProgress);
-		if (player.KeyQuest != keyQuest) {
-			StartKeyQuestEventStart();
-		} else {
-			UpdateQuest();
-		}
+		UpdateQuest();
 	}
 
 	// 物語の進行で解放される鍵クエストと随時クエストを出す（MasterFunctionReleaseBundle…）
@@ -1287,6 +1322,12 @@ public static class CommonFunc
 			} else if (player.EventStatus == EventState.WAIT_KEYQUEST_AFTER_EVENT) {
 				player.EventStatus = EventState.KEYQUEST_AFTER_EVENT;
 				StartEvent(q.EndEventId);
+			} else if (player.EventStatus == EventState.WAIT_MYSTERY_CLEAR_END_EVENT || player.EventStatus == EventState.WAIT_MYSTERY_FAILD_END_EVENT) {
+				// ミステリークエストのミニゲームから戻った：正解・不正解のイベント（CommandMysteryEventEnd）
+				MasterMysteryQuest m = MasterDataCenter.getMasterMysteryQuest[q.MysteryquestId];
+				string eventId = player.EventStatus == EventState.WAIT_MYSTERY_CLEAR_END_EVENT ? m.SuccessEventId : m.FailEventId;
+				player.EventStatus = EventState.MYSTERY_END_EVENT;
+				StartEvent(eventId);
 			}
 		}
 		GameObject board = GameObject.Find("QuestBoard");
@@ -1452,13 +1493,18 @@ public static class CommonFunc
 	}
 
 	/// <summary>
-	/// 表示が追いついていないレベルアップがあればレベルアップウインドウ（報酬はMasterLevelUp）を開く
+	/// 表示が追いついていないレベルアップがあればレベルアップウインドウ（報酬はMasterLevelUp）を開く。なければ報酬の演出の後の処理（イベントクエストのクリア）
 	/// </summary>
 	public static void LvUpCheck()
 	{
 		GameObject root = GetUIRoot();
 		if (PlayerDataCenter.PlayerData.LvUpFlg && root != null && root.transform.FindChild("LvUpWindow") == null) {
 			CreateWindow(CommonConst.PREFAB_LVUP_WINDOW, "LvUpWindow", SoundManager.SeName.None);
+		} else if (!PlayerDataCenter.PlayerData.LvUpFlg) {
+			EventQuestManager eventQuest = (EventQuestManager)UnityEngine.Object.FindObjectOfType(typeof(EventQuestManager));
+			if (eventQuest != null) {
+				eventQuest.AfetrEvent();
+			}
 		}
 	}
 
@@ -1604,7 +1650,8 @@ public static class CommonFunc
 		TreasureData data = PlayerDataCenter.TreasureData;
 		bool isMyIsland = islandKind == CommonConst.IslandKind.MY_ISLAND;
 		string area = isMyIsland ? data.MyIslandTreasureDropAreaName : data.FriendIslandTreasureDropAreaName;
-		if (area != sceneName || sceneName != Application.loadedLevelName || GetSceneRootTran().FindChild("GroundObject/Treasure") != null) {
+		TreasureData.TreasureType type = isMyIsland ? data.MyIslandTreasureType : data.FriendIslandTreasureType;
+		if (type != TreasureData.TreasureType.DROP || area != sceneName || sceneName != Application.loadedLevelName || GetSceneRootTran().FindChild("GroundObject/Treasure") != null) {
 			return;
 		}
 		GameObject treasure = UnityEngine.Object.Instantiate(ResourceManager.Load(CommonConst.PREFAB_TREASURE)) as GameObject;

@@ -475,6 +475,21 @@ public class BuyWindowManager : WindowBase
 				count++;
 			}
 		}
+		else if (CommonConst.BuyKind.PIECE == buyKind)
+		{
+			itemGrid.gameObject.SetActive(true);
+			titleLabel.text = LocalizeManager.LoadText("CHARGETEXT_60_BuyPieceTitle");
+			foreach (MasterBuyPiece piece in MasterDataCenter.getMasterBuyPiece.Values)
+			{
+				GameObject newObj = SetItemData(count);
+				newObj.GetComponent<UIButtonMessage>().functionName = "BtnPieceClick";
+				newObj.transform.FindChild("BuyCountLabel").GetComponent<UILabel>().text = string.Format(LocalizeManager.LoadText("CHARGETEXT_61_BuyPieceCount"), piece.Piece);
+				newObj.transform.FindChild("Price/Count").GetComponent<UILabel>().text = piece.Orb;
+				newObj.transform.FindChild("ItemIcon").GetComponent<UISprite>().spriteName = PIECE_SPRITE_NAME + (count + 1);
+				newObj.name = "Piece" + piece.Piece;
+				count++;
+			}
+		}
 		else if (CommonConst.BuyKind.ORB == buyKind)
 		{
 			tokuteiBtn.SetActive(true);
@@ -705,13 +720,14 @@ public class BuyWindowManager : WindowBase
 
 		this.isActive = false;
 
-		if (CommonConst.BuyKind.GOLD == this.buyKind)
+		if (CommonConst.BuyKind.GOLD == this.buyKind || CommonConst.BuyKind.PIECE == this.buyKind)
 		{
-			// ゴールド購入
+			// ゴールド・ねがいのかけら購入
 			if (PlayerDataCenter.PlayerData.UseOrb(this.buyValue))
 			{
 				SoundManager.Instance.PlaySe(SoundManager.SeName.GetExp);
-				PlayerDataCenter.PlayerData.AddGold(this.buyCount);
+				if (CommonConst.BuyKind.PIECE == this.buyKind) CommonFunc.AddItem(CommonConst.ITEM_PIECE, this.buyCount, false);
+				else PlayerDataCenter.PlayerData.AddGold(this.buyCount);
 				SingletonMonoBehaviour<AnalysisManager>.Instance.SendEvent(
 					AnalysisManager.EventType.USE_ORB,
 					new object[] {

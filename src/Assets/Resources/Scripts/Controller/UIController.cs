@@ -611,8 +611,7 @@ public class UIController : MonoBehaviour
 			CommonFunc.getUIController().ShowTimeSaleBanner( false, endTime );
 
 		// ビギナーセールバナーの表示を変更する
-		if( !PurchaseManager.IsBuyOrbKeyQuest() )
-			CommonFunc.getUIController().ShowBeginnerSaleBanner( false, PurchaseManager.GetBuyOrbKeyQuestEndTime() );
+		CommonFunc.getUIController().ShowBeginnerSaleBanner( PurchaseManager.IsBuyOrbKeyQuest(), PurchaseManager.GetBuyOrbKeyQuestEndTime() );
 	}
 
 	void Update()

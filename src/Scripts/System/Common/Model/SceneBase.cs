@@ -44,6 +44,10 @@ public abstract class SceneBase : MonoBehaviour
 	protected void Start()
 	{
 		SetBackGroundColor();
+		if (CommonFunc.islandKind == CommonConst.IslandKind.FRIEND_ISLAND)
+		{
+			ChangeFriendUIRoot();
+		}
 		// 地面とStageDataの配置物を作る
 		GroundManager groundManager = GetComponentInChildren<GroundManager>();
 		if (groundManager != null)
@@ -59,7 +63,54 @@ public abstract class SceneBase : MonoBehaviour
 			}
 		}
 		DoStart();
+		if (CommonFunc.SystemOpenCheckSystem("6010200013"))
+		{
+			DropTreasure();
+		}
 		isAreaChange = true;
+		// イベントのエリア移動（CommandChangeArea）は読み込みが終わったらイベントを先に進める
+		GameObject gameMain = CommonFunc.GetGameMain();
+		if (CommonFunc.gameState == CommonFunc.GameState.EVENT_SCENE_CHANGE_WAIT && gameMain != null && gameMain.GetComponent<CommandChangeArea>() != null)
+		{
+			CommonFunc.isLoad = false;
+			gameMain.SendMessage("SceneChangeEnd");
+		}
+		// イベントのミニゲーム（CommandMysteryQuest）から戻ったらイベントを先に進める
+		CommandMysteryQuest mysteryQuest = gameMain != null ? gameMain.GetComponent<CommandMysteryQuest>() : null;
+		if (mysteryQuest != null)
+		{
+			mysteryQuest.CommandEnd();
+		}
+	}
+
+	/// <summary>
+	/// フレンドの島：シーンのUIをフレンドの島のUI（島の名前・いいね・お気に入り・帰る）に替える
+	/// </summary>
+	void ChangeFriendUIRoot()
+	{
+		GameObject myUIRoot = CommonFunc.GetUIRoot();
+		GameObject friendUIRoot = Instantiate(ResourceManager.Load(CommonConst.PREFAB_FRIEND_ISLAND_UI_ROOT)) as GameObject;
+		friendUIRoot.name = myUIRoot.name;
+		DestroyImmediate(myUIRoot);
+		friendUIRoot.GetComponent<UIController>().SetFriendUIData();
+	}
+
+	/// <summary>
+	/// 宝箱：サーバーのリセット時刻を過ぎていれば今日開けた数を戻し、置かれた宝箱がなく落とす時刻になっていれば場所を決めて置く
+	/// </summary>
+	void DropTreasure()
+	{
+		TreasureData treasure = PlayerDataCenter.TreasureData;
+		if (treasure.NextTreasureResetTime == null || NetworkManager.GetNetworkDateTime() >= NetworkCommon.ParseDate(treasure.NextTreasureResetTime))
+		{
+			treasure.ResetTodayCount();
+		}
+		bool isMyIsland = CommonFunc.islandKind == CommonConst.IslandKind.MY_ISLAND;
+		if ((isMyIsland ? treasure.MyIslandTreasureType : treasure.FriendIslandTreasureType) == TreasureData.TreasureType.NONE)
+		{
+			CommonFunc.CreateDropTreasureData(isMyIsland, false);
+		}
+		CommonFunc.DropTreasure(Application.loadedLevelName);
 	}
 
 	/// <summary>

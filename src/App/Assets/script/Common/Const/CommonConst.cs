@@ -875,14 +875,13 @@ public class CommonConst
 		NONE = EMPTY,
 	}
 
-	// アクションアイテム種類
+	// アクションアイテム種類（SelectItemBalloonのitemKind：0種 2釣り 3採掘 4伐採 5採集）
 	public enum ItemKindKey
 	{
 		SEED,
-		TREE,
-		FISHING,
+		FISHING = 2,
 		MINING,
-		TREE_TOOL,
+		TREE,
 		COLLECT,
 	}
 	

@@ -1,0 +1,187 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+	// Job 23: the currency shop (BuyWindowManager from the UI's gold, orb and wish piece buttons): gold and wish pieces for orbs, orbs through
+	// PurchaseManager and the store stand-in (unpaid unless the test says otherwise), the ad button on the Tapjoy stand-in.
+	// Job 24: the limited orb sales (the UI's sale banners → SaleWindowManager): the event sale of a server event and the beginner sale.
+	[Collection("Player")]
+	public class CurrencyTests : IDisposable
+	{
+		readonly GameServerHost host = GameWorld.NewPlayer();
+
+		public CurrencyTests()
+		{
+			PlayerDataCenter.PlayerData.FreeOrb = 100;
+		}
+
+		public void Dispose()
+		{
+			Store.NextAnswer = null;
+			Assert.Empty(Player.Exceptions);
+			host.Dispose();
+		}
+
+		static Transform UI(string path) => CommonFunc.GetUIRoot().transform.Find(path);
+
+		static Transform Click(string path)
+		{
+			Assert.True(NGUIHost.Click(UI(path).gameObject), path);
+			Player.Run(0.1f);
+			return UI(path.Substring(0, path.IndexOf('/') < 0 ? path.Length : path.IndexOf('/')));
+		}
+
+		static Transform Items => UI("BuyWindow/Window/ItemGrid");
+
+		static void Closed(string window) => Assert.True(Player.RunUntil(() => UI(window) == null, 2f), window + " is still open");
+
+		PlayerDataCore Saved() => GameServerHost.Wait<PlayerDataCore>(cb => NetworkManager.RequestUserLoad((ok, core) => cb(core)));
+
+		[Fact]
+		public void GoldAndWishPiecesAreBoughtWithOrbs()
+		{
+			Click("Anchor_TopRight/GameObject/Gold");
+			Assert.Equal("ゴールドを買う", UI("BuyWindow/Window/Title").GetComponent<UILabel>().text);
+			Assert.Equal(new[] { "Gold1000", "Gold5500", "Gold12000" }, Items.Cast<Transform>().Select(t => t.name));
+			Assert.True(NGUIHost.Click(Items.Find("Gold1000").gameObject));
+			Assert.True(UI("BuyWindow/Window/Confirm").gameObject.activeSelf);
+			Click("BuyWindow/Window/Confirm/BtnYes");
+			Closed("BuyWindow");
+			Assert.Equal(1000, PlayerDataCenter.PlayerData.Gold);
+			Assert.Equal(90, PlayerDataCenter.PlayerData.Orb);
+			Assert.Equal(1000, Saved().playerData.Gold);
+
+			PlayerDataCenter.PlayerData.MysteryProgress = 6;	// the wish piece button opens then
+			Click("Anchor_TopRight/GameObject/Piece");
+			Assert.Equal(new[] { "Piece10", "Piece55", "Piece120" }, Items.Cast<Transform>().Select(t => t.name));
+			Assert.True(NGUIHost.Click(Items.Find("Piece55").gameObject));
+			Click("BuyWindow/Window/Confirm/BtnYes");
+			Closed("BuyWindow");
+			Assert.Equal(55, PlayerDataCenter.PlayerItemData.GetItemCount(CommonConst.ITEM_PIECE));
+			Assert.Equal(40, PlayerDataCenter.PlayerData.Orb);
+
+			// too few orbs for the next: the orb shop opens instead
+			Click("Anchor_TopRight/GameObject/Gold");
+			Assert.True(NGUIHost.Click(Items.Find("Gold5500").gameObject));
+			Click("BuyWindow/Window/Confirm/BtnYes");
+			Assert.Equal("オーブを買う", UI("BuyWindow/Window/Title").GetComponent<UILabel>().text);
+			Assert.Equal(1000, PlayerDataCenter.PlayerData.Gold);
+			Assert.Equal(40, PlayerDataCenter.PlayerData.Orb);
+		}
+
+		// The orb list (the age asked before, on this visit or an earlier one) → an item → its confirm's yes; the answer shown in the window.
+		static string BuyOrbs(string item)
+		{
+			Click("Anchor_TopRight/GameObject/Orb");
+			Assert.True(NGUIHost.Click(Items.Find(item).gameObject));
+			Click("BuyWindow/Window/Confirm/BtnYes");
+			Assert.True(Player.RunUntil(() => UI("BuyWindow/Window/Result").gameObject.activeSelf, 5f));
+			string result = UI("BuyWindow/Window/Result/Detail").GetComponent<UILabel>().text;
+			Click("BuyWindow/Window/Result/BtnOk");
+			Closed("BuyWindow");
+			return result;
+		}
+
+		[Fact]
+		public void OrbsAskTheAgeFirstAndWithTheStoreUnpaidNothingIsBought()
+		{
+			Click("Anchor_TopRight/GameObject/Orb");
+			Assert.True(UI("BuyWindow/Window/AgeConfirm").gameObject.activeSelf);
+			Assert.False(Items.gameObject.activeSelf);
+			Click("BuyWindow/Window/AgeConfirm/BtnOver20");
+			Assert.Equal(new[] { "Orb0", "Orb5000000201", "Orb5000000202", "Orb5000000203", "Orb5000000204" }, Items.Cast<Transform>().Select(t => t.name));
+			Assert.Equal("6オーブおまけ", Items.Find("Orb5000000201/Sale/SaleLabel").GetComponent<UILabel>().text);	// the first purchase's bonus
+			Assert.True(NGUIHost.Click(Items.Find("Orb5000000201").gameObject));
+			Click("BuyWindow/Window/Confirm/BtnYes");
+			Assert.True(Player.RunUntil(() => UI("BuyWindow/Window/Result").gameObject.activeSelf, 5f));
+			Assert.Equal("購入キャンセル", UI("BuyWindow/Window/Title").GetComponent<UILabel>().text);
+			Assert.Equal("[4C2408]購入をキャンセルしました。", UI("BuyWindow/Window/Result/Detail").GetComponent<UILabel>().text);
+			Assert.Equal(100, PlayerDataCenter.PlayerData.Orb);
+			Assert.Equal(0, PlayerDataCenter.PlayerData.PayOrb);
+			Click("BuyWindow/Window/Result/BtnOk");
+			Closed("BuyWindow");
+
+			// the free orbs of an advertisement: the ad network has nothing to show
+			Click("Anchor_TopRight/GameObject/Orb");
+			Assert.True(UI("BuyWindow/Window/ItemGrid").gameObject.activeSelf);	// the age is asked once
+			Assert.True(NGUIHost.Click(Items.Find("Orb0").gameObject));
+			Player.Run(0.5f);
+			Assert.Equal(100, PlayerDataCenter.PlayerData.Orb);
+		}
+
+		[Fact]
+		public void PaidOrbsArriveAsPresentsUntilTheMonthsLimitForTheAgeIsReached()
+		{
+			PurchaseManager.SaveBillingAmountType(PurchaseManager.BillingAmountType.Type_5000);	// under 16, asked on an earlier visit
+			host.Server.Products["orbplus_1200"] = 1320;
+			host.Server.Products["orb_1200"] = 1200;
+			Store.NextAnswer = StoreResult.PaidFor("orbplus_1200");
+			Assert.Equal("[4C2408]オーブを受け取りました。", BuyOrbs("Orb5000000204"));
+			Store.NextAnswer = StoreResult.PaidFor("orb_1200");
+			Assert.Equal("[4C2408]オーブを受け取りました。", BuyOrbs("Orb5000000104"));	// the bonus only once
+			List<PresentData> presents = GameServerHost.Wait<List<PresentData>>(cb => NetworkManager.UpdatePresentList((ok, list) => cb(list)));
+			Assert.Equal(new[] { 1200, 1320 }, presents.Select(p => p.Amount).OrderBy(n => n));
+
+			// 1960 + 1960 spent this month: another 1960 is over 5000
+			Store.NextAnswer = StoreResult.PaidFor("orb_1200");
+			Click("Anchor_TopRight/GameObject/Orb");
+			Assert.True(NGUIHost.Click(Items.Find("Orb5000000104").gameObject));
+			Click("BuyWindow/Window/Confirm/BtnYes");
+			Assert.True(UI("BuyWindow/Window/LimitOver").gameObject.activeSelf);
+			Assert.False(UI("BuyWindow/Window/Result").gameObject.activeSelf);
+			Assert.NotNull(Store.NextAnswer);	// the store was not asked
+		}
+
+		[Fact]
+		public void AnEventSaleOnTheServerShowsItsBannerAndSellsItsOrbsOnce()
+		{
+			PlayerDataCenter.PlayerData.MysteryProgress = 7;
+			host.AddEvent(6, "8030000001", TimeSpan.FromDays(3));
+			Assert.True(UI("Anchor_BottomRight/TimeSale").gameObject.activeSelf);
+			Assert.StartsWith("2日 23:", UI("Anchor_BottomRight/TimeSale/Time").GetComponent<UILabel>().text);
+
+			Click("Anchor_BottomRight/TimeSale");
+			Assert.True(UI("SaleWindow/Window/AgeConfirm").gameObject.activeSelf);
+			Click("SaleWindow/Window/AgeConfirm/BtnOver20");
+			Assert.Equal("[000000]300オーブを480円で販売中！", UI("SaleWindow/Window/TimeSale/Detail").GetComponent<UILabel>().text);
+			Assert.Equal("のこり1回", UI("SaleWindow/Window/TimeSale/Limit").GetComponent<UILabel>().text);
+			host.Server.Products["orbsale_0300"] = 300;
+			Store.NextAnswer = StoreResult.PaidFor("orbsale_0300");
+			Click("SaleWindow/Window/BtnBuy");
+			Assert.True(Player.RunUntil(() => UI("SaleWindow/Window/Result").gameObject.activeSelf, 5f));
+			Assert.Equal("[4C2408]オーブを受け取りました。", UI("SaleWindow/Window/Result/Detail").GetComponent<UILabel>().text);
+			Click("SaleWindow/Window/Result/BtnOk");
+			Closed("SaleWindow");
+			Assert.Equal(300, GameServerHost.Wait<List<PresentData>>(cb => NetworkManager.UpdatePresentList((ok, list) => cb(list))).Single().Amount);
+			Assert.False(UI("Anchor_BottomRight/TimeSale").gameObject.activeSelf);	// sold its once
+		}
+
+		[Fact]
+		public void TheBeginnerSaleRunsForThreeDaysAndASaleWindowLeftOpenPastItsEndCannotBuy()
+		{
+			PlayerDataCenter.PlayerData.MysteryProgress = 7;
+			PurchaseManager.SetBuyOrbKeyQuestEndTime();	// as the story starts it
+			PurchaseManager.SaveBillingAmountType(PurchaseManager.BillingAmountType.Type_NoLimit);
+			CommonFunc.UpdateUI();
+			Player.Run(0.1f);
+			int left = PurchaseManager.GetBuyOrbKeyQuestEndTime() - CommonFunc.GetNowTime();
+			Assert.InRange(left, 3 * 86400 - 2, 3 * 86400);
+			Assert.Equal(CommonFunc.GetTimeDayString(left), UI("Anchor_BottomRight/BeginnerSale/Time").GetComponent<UILabel>().text);
+			Click("Anchor_BottomRight/BeginnerSale");
+			Assert.Equal("[000000]100オーブを120円で。おまけにねがいのかけらつき！", UI("SaleWindow/Window/BeginnerSale/Detail").GetComponent<UILabel>().text);
+			Assert.True(UI("SaleWindow/Window/BtnBuy").GetComponent<BoxCollider>().enabled);
+
+			host.Later(TimeSpan.FromDays(3) + TimeSpan.FromMinutes(1));
+			Assert.Equal("0:00:00", UI("SaleWindow/Window/BeginnerSale/Time").GetComponent<UILabel>().text);
+			Store.NextAnswer = StoreResult.PaidFor("orbbegin_0100");
+			Assert.False(NGUIHost.Click(UI("SaleWindow/Window/BtnBuy").gameObject));
+			Assert.NotNull(Store.NextAnswer);
+			Assert.False(UI("Anchor_BottomRight/BeginnerSale").gameObject.activeSelf);
+			Assert.False(PurchaseManager.IsBuyOrbKeyQuest());
+		}
+	}
+}

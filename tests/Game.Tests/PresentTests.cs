@@ -1,0 +1,164 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+	// Jobs 36 and 37: the post's presents and the news, the shrine's lottery (its prize comes as a present); each from the object on the
+	// island or the menu that starts it, then the refusals their code checks.
+	[Collection("Player")]
+	public class PresentTests : IDisposable
+	{
+		readonly GameServerHost host = GameWorld.NewPlayer("Aki");
+
+		public PresentTests()
+		{
+			PlayerDataCenter.PlayerData.MysteryProgress = 7;
+		}
+
+		public void Dispose()
+		{
+			Assert.Empty(Player.Exceptions);
+			host.Dispose();
+		}
+
+		static Transform UI => CommonFunc.GetUIRoot().transform;
+
+		static List<PresentData> UpdatePresents() => GameServerHost.Wait<List<PresentData>>(cb => NetworkManager.UpdatePresentList((ok, list) => cb(list)));
+
+		// An event of the server's whose prize (count of item) is sent to the player as a present when they clear it.
+		void EventPrize(string eventId, string item, int count)
+		{
+			host.Server.Events.Add(new GameServer.Server.Event { EventId = eventId, Comment = "島のお祭り", PrizeItemId = item, PrizeNum = count,
+				Start = host.Server.Now.AddHours(-1), End = host.Server.Now.AddDays(1) });
+			Assert.True(GameServerHost.Wait<bool>(cb => NetworkManager.RequestEventClear(eventId, "1", (ok, prizes) => cb(ok))));
+		}
+
+		static void Close(string window)
+		{
+			Assert.True(NGUIHost.Click(UI.Find(window).GetComponentsInChildren<UIButton>().Last().gameObject));
+			Assert.True(Player.RunUntil(() => UI.Find(window) == null, 2f));
+		}
+
+		static int Rows(Transform grid) => grid.Cast<Transform>().Count(t => t.gameObject.activeSelf);
+
+		[Fact]
+		public void ThePostListsThePresentsAndTakingOneAddsItToThePlayer()
+		{
+			// orbs (the tutorial's reward), gold from Ren who thanks for a felled tree (a friend's present), crops (an event's prize)
+			Assert.True(GameServerHost.Wait<bool>(NetworkManager.RequestPresentTutorial));
+			var tree = new TreeStatus();
+			tree.SetData("AreaHome", "L12");
+			FriendData ren = GameServerHost.Wait<FriendData>(cb => NetworkManager.RequestFriendSearch(
+				FriendTests.AddIsland(host, "Ren", () => Assert.True(GameServerHost.Wait<bool>(c => NetworkManager.RequestCutDownRequest(tree, c)))), cb));
+			Assert.True(GameServerHost.Wait<bool>(cb => NetworkManager.RequestCutDownExecute(ren, tree, cb)));
+			host.OnOtherDevice("Ren", () => Assert.True(GameServerHost.Wait<bool>(cb => NetworkManager.RequestCutDownShown(tree, cb))));
+			EventPrize("9000000001", "2010011002", 3);
+			UpdatePresents();
+			PlayerData player = PlayerDataCenter.PlayerData;
+			int orb = player.FreeOrb, gold = player.Gold, crops = PlayerDataCenter.PlayerItemData.GetItemCount("2010011002");
+
+			GameObject post = GameObject.Find("Building/Post/Post");
+			Assert.True(Player.RunUntil(() => post.transform.Find("Present").gameObject.activeSelf, 1f));
+			post.SendMessage("OnClickEvent");
+			Player.Step();
+			Transform grid = UI.Find("PresentWindow/Window/Grid");
+			Assert.Equal(new[] { "チュートリアル報酬 × 10", "お礼の手紙 × 100", "クエスト報酬 × 3" }, grid.Cast<Transform>().Select(t => t.Find("Title").GetComponent<UILabel>().text));
+			Assert.StartsWith("29日23時間", grid.GetChild(0).Find("Day").GetComponent<UILabel>().text);
+
+			foreach (string taken in new[] { "オーブ ×10", "ゴールド ×100", MasterDataCenter.getMasterItemText["2010011002"].Name + " ×3" })
+			{
+				Assert.True(NGUIHost.Click(grid.GetChild(0).Find("Btn").gameObject));
+				Assert.True(Player.RunUntil(() => UI.Find("PostConfirmWindow") != null, 3f));
+				Assert.Equal(taken, UI.Find("PostConfirmWindow/Window/Win1/Title").GetComponent<UILabel>().text);
+				int left = Rows(grid) - 1;
+				Close("PostConfirmWindow");
+				Assert.Equal(left, Rows(grid));
+			}
+			Assert.Equal(orb + 10, player.FreeOrb);
+			Assert.Equal(gold + 100, player.Gold);
+			Assert.Equal(crops + 3, PlayerDataCenter.PlayerItemData.GetItemCount("2010011002"));
+			Assert.Equal(1, PlayerDataCenter.GetAchieveData(((int)CommonConst.AchieveAction.FRIEND_RESCUE).ToString()).Count);
+			Assert.Empty(UpdatePresents());
+			Player.Step();
+			Assert.False(post.transform.Find("Present").gameObject.activeSelf);
+		}
+
+		[Fact]
+		public void APresentPastItsLimitIsNoLongerOfferedAndOneTheSiloCannotHoldStaysInThePost()
+		{
+			EventPrize("9000000002", "2000000002", 500);
+			host.Server.Shift = TimeSpan.FromDays(31);
+			EventPrize("9000000003", "2010011002", 999);
+			PresentData crops = Assert.Single(UpdatePresents());
+
+			GameObject.Find("Building/Post/Post").SendMessage("OnClickEvent");
+			Player.Step();
+			Transform row = Assert.Single(UI.Find("PresentWindow/Window/Grid").Cast<Transform>());
+			Assert.True(NGUIHost.Click(row.Find("Btn").gameObject));
+			Assert.True(Player.RunUntil(() => UI.Find("PostConfirmWindow") != null, 3f));
+			Assert.Equal(LocalizeManager.LoadText("PRESENTTEXT_12_PresentPopupText"), UI.Find("PostConfirmWindow/Window/Win2/Detail").GetComponent<UILabel>().text);
+			Assert.Equal(0, PlayerDataCenter.PlayerItemData.GetItemCount("2010011002"));
+			Assert.True(row.Find("Btn").GetComponent<BoxCollider>().enabled);
+			Assert.Equal(crops.id, Assert.Single(UpdatePresents()).id);
+		}
+
+		[Fact]
+		public void TheMenusNewsButtonShowsTheInformationPageInTheWebView()
+		{
+			Assert.True(NGUIHost.Click(UI.Find("Anchor_BottomRight/Menu/Grid/BtnPost").gameObject));
+			Player.Step();
+			WebViewObject web = UI.Find("NewsWindow/Window/WebViewObject").GetComponent<WebViewObject>();
+			Assert.True(web.Visible);
+			Assert.Equal(NetworkManager.URLInformation + "?cid=" + NetworkManager.ClientId + "&sid=" + NetworkManager.GetServerId() + "&epoch="
+				+ NetworkManager.GetNetworkTimeSpecfiedSecond() + "&friend_code=" + NetworkManager.GetFriendCode(), web.Url);
+		}
+
+		// Taps through the talk of the event until the window opens.
+		static Transform TalkUntil(string window)
+		{
+			Assert.True(Player.RunUntil(() => {
+				Transform talk = UI.Find("TalkWindow");
+				if (talk != null)
+					foreach (string button in new[] { "Left/AnchorBottom/Balloon/Close", "Right/AnchorBottom/Balloon/Close", "Left/AnchorBottom/Chara/ArrowCollider", "Right/AnchorBottom/Chara/ArrowCollider" })
+						NGUIHost.Click(talk.Find(button)?.gameObject);
+				return UI.Find(window) != null;
+			}, 30f), "no " + window);
+			return UI.Find(window);
+		}
+
+		[Fact]
+		public void TheShrineTakesWishPiecesAndSendsItsPrizeAsAPresent()
+		{
+			CommonFunc.AddItem(CommonConst.ITEM_PIECE, 40, false);
+			GameObject.Find("Building/Hokora").SendMessage("OnClickEvent");
+			Transform window = TalkUntil("HokoraWindow");
+			Assert.True(Player.RunUntil(() => window.Find("Window/Grid").gameObject.activeSelf, 2f));
+			Assert.Equal(new[] { "10", "30", "50" }, window.Find("Window/Grid").Cast<Transform>().Select(t => t.Find("Count").GetComponent<UILabel>().text));
+			Assert.Equal("40", window.Find("Window/PieceCount").GetComponent<UILabel>().text);
+
+			Assert.True(NGUIHost.Click(window.Find("Window/Grid/Negai1").gameObject));
+			Assert.True(Player.RunUntil(() => GameObject.Find("EffectHokora") != null, 3f));
+			Assert.Equal(10, PlayerDataCenter.PlayerItemData.GetItemCount(CommonConst.ITEM_PIECE));
+			PresentData prize = Assert.Single(PlayerDataCenter.GetPresentList());
+			Assert.Equal("ほこらの授かりもの", prize.Title);
+			Player.Run(4f);
+			Input.QueueMouseClick(Vector3.zero);
+			Assert.True(Player.RunUntil(() => GameObject.Find("EffectHokora") == null && UI.Find("HokoraWindow") != null, 5f));
+
+			// 10 pieces left: 30 opens the offer to make up the rest with orbs, 50 is refused outright; no wish reaches the shrine
+			window = UI.Find("HokoraWindow");
+			Assert.True(Player.RunUntil(() => window.Find("Window/Grid").gameObject.activeSelf, 2f));
+			Assert.True(NGUIHost.Click(window.Find("Window/Grid/Negai2").gameObject));
+			Assert.Null(UI.Find("MarketGoldNotifyWindow"));
+			Assert.True(NGUIHost.Click(window.Find("Window/Grid/Negai1").gameObject));
+			Transform offer = UI.Find("MarketGoldNotifyWindow");
+			Assert.Equal("[FF4600]10[4C2408]/30", offer.Find("Window/Count").GetComponent<UILabel>().text);
+			Player.Run(1f);
+			Assert.Equal(10, PlayerDataCenter.PlayerItemData.GetItemCount(CommonConst.ITEM_PIECE));
+			Assert.Single(UpdatePresents());
+		}
+	}
+}
