@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.Globalization;
 using StandInPlayer;
 using UnityEngine;
@@ -11,28 +10,9 @@ namespace Game.Tests
 	// issue one (HandOffWindow), clear the cache or reset from the title (TitleController, CacheClearWindow), quit (Escape, ExitConfirmWindow),
 	// and the network error window for an error code from the server (NetworkMessageWindow: retry, back to the title); then their refusals.
 	[Collection("Player")]
-	public class AccountTests : IDisposable
+	public class AccountTests : GameTest
 	{
-		readonly List<string> errors = new List<string>();
-		GameServerHost host;
-
-		public AccountTests()
-		{
-			Application.logMessageReceived += Logged;
-		}
-
-		public void Dispose()
-		{
-			Application.logMessageReceived -= Logged;
-			Assert.Empty(Player.Exceptions);
-			Assert.Empty(errors);
-			host.Dispose();
-		}
-
-		void Logged(string condition, string stackTrace, LogType type)
-		{
-			if (type == LogType.Error || type == LogType.Exception) errors.Add(condition);
-		}
+		public AccountTests() : base(null) { }	// each test starts its host
 
 		static GameObject Find(string path) => GameObject.Find(path);
 

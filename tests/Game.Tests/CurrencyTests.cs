@@ -10,36 +10,29 @@ namespace Game.Tests
 	// PurchaseManager and the store stand-in (unpaid unless the test says otherwise), the ad button on the Tapjoy stand-in.
 	// Job 24: the limited orb sales (the UI's sale banners → SaleWindowManager): the event sale of a server event and the beginner sale.
 	[Collection("Player")]
-	public class CurrencyTests : IDisposable
+	public class CurrencyTests : GameTest
 	{
-		readonly GameServerHost host = GameWorld.NewPlayer();
-
-		public CurrencyTests()
+		public CurrencyTests() : base(GameWorld.NewPlayer())
 		{
 			PlayerDataCenter.PlayerData.FreeOrb = 100;
 		}
 
-		public void Dispose()
+		public override void Dispose()
 		{
 			Store.NextAnswer = null;
-			Assert.Empty(Player.Exceptions);
-			host.Dispose();
+			base.Dispose();
 		}
 
-		static Transform UI(string path) => CommonFunc.GetUIRoot().transform.Find(path);
-
-		static Transform Click(string path)
+		static GameObject Click(string path)
 		{
-			Assert.True(NGUIHost.Click(UI(path).gameObject), path);
+			Assert.True(NGUIHost.Click(UI(path)), path);
 			Player.Run(0.1f);
 			return UI(path.Substring(0, path.IndexOf('/') < 0 ? path.Length : path.IndexOf('/')));
 		}
 
-		static Transform Items => UI("BuyWindow/Window/ItemGrid");
+		static Transform Items => UI("BuyWindow/Window/ItemGrid").transform;
 
 		static void Closed(string window) => Assert.True(Player.RunUntil(() => UI(window) == null, 2f), window + " is still open");
-
-		PlayerDataCore Saved() => GameServerHost.Wait<PlayerDataCore>(cb => NetworkManager.RequestUserLoad((ok, core) => cb(core)));
 
 		[Fact]
 		public void GoldAndWishPiecesAreBoughtWithOrbs()
@@ -48,12 +41,12 @@ namespace Game.Tests
 			Assert.Equal("ゴールドを買う", UI("BuyWindow/Window/Title").GetComponent<UILabel>().text);
 			Assert.Equal(new[] { "Gold1000", "Gold5500", "Gold12000" }, Items.Cast<Transform>().Select(t => t.name));
 			Assert.True(NGUIHost.Click(Items.Find("Gold1000").gameObject));
-			Assert.True(UI("BuyWindow/Window/Confirm").gameObject.activeSelf);
+			Assert.True(UI("BuyWindow/Window/Confirm").activeSelf);
 			Click("BuyWindow/Window/Confirm/BtnYes");
 			Closed("BuyWindow");
 			Assert.Equal(1000, PlayerDataCenter.PlayerData.Gold);
 			Assert.Equal(90, PlayerDataCenter.PlayerData.Orb);
-			Assert.Equal(1000, Saved().playerData.Gold);
+			Assert.Equal(1000, Saved().Gold);
 
 			PlayerDataCenter.PlayerData.MysteryProgress = 6;	// the wish piece button opens then
 			Click("Anchor_TopRight/GameObject/Piece");
@@ -79,7 +72,7 @@ namespace Game.Tests
 			Click("Anchor_TopRight/GameObject/Orb");
 			Assert.True(NGUIHost.Click(Items.Find(item).gameObject));
 			Click("BuyWindow/Window/Confirm/BtnYes");
-			Assert.True(Player.RunUntil(() => UI("BuyWindow/Window/Result").gameObject.activeSelf, 5f));
+			Assert.True(Player.RunUntil(() => UI("BuyWindow/Window/Result").activeSelf, 5f));
 			string result = UI("BuyWindow/Window/Result/Detail").GetComponent<UILabel>().text;
 			Click("BuyWindow/Window/Result/BtnOk");
 			Closed("BuyWindow");
@@ -90,14 +83,14 @@ namespace Game.Tests
 		public void OrbsAskTheAgeFirstAndWithTheStoreUnpaidNothingIsBought()
 		{
 			Click("Anchor_TopRight/GameObject/Orb");
-			Assert.True(UI("BuyWindow/Window/AgeConfirm").gameObject.activeSelf);
+			Assert.True(UI("BuyWindow/Window/AgeConfirm").activeSelf);
 			Assert.False(Items.gameObject.activeSelf);
 			Click("BuyWindow/Window/AgeConfirm/BtnOver20");
 			Assert.Equal(new[] { "Orb0", "Orb5000000201", "Orb5000000202", "Orb5000000203", "Orb5000000204" }, Items.Cast<Transform>().Select(t => t.name));
 			Assert.Equal("6オーブおまけ", Items.Find("Orb5000000201/Sale/SaleLabel").GetComponent<UILabel>().text);	// the first purchase's bonus
 			Assert.True(NGUIHost.Click(Items.Find("Orb5000000201").gameObject));
 			Click("BuyWindow/Window/Confirm/BtnYes");
-			Assert.True(Player.RunUntil(() => UI("BuyWindow/Window/Result").gameObject.activeSelf, 5f));
+			Assert.True(Player.RunUntil(() => UI("BuyWindow/Window/Result").activeSelf, 5f));
 			Assert.Equal("購入キャンセル", UI("BuyWindow/Window/Title").GetComponent<UILabel>().text);
 			Assert.Equal("[4C2408]購入をキャンセルしました。", UI("BuyWindow/Window/Result/Detail").GetComponent<UILabel>().text);
 			Assert.Equal(100, PlayerDataCenter.PlayerData.Orb);
@@ -107,7 +100,7 @@ namespace Game.Tests
 
 			// the free orbs of an advertisement: the ad network has nothing to show
 			Click("Anchor_TopRight/GameObject/Orb");
-			Assert.True(UI("BuyWindow/Window/ItemGrid").gameObject.activeSelf);	// the age is asked once
+			Assert.True(UI("BuyWindow/Window/ItemGrid").activeSelf);	// the age is asked once
 			Assert.True(NGUIHost.Click(Items.Find("Orb0").gameObject));
 			Player.Run(0.5f);
 			Assert.Equal(100, PlayerDataCenter.PlayerData.Orb);
@@ -131,8 +124,8 @@ namespace Game.Tests
 			Click("Anchor_TopRight/GameObject/Orb");
 			Assert.True(NGUIHost.Click(Items.Find("Orb5000000104").gameObject));
 			Click("BuyWindow/Window/Confirm/BtnYes");
-			Assert.True(UI("BuyWindow/Window/LimitOver").gameObject.activeSelf);
-			Assert.False(UI("BuyWindow/Window/Result").gameObject.activeSelf);
+			Assert.True(UI("BuyWindow/Window/LimitOver").activeSelf);
+			Assert.False(UI("BuyWindow/Window/Result").activeSelf);
 			Assert.NotNull(Store.NextAnswer);	// the store was not asked
 		}
 
@@ -141,23 +134,23 @@ namespace Game.Tests
 		{
 			PlayerDataCenter.PlayerData.MysteryProgress = 7;
 			host.AddEvent(6, "8030000001", TimeSpan.FromDays(3));
-			Assert.True(UI("Anchor_BottomRight/TimeSale").gameObject.activeSelf);
+			Assert.True(UI("Anchor_BottomRight/TimeSale").activeSelf);
 			Assert.StartsWith("2日 23:", UI("Anchor_BottomRight/TimeSale/Time").GetComponent<UILabel>().text);
 
 			Click("Anchor_BottomRight/TimeSale");
-			Assert.True(UI("SaleWindow/Window/AgeConfirm").gameObject.activeSelf);
+			Assert.True(UI("SaleWindow/Window/AgeConfirm").activeSelf);
 			Click("SaleWindow/Window/AgeConfirm/BtnOver20");
 			Assert.Equal("[000000]300オーブを480円で販売中！", UI("SaleWindow/Window/TimeSale/Detail").GetComponent<UILabel>().text);
 			Assert.Equal("のこり1回", UI("SaleWindow/Window/TimeSale/Limit").GetComponent<UILabel>().text);
 			host.Server.Products["orbsale_0300"] = 300;
 			Store.NextAnswer = StoreResult.PaidFor("orbsale_0300");
 			Click("SaleWindow/Window/BtnBuy");
-			Assert.True(Player.RunUntil(() => UI("SaleWindow/Window/Result").gameObject.activeSelf, 5f));
+			Assert.True(Player.RunUntil(() => UI("SaleWindow/Window/Result").activeSelf, 5f));
 			Assert.Equal("[4C2408]オーブを受け取りました。", UI("SaleWindow/Window/Result/Detail").GetComponent<UILabel>().text);
 			Click("SaleWindow/Window/Result/BtnOk");
 			Closed("SaleWindow");
 			Assert.Equal(300, GameServerHost.Wait<List<PresentData>>(cb => NetworkManager.UpdatePresentList((ok, list) => cb(list))).Single().Amount);
-			Assert.False(UI("Anchor_BottomRight/TimeSale").gameObject.activeSelf);	// sold its once
+			Assert.False(UI("Anchor_BottomRight/TimeSale").activeSelf);	// sold its once
 		}
 
 		[Fact]
@@ -178,9 +171,9 @@ namespace Game.Tests
 			host.Later(TimeSpan.FromDays(3) + TimeSpan.FromMinutes(1));
 			Assert.Equal("0:00:00", UI("SaleWindow/Window/BeginnerSale/Time").GetComponent<UILabel>().text);
 			Store.NextAnswer = StoreResult.PaidFor("orbbegin_0100");
-			Assert.False(NGUIHost.Click(UI("SaleWindow/Window/BtnBuy").gameObject));
+			Assert.False(NGUIHost.Click(UI("SaleWindow/Window/BtnBuy")));
 			Assert.NotNull(Store.NextAnswer);
-			Assert.False(UI("Anchor_BottomRight/BeginnerSale").gameObject.activeSelf);
+			Assert.False(UI("Anchor_BottomRight/BeginnerSale").activeSelf);
 			Assert.False(PurchaseManager.IsBuyOrbKeyQuest());
 		}
 	}

@@ -10,24 +10,24 @@ namespace Game.Tests
 	// Job 50: the debug menu (DebugManager) on its scene "Debug" (Scenes/Debug: the menu's page buttons, the pages and their buttons), reached
 	// from an area with CommonFunc.SceneChange; one test per page group, each page showing what it changed.
 	[Collection("Player")]
-	public class DebugMenuTests : IDisposable
+	public class DebugMenuTests : GameTest
 	{
-		readonly GameServerHost host = GameWorld.NewPlayer();
-		readonly PlayerData player = PlayerDataCenter.PlayerData;
-		readonly (CommonConst.Weather, CommonConst.DayTime) sky = (PlayerDataCenter.Weather, PlayerDataCenter.DayTime);
+		readonly PlayerData player;
+		readonly (CommonConst.Weather, CommonConst.DayTime) sky;
 
-		public DebugMenuTests()
+		public DebugMenuTests() : base(GameWorld.NewPlayer())
 		{
+			player = PlayerDataCenter.PlayerData;
+			sky = (PlayerDataCenter.Weather, PlayerDataCenter.DayTime);
 			CommonFunc.SceneChange("Debug");
 			Assert.True(Player.RunUntil(() => Application.loadedLevelName == "Debug" && !CommonFunc.isLoad, 3f));
 			Player.Step();	// the menu fills its lists once the game has loaded
 		}
 
-		public void Dispose()
+		public override void Dispose()
 		{
 			(PlayerDataCenter.Weather, PlayerDataCenter.DayTime) = sky;	// statics the next test would start with
-			Assert.Empty(Player.Exceptions);
-			host.Dispose();
+			base.Dispose();
 		}
 
 		static void AssertLoaded(string level)
@@ -329,15 +329,9 @@ namespace Game.Tests
 
 	// Job 52: the debug log file. Nothing in the game calls Debugger.Init; started, it writes the log under persistentDataPath and keeps the newest files.
 	[Collection("Player")]
-	public class DebugLogFileTests : IDisposable
+	public class DebugLogFileTests : GameTest
 	{
-		readonly GameServerHost host = new GameServerHost();
-
-		public void Dispose()
-		{
-			Assert.Empty(Player.Exceptions);
-			host.Dispose();
-		}
+		public DebugLogFileTests() : base(new GameServerHost()) { }
 
 		[Fact]
 		public void DebuggerWritesTheLogToANewFileAndKeepsTheNineNewestBefore()
@@ -364,15 +358,9 @@ namespace Game.Tests
 	// Job 53: the asset viewer scenes, each built from its scene description; art they list from Resources comes as blank placeholders and
 	// prefab descriptions. Every viewer's buttons switch the object, its step and its animation.
 	[Collection("Player")]
-	public class AssetViewerTests : IDisposable
+	public class AssetViewerTests : GameTest
 	{
-		readonly GameServerHost host = new GameServerHost();
-
-		public void Dispose()
-		{
-			Assert.Empty(Player.Exceptions);
-			host.Dispose();
-		}
+		public AssetViewerTests() : base(new GameServerHost()) { }
 
 		static void Open(string scene)
 		{

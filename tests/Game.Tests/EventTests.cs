@@ -10,34 +10,16 @@ namespace Game.Tests
 	// "Tutorial" row takes in a 301010… bundle), and the talk window's TalkManager runs MasterTalk rows by the Command classes, while the
 	// player taps through the talks and the tutorial's OK. Story events that together name every command class run to their end.
 	[Collection("Player")]
-	public class EventTests : IDisposable
+	public class EventTests : GameTest
 	{
-		readonly GameServerHost host = GameWorld.NewPlayer();
-		readonly List<string> errors = new List<string>();
 		readonly HashSet<string> commands = new HashSet<string>();	// the command names of every row that ran
 
-		public EventTests()
+		public EventTests() : base(GameWorld.NewPlayer())
 		{
-			Application.logMessageReceived += Logged;
 			host.Server.Weather = (int)CommonConst.Weather.SUNNY;	// what area/change answers
 		}
 
-		public void Dispose()
-		{
-			Application.logMessageReceived -= Logged;
-			Assert.Empty(Player.Exceptions);
-			Assert.Empty(errors);
-			host.Dispose();
-		}
-
-		void Logged(string condition, string stackTrace, LogType type)
-		{
-			if (type == LogType.Error || type == LogType.Exception) errors.Add(condition);
-		}
-
-		static PlayerData Data => PlayerDataCenter.PlayerData;
 		static Transform Scene => CommonFunc.GetSceneRootTran();
-		static GameObject UI(string path) => CommonFunc.GetUIRoot()?.transform.Find(path)?.gameObject;
 		static IEnumerable<string> Residents => Scene.Find("Charactor").Cast<Transform>().Select(t => t.name).OrderBy(n => n);
 
 		// Frames until done, as the player: now and then a tap on the talk window's close button (the last line) or arrow, and on the

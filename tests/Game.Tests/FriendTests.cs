@@ -9,19 +9,12 @@ namespace Game.Tests
 	// friend code, Facebook; each from the menu or the window that starts it, then the refusals their code checks. The friends are other
 	// users on the stand-in server, registered from other devices.
 	[Collection("Player")]
-	public class FriendTests : IDisposable
+	public class FriendTests : GameTest
 	{
-		readonly GameServerHost host = GameWorld.NewPlayer("Aki");
 
-		public FriendTests()
+		public FriendTests() : base(GameWorld.NewPlayer("Aki"))
 		{
 			PlayerDataCenter.PlayerData.MysteryProgress = 7;	// the story has opened the friends
-		}
-
-		public void Dispose()
-		{
-			Assert.Empty(Player.Exceptions);
-			host.Dispose();
 		}
 
 		/// <summary>Another player named name, registered from their own device with the island data now in memory, who then makes the calls
@@ -38,12 +31,10 @@ namespace Game.Tests
 			return code;
 		}
 
-		static Transform UI => CommonFunc.GetUIRoot().transform;
-
 		static Transform OpenFriendList()
 		{
-			Assert.True(NGUIHost.Click(UI.Find("Anchor_BottomRight/Menu/Grid/BtnFriend").gameObject));
-			Transform window = UI.Find("FriendListWindow");
+			Assert.True(NGUIHost.Click(UI("Anchor_BottomRight/Menu/Grid/BtnFriend")));
+			Transform window = UI("FriendListWindow").transform;
 			Assert.True(Player.RunUntil(() => !FriendDataCenter.IsLoadingFriendData, 3f));	// the recommended islands
 			return window;
 		}
@@ -87,7 +78,7 @@ namespace Game.Tests
 			Assert.True(NGUIHost.Click(window.Find("Window/Tabs/4Search/Tab").gameObject));
 			Assert.False(window.Find("Window/Search/BtnOk").gameObject.activeSelf);
 			Search(window, renCode);
-			Transform result = UI.Find("FriendSearchResultWindow");
+			Transform result = UI("FriendSearchResultWindow").transform;
 			Assert.Equal("Ren", result.Find("Window/IslandName").GetComponent<UILabel>().text);
 			Assert.True(NGUIHost.Click(result.Find("Window/BtnFavorite").gameObject));
 			FriendData[] favourites = GameServerHost.Wait<FriendData[]>(cb => NetworkManager.RequestFriendList((ok, list) => cb(list)));
@@ -95,10 +86,10 @@ namespace Game.Tests
 
 			// a code no island has
 			Assert.True(NGUIHost.Click(result.Find("Window/BtnClose").gameObject));
-			Assert.True(Player.RunUntil(() => UI.Find("FriendSearchResultWindow") == null, 2f));
+			Assert.True(Player.RunUntil(() => UI("FriendSearchResultWindow") == null, 2f));
 			Search(window, "000000000");
 			Assert.Equal("[FF4600]" + LocalizeManager.LoadText("FRIENDTEXT_16_FriendCodeError"), window.Find("Window/Search/Detail").GetComponent<UILabel>().text);
-			Assert.Null(UI.Find("FriendSearchResultWindow"));
+			Assert.Null(UI("FriendSearchResultWindow"));
 		}
 
 		[Fact]
@@ -118,12 +109,12 @@ namespace Game.Tests
 			Transform icon = window.Find("Window/Recommend").Cast<Transform>().Single(t => t.GetComponent<FriendListIcon>() != null);
 			Assert.True(NGUIHost.Click(icon.gameObject));
 			AssertArrived(CommonConst.IslandKind.FRIEND_ISLAND);
-			Transform friend = UI.Find("Anchor_TopCenter/FriendData");
+			Transform friend = UI("Anchor_TopCenter/FriendData").transform;
 			Assert.Equal("12", friend.Find("LevelBg/Level").GetComponent<UILabel>().text);
 			Assert.Equal("Ren", friend.Find("IslandPlate/IslandName").GetComponent<UILabel>().text);
 			Assert.Equal("0", friend.Find("LikeCount").GetComponent<UILabel>().text);
 			Assert.NotNull(GameObject.Find("GroundObject/FieldRidgeL050"));
-			Assert.Null(UI.Find("Anchor_BottomLeft/BtnShop"));
+			Assert.Null(UI("Anchor_BottomLeft/BtnShop"));
 
 			// one like per island; the favourite is kept on the way home
 			Assert.True(NGUIHost.Click(friend.Find("LikeBtn").gameObject));
@@ -133,10 +124,10 @@ namespace Game.Tests
 			Assert.Equal("1", friend.Find("LikeCount").GetComponent<UILabel>().text);
 			Assert.Equal("btt_like_1", friend.Find("LikeBtn").GetComponent<UISprite>().spriteName);
 			Assert.True(NGUIHost.Click(friend.Find("FavoriteBtn").gameObject));
-			Assert.True(NGUIHost.Click(UI.Find("Anchor_BottomRight/BtnHome").gameObject));
+			Assert.True(NGUIHost.Click(UI("Anchor_BottomRight/BtnHome")));
 			AssertArrived(CommonConst.IslandKind.MY_ISLAND);
 			Assert.Null(GameObject.Find("GroundObject/FieldRidgeL050"));
-			Assert.NotNull(UI.Find("Anchor_BottomLeft/BtnShop"));
+			Assert.NotNull(UI("Anchor_BottomLeft/BtnShop"));
 			FriendData ren = Assert.Single(GameServerHost.Wait<FriendData[]>(cb => NetworkManager.RequestFriendList((ok, list) => cb(list))));
 			Assert.Equal(1, ren.LikeCount);
 
@@ -144,23 +135,23 @@ namespace Game.Tests
 			window = OpenFriendList();
 			NGUIHost.Click(window.Find("Window/Tabs/4Search/Tab").gameObject);
 			Search(window, renCode);
-			Assert.True(NGUIHost.Click(UI.Find("FriendSearchResultWindow/Window/BtnGoIsland").gameObject));
+			Assert.True(NGUIHost.Click(UI("FriendSearchResultWindow/Window/BtnGoIsland")));
 			AssertArrived(CommonConst.IslandKind.FRIEND_ISLAND);
-			friend = UI.Find("Anchor_TopCenter/FriendData");
+			friend = UI("Anchor_TopCenter/FriendData").transform;
 			Assert.True(Player.RunUntil(() => friend.Find("LikeCount").GetComponent<UILabel>().text == "1", 3f));
 			Assert.Equal("btt_like_1", friend.Find("LikeBtn").GetComponent<UISprite>().spriteName);
 			Assert.Equal("btt_favorite_1", friend.Find("FavoriteBtn").GetComponent<UISprite>().spriteName);
 			Assert.True(NGUIHost.Click(friend.Find("FavoriteBtn").gameObject));
-			Assert.True(NGUIHost.Click(UI.Find("Anchor_BottomRight/BtnHome").gameObject));
+			Assert.True(NGUIHost.Click(UI("Anchor_BottomRight/BtnHome")));
 			AssertArrived(CommonConst.IslandKind.MY_ISLAND);
 			Assert.Empty(GameServerHost.Wait<FriendData[]>(cb => NetworkManager.RequestFriendList((ok, list) => cb(list))));
 		}
 
 		static Transform OpenSettings()
 		{
-			Assert.True(NGUIHost.Click(UI.Find("Anchor_BottomRight/Menu/Grid/BtnOption").gameObject));
+			Assert.True(NGUIHost.Click(UI("Anchor_BottomRight/Menu/Grid/BtnOption")));
 			Player.Step();
-			return UI.Find("SettingWindow");
+			return UI("SettingWindow").transform;
 		}
 
 		[Fact]
@@ -168,7 +159,7 @@ namespace Game.Tests
 		{
 			Assert.True(NGUIHost.Click(OpenSettings().Find("Window/FriendCode").gameObject));
 			Player.Step();
-			Transform window = UI.Find("FriendCodeWindow");
+			Transform window = UI("FriendCodeWindow").transform;
 			string code = NetworkManager.GetFriendCode();
 			Assert.Equal(code, window.Find("Window/FriendCode").GetComponent<UILabel>().text);
 			string invitation = WWW.EscapeURL(string.Format(LocalizeManager.LoadText("INVITETEXT_3_InviteDefaultText"), code));
@@ -182,8 +173,8 @@ namespace Game.Tests
 			Assert.Equal("mailto:Title?subject=subject&body=" + invitation, Application.LastOpenedURL);
 
 			NGUIHost.Click(window.Find("Window/BtnClose").gameObject);
-			Assert.True(Player.RunUntil(() => UI.Find("FriendCodeWindow") == null, 2f));
-			Assert.NotNull(UI.Find("SettingWindow"));
+			Assert.True(Player.RunUntil(() => UI("FriendCodeWindow") == null, 2f));
+			Assert.NotNull(UI("SettingWindow"));
 		}
 
 		[Fact]

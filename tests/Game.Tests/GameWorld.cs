@@ -138,6 +138,38 @@ namespace Game.Tests
 		}
 	}
 
+	/// <summary>The base of the tests on a host (GameWorld.NewPlayer or a bare GameServerHost): at a test's end no exception thrown and no error
+	/// logged since the host was up, then the host disposed. A class whose test logs an error on purpose keeps its own Dispose.</summary>
+	public abstract class GameTest : IDisposable
+	{
+		protected GameServerHost host;
+		readonly List<string> errors = new List<string>();
+
+		protected GameTest(GameServerHost host)
+		{
+			this.host = host;
+			Application.logMessageReceived += Logged;
+		}
+
+		public virtual void Dispose()
+		{
+			Application.logMessageReceived -= Logged;
+			Assert.Empty(Player.Exceptions);
+			Assert.Empty(errors);
+			host.Dispose();
+		}
+
+		void Logged(string condition, string stackTrace, LogType type)
+		{
+			if (type == LogType.Error || type == LogType.Exception) errors.Add(condition);
+		}
+
+		protected static PlayerData Data => PlayerDataCenter.PlayerData;
+		protected static GameObject UI(string path) => CommonFunc.GetUIRoot()?.transform.Find(path)?.gameObject;
+		/// <summary>The player's data as last saved on the server.</summary>
+		protected static PlayerData Saved() => GameServerHost.Wait<PlayerDataCore>(cb => NetworkManager.RequestUserLoad((ok, core) => cb(core))).playerData;
+	}
+
 	/// <summary>The stand-in server on a free port, NetworkManager pointed at it, and a fresh install (empty PlayerPrefs) per test.</summary>
 	public sealed class GameServerHost : IDisposable
 	{

@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -8,14 +7,10 @@ namespace Game.Tests
 {
 	// The base of the production-loop tests (jobs 10–17): a new player far enough in the story for every island action, and a finger
 	// on the screen: taps, presses and drags queued for the frames, so that TouchEventManager raycasts them to the objects as a device would.
-	public abstract class IslandTest : IDisposable
+	public abstract class IslandTest : GameTest
 	{
-		protected readonly GameServerHost host = GameWorld.NewPlayer();
-		readonly List<string> errors = new List<string>();
-
-		protected IslandTest()
+		protected IslandTest() : base(GameWorld.NewPlayer())
 		{
-			Application.logMessageReceived += Logged;
 			PlayerDataCenter.PlayerData.MysteryProgress = 7;	// every island action is open from the story's seventh step
 			TreasureData treasure = PlayerDataCenter.TreasureData;	// today's chests lie in the ruins, out of the way of the taps here
 			treasure.ResetTodayCount();
@@ -23,23 +18,8 @@ namespace Game.Tests
 			treasure.SetFriendIslandTreasureData("AreaRemains", Vector3.zero);
 		}
 
-		public virtual void Dispose()
-		{
-			Application.logMessageReceived -= Logged;
-			Assert.Empty(Player.Exceptions);
-			Assert.Empty(errors);
-			host.Dispose();
-		}
-
-		void Logged(string condition, string stackTrace, LogType type)
-		{
-			if (type == LogType.Error || type == LogType.Exception) errors.Add(condition);
-		}
-
-		protected static PlayerData Data => PlayerDataCenter.PlayerData;
 		protected static PlayerItemData Items => PlayerDataCenter.PlayerItemData;
 		protected static GameObject Find(string path) => CommonFunc.GetSceneRootTran().Find(path)?.gameObject;
-		protected static GameObject UI(string path) => CommonFunc.GetUIRoot().transform.Find(path)?.gameObject;
 
 		// Where the object shows on the screen: the middle of its collider, through the UI camera for the UI and the main camera for the island.
 		protected static Vector3 OnScreen(GameObject obj)

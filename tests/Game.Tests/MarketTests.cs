@@ -11,11 +11,10 @@ namespace Game.Tests
 	// Job 22: the street market: an item put on a rack (MarketStreetSelectCountWindow) is bought by a neighbour after a while (gold, the
 	// favourite's letter with a wish piece: MarketNpcLetterWindow) or taken back for an orb (MarketStreetCancelWindow); then the refusals.
 	[Collection("Player")]
-	public class MarketTests : IDisposable
+	public class MarketTests : GameTest
 	{
-		readonly GameServerHost host = GameWorld.NewPlayer();
 
-		public MarketTests()
+		public MarketTests() : base(GameWorld.NewPlayer())
 		{
 			PlayerData player = PlayerDataCenter.PlayerData;
 			player.MysteryProgress = 7;
@@ -27,12 +26,6 @@ namespace Game.Tests
 			town.GetAreaData("R04").SetBuilding("2000000402", true);
 			town.GetAreaData("R05").SetBuilding("2000000402", false);
 			GameWorld.OpenArea("AreaTown");
-		}
-
-		public void Dispose()
-		{
-			Assert.Empty(Player.Exceptions);
-			host.Dispose();
 		}
 
 		static Transform Window(string name) => CommonFunc.GetUIRoot().transform.Find(name);

@@ -1,5 +1,3 @@
-using System;
-using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -9,28 +7,11 @@ namespace Game.Tests
 	// Jobs 8 and 9: moving between the areas (signpost window, area gate, the UI's back and map buttons, HomeController.GoForest) and the
 	// camera and touch navigation of an area (TouchEventManager and MainCameraManager with EasyTouch gestures and taps), then their refusals.
 	[Collection("Player")]
-	public class MoveAroundTests : IDisposable
+	public class MoveAroundTests : GameTest
 	{
-		readonly GameServerHost host = GameWorld.NewPlayer();
-		readonly List<string> errors = new List<string>();
-
-		public MoveAroundTests()
+		public MoveAroundTests() : base(GameWorld.NewPlayer())
 		{
-			Application.logMessageReceived += Logged;
 			PlayerDataCenter.PlayerData.MysteryProgress = 2;	// far enough in the story for the signpost and the forest
-		}
-
-		public void Dispose()
-		{
-			Application.logMessageReceived -= Logged;
-			Assert.Empty(Player.Exceptions);
-			Assert.Empty(errors);
-			host.Dispose();
-		}
-
-		void Logged(string condition, string stackTrace, LogType type)
-		{
-			if (type == LogType.Error || type == LogType.Exception) errors.Add(condition);
 		}
 
 		// A finger down and up on the object's place on the screen.

@@ -1,4 +1,3 @@
-using System;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -9,21 +8,15 @@ namespace Game.Tests
 	// failure and its skip with orbs) and the mystery map (the story's episodes, the friends' progress, a friend's island, the clear
 	// after a key quest); then their refusals.
 	[Collection("Player")]
-	public class MysteryTests : IDisposable
+	public class MysteryTests : GameTest
 	{
-		readonly GameServerHost host = GameWorld.NewPlayer();
-		readonly PlayerData player = PlayerDataCenter.PlayerData;
+		readonly PlayerData player;
 
-		public MysteryTests()
+		public MysteryTests() : base(GameWorld.NewPlayer())
 		{
+			player = PlayerDataCenter.PlayerData;
 			player.Lv = player.ShowLv = 20;
 			player.NowExp = int.Parse(MasterDataCenter.getMasterLevelUp["20"].ExpLine);
-		}
-
-		public void Dispose()
-		{
-			Assert.Empty(Player.Exceptions);
-			host.Dispose();
 		}
 
 		static Transform Map => GameObject.Find("MysteryMap").transform;
@@ -40,8 +33,6 @@ namespace Game.Tests
 		}
 
 		static GameObject Board(string part) => GameObject.Find("Building/QuestBoard").transform.Find(part).gameObject;
-
-		static PlayerData Saved() => GameServerHost.Wait<PlayerDataCore>(cb => NetworkManager.RequestUserLoad((ok, core) => cb(core))).playerData;
 
 		// A tap on the board's key quest: the riddle's talk, then the MysteryQuest scene once its opening is over.
 		static Transform StartRiddle()

@@ -7,15 +7,9 @@ namespace Game.Tests
 {
 	// The client's own NetworkManager against the stand-in server: one test per job, then the rules behind them.
 	[Collection("Player")]
-	public class NetworkTests : IDisposable
+	public class NetworkTests : GameTest
 	{
-		readonly GameServerHost host = new GameServerHost();
-
-		public void Dispose()
-		{
-			Assert.Empty(Player.Exceptions);
-			host.Dispose();
-		}
+		public NetworkTests() : base(new GameServerHost()) { }
 
 		[Fact]
 		public void NewUserLogsInSavesAndLoadsItsDataUnchanged()

@@ -11,29 +11,13 @@ namespace Game.Tests
 	// (KiyakuWindow), the four poems (PoemObject), the prologue event 3070100003 (EventManager, TalkManager, CommandPrologue) with its name
 	// window (CreateUserWindow, RequestUserAdd), then GameMain's FirstPlayScenEnd. Then its refusals: terms declined, an empty name, an NG word.
 	[Collection("Player")]
-	public class OnboardingTests : IDisposable
+	public class OnboardingTests : GameTest
 	{
-		readonly GameServerHost host = new GameServerHost();
-		readonly List<string> errors = new List<string>();
 		readonly GameMain main;
 
-		public OnboardingTests()
+		public OnboardingTests() : base(new GameServerHost())
 		{
-			Application.logMessageReceived += Logged;
 			main = GameWorld.StartApp();
-		}
-
-		public void Dispose()
-		{
-			Application.logMessageReceived -= Logged;
-			Assert.Empty(Player.Exceptions);
-			Assert.Empty(errors);
-			host.Dispose();
-		}
-
-		void Logged(string condition, string stackTrace, LogType type)
-		{
-			if (type == LogType.Error || type == LogType.Exception) errors.Add(condition);
 		}
 
 		// The boot of a new install ends in the FirstPlay scene, where the terms window opens.

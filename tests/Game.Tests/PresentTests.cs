@@ -9,22 +9,13 @@ namespace Game.Tests
 	// Jobs 36 and 37: the post's presents and the news, the shrine's lottery (its prize comes as a present); each from the object on the
 	// island or the menu that starts it, then the refusals their code checks.
 	[Collection("Player")]
-	public class PresentTests : IDisposable
+	public class PresentTests : GameTest
 	{
-		readonly GameServerHost host = GameWorld.NewPlayer("Aki");
 
-		public PresentTests()
+		public PresentTests() : base(GameWorld.NewPlayer("Aki"))
 		{
 			PlayerDataCenter.PlayerData.MysteryProgress = 7;
 		}
-
-		public void Dispose()
-		{
-			Assert.Empty(Player.Exceptions);
-			host.Dispose();
-		}
-
-		static Transform UI => CommonFunc.GetUIRoot().transform;
 
 		static List<PresentData> UpdatePresents() => GameServerHost.Wait<List<PresentData>>(cb => NetworkManager.UpdatePresentList((ok, list) => cb(list)));
 
@@ -38,8 +29,8 @@ namespace Game.Tests
 
 		static void Close(string window)
 		{
-			Assert.True(NGUIHost.Click(UI.Find(window).GetComponentsInChildren<UIButton>().Last().gameObject));
-			Assert.True(Player.RunUntil(() => UI.Find(window) == null, 2f));
+			Assert.True(NGUIHost.Click(UI(window).GetComponentsInChildren<UIButton>().Last().gameObject));
+			Assert.True(Player.RunUntil(() => UI(window) == null, 2f));
 		}
 
 		static int Rows(Transform grid) => grid.Cast<Transform>().Count(t => t.gameObject.activeSelf);
@@ -64,15 +55,15 @@ namespace Game.Tests
 			Assert.True(Player.RunUntil(() => post.transform.Find("Present").gameObject.activeSelf, 1f));
 			post.SendMessage("OnClickEvent");
 			Player.Step();
-			Transform grid = UI.Find("PresentWindow/Window/Grid");
+			Transform grid = UI("PresentWindow/Window/Grid").transform;
 			Assert.Equal(new[] { "チュートリアル報酬 × 10", "お礼の手紙 × 100", "クエスト報酬 × 3" }, grid.Cast<Transform>().Select(t => t.Find("Title").GetComponent<UILabel>().text));
 			Assert.StartsWith("29日23時間", grid.GetChild(0).Find("Day").GetComponent<UILabel>().text);
 
 			foreach (string taken in new[] { "オーブ ×10", "ゴールド ×100", MasterDataCenter.getMasterItemText["2010011002"].Name + " ×3" })
 			{
 				Assert.True(NGUIHost.Click(grid.GetChild(0).Find("Btn").gameObject));
-				Assert.True(Player.RunUntil(() => UI.Find("PostConfirmWindow") != null, 3f));
-				Assert.Equal(taken, UI.Find("PostConfirmWindow/Window/Win1/Title").GetComponent<UILabel>().text);
+				Assert.True(Player.RunUntil(() => UI("PostConfirmWindow") != null, 3f));
+				Assert.Equal(taken, UI("PostConfirmWindow/Window/Win1/Title").GetComponent<UILabel>().text);
 				int left = Rows(grid) - 1;
 				Close("PostConfirmWindow");
 				Assert.Equal(left, Rows(grid));
@@ -96,10 +87,10 @@ namespace Game.Tests
 
 			GameObject.Find("Building/Post/Post").SendMessage("OnClickEvent");
 			Player.Step();
-			Transform row = Assert.Single(UI.Find("PresentWindow/Window/Grid").Cast<Transform>());
+			Transform row = Assert.Single(UI("PresentWindow/Window/Grid").transform.Cast<Transform>());
 			Assert.True(NGUIHost.Click(row.Find("Btn").gameObject));
-			Assert.True(Player.RunUntil(() => UI.Find("PostConfirmWindow") != null, 3f));
-			Assert.Equal(LocalizeManager.LoadText("PRESENTTEXT_12_PresentPopupText"), UI.Find("PostConfirmWindow/Window/Win2/Detail").GetComponent<UILabel>().text);
+			Assert.True(Player.RunUntil(() => UI("PostConfirmWindow") != null, 3f));
+			Assert.Equal(LocalizeManager.LoadText("PRESENTTEXT_12_PresentPopupText"), UI("PostConfirmWindow/Window/Win2/Detail").GetComponent<UILabel>().text);
 			Assert.Equal(0, PlayerDataCenter.PlayerItemData.GetItemCount("2010011002"));
 			Assert.True(row.Find("Btn").GetComponent<BoxCollider>().enabled);
 			Assert.Equal(crops.id, Assert.Single(UpdatePresents()).id);
@@ -108,9 +99,9 @@ namespace Game.Tests
 		[Fact]
 		public void TheMenusNewsButtonShowsTheInformationPageInTheWebView()
 		{
-			Assert.True(NGUIHost.Click(UI.Find("Anchor_BottomRight/Menu/Grid/BtnPost").gameObject));
+			Assert.True(NGUIHost.Click(UI("Anchor_BottomRight/Menu/Grid/BtnPost")));
 			Player.Step();
-			WebViewObject web = UI.Find("NewsWindow/Window/WebViewObject").GetComponent<WebViewObject>();
+			WebViewObject web = UI("NewsWindow/Window/WebViewObject").GetComponent<WebViewObject>();
 			Assert.True(web.Visible);
 			Assert.Equal(NetworkManager.URLInformation + "?cid=" + NetworkManager.ClientId + "&sid=" + NetworkManager.GetServerId() + "&epoch="
 				+ NetworkManager.GetNetworkTimeSpecfiedSecond() + "&friend_code=" + NetworkManager.GetFriendCode(), web.Url);
@@ -120,13 +111,13 @@ namespace Game.Tests
 		static Transform TalkUntil(string window)
 		{
 			Assert.True(Player.RunUntil(() => {
-				Transform talk = UI.Find("TalkWindow");
+				Transform talk = UI("TalkWindow")?.transform;
 				if (talk != null)
 					foreach (string button in new[] { "Left/AnchorBottom/Balloon/Close", "Right/AnchorBottom/Balloon/Close", "Left/AnchorBottom/Chara/ArrowCollider", "Right/AnchorBottom/Chara/ArrowCollider" })
 						NGUIHost.Click(talk.Find(button)?.gameObject);
-				return UI.Find(window) != null;
+				return UI(window) != null;
 			}, 30f), "no " + window);
-			return UI.Find(window);
+			return UI(window).transform;
 		}
 
 		[Fact]
@@ -146,15 +137,15 @@ namespace Game.Tests
 			Assert.Equal("ほこらの授かりもの", prize.Title);
 			Player.Run(4f);
 			Input.QueueMouseClick(Vector3.zero);
-			Assert.True(Player.RunUntil(() => GameObject.Find("EffectHokora") == null && UI.Find("HokoraWindow") != null, 5f));
+			Assert.True(Player.RunUntil(() => GameObject.Find("EffectHokora") == null && UI("HokoraWindow") != null, 5f));
 
 			// 10 pieces left: 30 opens the offer to make up the rest with orbs, 50 is refused outright; no wish reaches the shrine
-			window = UI.Find("HokoraWindow");
+			window = UI("HokoraWindow").transform;
 			Assert.True(Player.RunUntil(() => window.Find("Window/Grid").gameObject.activeSelf, 2f));
 			Assert.True(NGUIHost.Click(window.Find("Window/Grid/Negai2").gameObject));
-			Assert.Null(UI.Find("MarketGoldNotifyWindow"));
+			Assert.Null(UI("MarketGoldNotifyWindow"));
 			Assert.True(NGUIHost.Click(window.Find("Window/Grid/Negai1").gameObject));
-			Transform offer = UI.Find("MarketGoldNotifyWindow");
+			Transform offer = UI("MarketGoldNotifyWindow").transform;
 			Assert.Equal("[FF4600]10[4C2408]/30", offer.Find("Window/Count").GetComponent<UILabel>().text);
 			Player.Run(1f);
 			Assert.Equal(10, PlayerDataCenter.PlayerItemData.GetItemCount(CommonConst.ITEM_PIECE));

@@ -9,28 +9,21 @@ namespace Game.Tests
 	// Jobs 25–28 and 31: key quests, resident quests, random quests, the server's event quests and the team quest and airship, from the
 	// quest board, the residents' balloons and the menu, through their windows, events and rewards; then their refusals.
 	[Collection("Player")]
-	public class QuestTests : IDisposable
+	public class QuestTests : GameTest
 	{
-		readonly GameServerHost host = GameWorld.NewPlayer();
-		readonly PlayerData player = PlayerDataCenter.PlayerData;
-		readonly PlayerItemData items = PlayerDataCenter.PlayerItemData;
+		readonly PlayerData player;
+		readonly PlayerItemData items;
 
-		public QuestTests()
+		public QuestTests() : base(GameWorld.NewPlayer())
 		{
+			player = PlayerDataCenter.PlayerData;
+			items = PlayerDataCenter.PlayerItemData;
 			player.MysteryProgress = 9;	// the resident balloons, resident and random quests are open from episode 7
 			player.Lv = player.ShowLv = 20;	// far from the next level: the rewards raise no level-up window
 			player.NowExp = int.Parse(MasterDataCenter.getMasterLevelUp["20"].ExpLine);
 		}
 
-		public void Dispose()
-		{
-			Assert.Empty(Player.Exceptions);
-			host.Dispose();
-		}
-
 		static GameObject Board(string part) => GameObject.Find("Building/QuestBoard").transform.Find(part).gameObject;
-
-		static Transform UI(string path) => CommonFunc.GetUIRoot().transform.Find(path);
 
 		static Transform QuestPage<T>() where T : Component
 		{
@@ -66,17 +59,6 @@ namespace Game.Tests
 			Input.QueueMouseClick(new Vector3(568f, 600f));
 			Player.Run(0.5f);
 		}
-
-		// Time goes on (the server's clock) while the game is away; back, it takes the server's time again.
-		void Later(TimeSpan time)
-		{
-			host.Server.Shift += time;
-			Player.Pause(true);
-			Player.Pause(false);
-			Player.Run(0.5f);
-		}
-
-		static PlayerData Saved() => GameServerHost.Wait<PlayerDataCore>(cb => NetworkManager.RequestUserLoad((ok, core) => cb(core))).playerData;
 
 		void Give(params (string id, int count)[] list)
 		{
@@ -132,7 +114,7 @@ namespace Game.Tests
 			Assert.True(Board("PeopleQuest/Grid/Char01/Exclamation").activeSelf);
 
 			Tap(Board("PeopleQuest"));
-			Assert.True(NGUIHost.Click(UI("CommonScrollWindow/Scroll View/PeopleQuestWindow/Window/Board/Grid/Char01").gameObject));	// its Start moved the board onto the page
+			Assert.True(NGUIHost.Click(UI("CommonScrollWindow/Scroll View/PeopleQuestWindow/Window/Board/Grid/Char01")));	// its Start moved the board onto the page
 			Assert.Equal(NpcData.QuestStatus.WAIT_ORDER, npc.PeopleQuestState);
 			RunEvent();
 
@@ -171,7 +153,7 @@ namespace Game.Tests
 			Assert.True(Board("RandomQuest/Quest8").activeSelf);
 
 			// the menu's quest button shows them, only to look at
-			Assert.True(NGUIHost.Click(UI("Anchor_BottomRight/Menu/Grid/BtnQuest").gameObject));
+			Assert.True(NGUIHost.Click(UI("Anchor_BottomRight/Menu/Grid/BtnQuest")));
 			Transform page = QuestPage<RandomQuestWindowManager>();
 			Assert.True(NGUIHost.Click(page.Find("Grid/Quest0").gameObject));
 			Assert.False(page.Find("BtnDelivery").GetComponent<BoxCollider>().enabled);
@@ -198,7 +180,7 @@ namespace Game.Tests
 
 			// after the cool time (ten minutes on the server's clock) the empty slot takes one of the quests left
 			string[] shown = released.Select(q => q.QuestId).Where(id => PlayerDataCenter.RandomQuestData[id] || slots.Any(q => q.QuestId == id)).ToArray();
-			Later(TimeSpan.FromMinutes(11));
+			host.Later(TimeSpan.FromMinutes(11));
 			CommonFunc.UpdateQuest();
 			Assert.Equal(CommonConst.QuestStatus.NORMAL, slots[0].QuestStatus);
 			Assert.DoesNotContain(slots[0].QuestId, shown);
@@ -215,7 +197,7 @@ namespace Game.Tests
 			player.FreeOrb = player.PayOrb = 0;
 			CommonFunc.CreateKeyQuestWindow();
 			Assert.True(NGUIHost.Click(QuestPage<KeyQuestWindowManager>().Find("BtnDelivery").gameObject));
-			Transform offer = UI("CommonNotifyWindow");
+			Transform offer = UI("CommonNotifyWindow").transform;
 			Assert.Equal(1, offer.Find("Window/Grid").childCount);
 			Assert.Equal(CommonFunc.CalcOrbToBuyItem("2010011002", CommonConst.NotifyKind.QUEST).ToString(), offer.Find("Window/BtnOrb/OrbCount").GetComponent<UILabel>().text);
 			Assert.True(NGUIHost.Click(offer.Find("Window/BtnOrb").gameObject));
@@ -250,7 +232,7 @@ namespace Game.Tests
 		{
 			host.Server.Events.Add(new GameServer.Server.Event { Type = 4, EventId = "7000000001", Comment = "旅人のお願い", PrizeItemId = "2000000001", PrizeNum = 5,
 				Start = host.Server.Now.AddHours(-1), End = host.Server.Now.AddDays(3) });
-			Later(TimeSpan.FromMinutes(11));	// the game's next look at the server's events
+			host.Later(TimeSpan.FromMinutes(11));	// the game's next look at the server's events
 			GameObject traveller = null;
 			Assert.True(Player.RunUntil(() => (traveller = GameObject.Find("Charactor/Event_7000000001")) != null, 3f));
 			Assert.Equal(new Vector3(-600f, -300f, -100f), traveller.transform.localPosition);	// MasterOperationEvent's place
@@ -262,7 +244,7 @@ namespace Game.Tests
 			Give(("2010011002", 3), ("2024030001", 1));
 			Player.Step();
 			Tap(traveller.transform.Find("charaBallon").gameObject);	// a check: the order is met
-			Transform window = UI("EventQuestWindow/Window");
+			Transform window = UI("EventQuestWindow/Window").transform;
 			Assert.Equal(("旅人のお願い", "1/3"), (window.Find("Title").GetComponent<UILabel>().text, window.Find("Page").GetComponent<UILabel>().text));
 			int gold = player.Gold;
 			Assert.True(NGUIHost.Click(window.Find("EventQuestInfo/BtnDelivery").gameObject));
@@ -276,11 +258,11 @@ namespace Game.Tests
 			Tap(traveller);
 			RunEvent();
 			Tap(traveller);
-			window = UI("EventQuestWindow/Window");
+			window = UI("EventQuestWindow/Window").transform;
 			Assert.Equal("2/3", window.Find("Page").GetComponent<UILabel>().text);
 			player.AddFreeOrb(100);
 			Assert.True(NGUIHost.Click(window.Find("EventQuestInfo/BtnDelivery").gameObject));
-			Assert.True(NGUIHost.Click(UI("CommonNotifyWindow/Window/BtnOrb").gameObject));
+			Assert.True(NGUIHost.Click(UI("CommonNotifyWindow/Window/BtnOrb")));
 			Player.Run(1f);
 			Assert.Equal(gold + 600, player.Gold);
 			TapAwayQuestClear();
@@ -293,22 +275,22 @@ namespace Game.Tests
 		{
 			var e = new GameServer.Server.Event { Type = 4, EventId = "7000000001", Comment = "旅人のお願い", Start = host.Server.Now.AddDays(1), End = host.Server.Now.AddDays(3) };
 			host.Server.Events.Add(e);
-			Later(TimeSpan.FromMinutes(11));
+			host.Later(TimeSpan.FromMinutes(11));
 			Player.Run(2f);
 			Assert.True(NetworkEventManager.Instance.NetworkQuestOpening.ContainsKey("7000000001"));	// known, not begun
 			Assert.Null(GameObject.Find("Charactor/Event_7000000001"));
 
 			// begun an hour ago, it ends while its window is open
 			(e.Start, e.End) = (host.Server.Now.AddHours(-1), host.Server.Now.AddMinutes(30));
-			Later(TimeSpan.FromMinutes(11));
+			host.Later(TimeSpan.FromMinutes(11));
 			GameObject traveller = null;
 			Assert.True(Player.RunUntil(() => (traveller = GameObject.Find("Charactor/Event_7000000001")) != null, 3f));
 			Tap(traveller);
 			RunEvent();
 			Give(("2010011002", 3), ("2024030001", 1));
 			Tap(traveller);
-			Transform button = UI("EventQuestWindow/Window/EventQuestInfo/BtnDelivery");
-			Later(TimeSpan.FromMinutes(30));
+			Transform button = UI("EventQuestWindow/Window/EventQuestInfo/BtnDelivery").transform;
+			host.Later(TimeSpan.FromMinutes(30));
 			Player.Run(1f);
 			Assert.True(traveller == null);
 			Assert.Equal("btt_nohin_bk", button.GetComponent<UISprite>().spriteName);
@@ -329,7 +311,7 @@ namespace Game.Tests
 			Assert.Equal((new Vector3(490f, 1045f, 0f), 1), (airship.transform.localPosition, player.AirShip));
 
 			Tap(airship.door);	// the team quest: for now the friend list
-			Assert.True(NGUIHost.Click(UI("FriendListWindow/Window/BtnClose")?.gameObject));
+			Assert.True(NGUIHost.Click(UI("FriendListWindow/Window/BtnClose")));
 			Assert.True(Player.RunUntil(() => UI("FriendListWindow") == null, 2f));
 
 			Transform window = CommonFunc.CreateWindow(CommonConst.PREFAB_TEAM_QUEST_WINDOW, "TeamQuestWindow").transform;

@@ -9,30 +9,12 @@ namespace Game.Tests
 	// Jobs 38 to 42: treasure chests, the wish bottle, the picture book and its achievement rewards, the level up, the boost events;
 	// each from the object on the island or the UI that starts it, then the refusals their code checks.
 	[Collection("Player")]
-	public class RewardTests : IDisposable
+	public class RewardTests : GameTest
 	{
-		readonly GameServerHost host = GameWorld.NewPlayer();
 
-		public RewardTests()
+		public RewardTests() : base(GameWorld.NewPlayer())
 		{
 			PlayerDataCenter.PlayerData.MysteryProgress = 7;
-		}
-
-		public void Dispose()
-		{
-			Assert.Empty(Player.Exceptions);
-			host.Dispose();
-		}
-
-		static Transform UI => CommonFunc.GetUIRoot().transform;
-
-		// Time passes with the app in the background; back in it, the game asks the server the time again.
-		void Later(TimeSpan time)
-		{
-			host.Server.Shift += time;
-			Player.Pause(true);
-			Player.Pause(false);
-			Player.Run(0.5f);
 		}
 
 		// What the player holds of each kind of treasure prize.
@@ -45,8 +27,8 @@ namespace Game.Tests
 
 		static void Close(string window)
 		{
-			Assert.True(NGUIHost.Click(UI.Find(window + "/Window/BtnClose").gameObject));
-			Assert.True(Player.RunUntil(() => UI.Find(window) == null, 2f));
+			Assert.True(NGUIHost.Click(UI(window + "/Window/BtnClose")));
+			Assert.True(Player.RunUntil(() => UI(window) == null, 2f));
 		}
 
 		// The chest's prize is drawn from MasterTreasure: exactly one of its rows has been added.
@@ -57,7 +39,7 @@ namespace Game.Tests
 			int[] gained = Holdings().Zip(before, (a, b) => a - b).ToArray();
 			Assert.Contains(MasterDataCenter.getMasterTreasure["1"], t => gained.SequenceEqual(new[] { "2000000002", "2000000001", "2010011002", "2021020004", CommonConst.ITEM_PIECE }
 				.Select(id => id == t.ItemId ? int.Parse(t.Count) : 0)));
-			Transform effect = UI.Find("TreasureOpen");
+			Transform effect = UI("TreasureOpen")?.transform;
 			Player.Run(2f);
 			Input.QueueMouseClick(Vector3.zero);
 			Assert.True(Player.RunUntil(() => effect == null && CommonFunc.gameState == CommonFunc.GameState.NORMAL, 3f));
@@ -75,10 +57,10 @@ namespace Game.Tests
 			// the next falls half an hour later; after the server's reset time (04:00) the day's count starts again
 			GameWorld.OpenArea("AreaHome");
 			Assert.Null(Chest);
-			Later(TimeSpan.FromMinutes(31));
+			host.Later(TimeSpan.FromMinutes(31));
 			GameWorld.OpenArea("AreaHome");
 			Assert.NotNull(Chest);
-			Later(TimeSpan.FromDays(1));
+			host.Later(TimeSpan.FromDays(1));
 			GameWorld.OpenArea("AreaHome");
 			Assert.Equal(0, PlayerDataCenter.TreasureData.TodayMyIslandGetTreasureCount);
 			before = Holdings();
@@ -93,18 +75,18 @@ namespace Game.Tests
 			int[] before = Holdings();
 			Chest.SendMessage("OnClickEvent");
 			AssertOpened(before);
-			Later(TimeSpan.FromMinutes(31));
+			host.Later(TimeSpan.FromMinutes(31));
 			GameWorld.OpenArea("AreaHome");
 
 			// no orbs: the offer leads to the orb shop and the chest stays
 			PlayerData player = PlayerDataCenter.PlayerData;
 			player.UseOrb(player.Orb);
 			Chest.SendMessage("OnClickEvent");
-			Transform offer = UI.Find("TreasureNotifiWindow");
+			Transform offer = UI("TreasureNotifiWindow").transform;
 			Assert.Equal("2", offer.Find("Window/BtnOrb/OrbCount").GetComponent<UILabel>().text);
 			Assert.True(NGUIHost.Click(offer.Find("Window/BtnOrb").gameObject));
 			Player.Step();
-			Assert.NotNull(UI.Find("BuyWindow"));
+			Assert.NotNull(UI("BuyWindow"));
 			Assert.NotNull(Chest);
 			Close("BuyWindow");
 
@@ -113,16 +95,16 @@ namespace Game.Tests
 			before = Holdings();
 			before[1] -= 2;
 			Chest.SendMessage("OnClickEvent");
-			Assert.True(NGUIHost.Click(UI.Find("TreasureNotifiWindow/Window/BtnOrb").gameObject));
+			Assert.True(NGUIHost.Click(UI("TreasureNotifiWindow/Window/BtnOrb")));
 			Player.Step();
 			AssertOpened(before);
 			Assert.Equal(2, PlayerDataCenter.TreasureData.TodayMyIslandGetTreasureCount);
 
 			// declined: the chest goes and the next one falls half an hour later
-			Later(TimeSpan.FromMinutes(31));
+			host.Later(TimeSpan.FromMinutes(31));
 			GameWorld.OpenArea("AreaHome");
 			Chest.SendMessage("OnClickEvent");
-			Assert.True(NGUIHost.Click(UI.Find("TreasureNotifiWindow/Window/BtnClose").gameObject));
+			Assert.True(NGUIHost.Click(UI("TreasureNotifiWindow/Window/BtnClose")));
 			Assert.True(Player.RunUntil(() => Chest == null, 5f));
 			Assert.Equal(2, PlayerDataCenter.TreasureData.TodayMyIslandGetTreasureCount);
 			GameWorld.OpenArea("AreaHome");
@@ -136,7 +118,7 @@ namespace Game.Tests
 			var e = new GameServer.Server.Event { Type = type, EventId = eventId, Comment = "島のお祭り", Start = host.Server.Now.AddHours(-1), End = host.Server.Now.AddDays(3) };
 			foreach (var (key, value) in parameters) e.Params[key] = value;
 			host.Server.Events.Add(e);
-			Later(TimeSpan.FromMinutes(11));
+			host.Later(TimeSpan.FromMinutes(11));
 			Assert.True(Player.RunUntil(() => NetworkEventManager.Instance.GetNetworkQuestComment(eventId) == e.Comment, 3f));
 		}
 
@@ -155,7 +137,7 @@ namespace Game.Tests
 			Player.Run(0.1f);
 			Assert.Same(CommonFunc.GetUIRoot().transform, bottle.transform.parent);
 			bottle.GetComponentInChildren<WishBottleAnimeNotification>().OpenLetter();
-			return UI.Find("WishWindow");
+			return UI("WishWindow").transform;
 		}
 
 		[Fact]
@@ -172,13 +154,13 @@ namespace Game.Tests
 				.Select(id => id == r.ItemID ? r.Num : 0)));
 			Assert.Equal("02", PlayerPrefs.GetString(EventQuestManager.SAVE_BOOKMARK));
 			Assert.True(NGUIHost.Click(letter.Find("Window/BtnClose").gameObject));
-			Assert.True(Player.RunUntil(() => UI.Find("WishWindow") == null, 2f));
+			Assert.True(Player.RunUntil(() => UI("WishWindow") == null, 2f));
 
 			// one bottle a day: the next floats after 15:00 of a later day, with the next letter of the story
 			GameWorld.OpenArea("AreaBeach");
 			Player.Run(1.5f);
 			Assert.Null(Bottle());
-			Later(host.Server.Now.Date.AddDays(1).AddHours(16) - host.Server.Now);
+			host.Later(host.Server.Now.Date.AddDays(1).AddHours(16) - host.Server.Now);
 			GameWorld.OpenArea("AreaBeach");
 			Assert.Equal("続きの手紙", OpenBottle().Find("Window/Title").GetComponent<UILabel>().text);
 		}
@@ -190,7 +172,7 @@ namespace Game.Tests
 			GameObject icon = CommonFunc.GetSceneRootTran().Find("GroundObject/BoostEvent").gameObject;
 			Assert.True(Player.RunUntil(() => icon.activeSelf, 3f));
 			icon.SendMessage("OnClickEvent");
-			Transform window = UI.Find("BoostEventWindow/Window");
+			Transform window = UI("BoostEventWindow/Window").transform;
 			Assert.Equal("ブーストキャンペーン", window.Find("Title").GetComponent<UILabel>().text);
 			Assert.Equal("依頼のゴールドが増えます\n依頼の経験値が増えます\n", window.Find("Detail").GetComponent<UILabel>().text);
 
@@ -198,10 +180,10 @@ namespace Game.Tests
 			int exp = player.NowExp;
 			CommonFunc.CreateExpStar(icon, 10, true);
 			Assert.Equal(exp + 15, player.NowExp);
-			Assert.Equal(CommonConst.COLOR_BOOST + "+15", UI.Find("ExpStar/Value").GetComponent<UILabel>().text);
+			Assert.Equal(CommonConst.COLOR_BOOST + "+15", UI("ExpStar/Value").GetComponent<UILabel>().text);
 
 			// over: the icon goes and experience is given as it is
-			Later(TimeSpan.FromDays(4));
+			host.Later(TimeSpan.FromDays(4));
 			Assert.True(Player.RunUntil(() => !icon.activeSelf, 2f));
 			exp = player.NowExp;
 			CommonFunc.CreateExpStar(GameObject.Find("Building/Signpost"), 10, true);
@@ -217,11 +199,11 @@ namespace Game.Tests
 			char01.IsHouse = true;
 			char01.PeopleQuestProgress = 2;
 			CommonFunc.AddAchieve(CommonConst.AchieveAction.PLANT, 5);
-			Assert.True(UI.Find("Anchor_TopCenter/Achieve").gameObject.activeSelf);
-			Assert.Equal(MasterDataCenter.getMasterAchievementText["ach00_1"].Title, Label(UI, "Anchor_TopCenter/Achieve/Title"));
+			Assert.True(UI("Anchor_TopCenter/Achieve").activeSelf);
+			Assert.Equal(MasterDataCenter.getMasterAchievementText["ach00_1"].Title, UI("Anchor_TopCenter/Achieve/Title").GetComponent<UILabel>().text);
 
 			GameObject.Find("Building/home_01_01").SendMessage("OnClickEvent");
-			Transform window = UI.Find("CollectingWindow/Window");
+			Transform window = UI("CollectingWindow/Window").transform;
 			Transform people = window.Find("CollectingPage/PeoplePage");
 			Assert.True(Player.RunUntil(() => people.childCount == MasterDataCenter.getMasterChara.Values.Count(c => c.IsPictureBookDisp == "1"), 2f));
 			Assert.Equal(MasterDataCenter.getMasterCharaNameText["Char01"].Name, Label(people.GetChild(0), "Name"));
@@ -235,7 +217,7 @@ namespace Game.Tests
 			// the album: the picture of the quest done is open (and new), the next is not
 			Assert.True(people.GetChild(0).Find("BtnAlbum/New").gameObject.activeSelf);
 			Assert.True(NGUIHost.Click(people.GetChild(0).Find("BtnAlbum").gameObject));
-			Transform album = UI.Find("CollectingSpecialWndow/Window/Grid");
+			Transform album = UI("CollectingSpecialWndow/Window/Grid").transform;
 			Assert.Equal(MasterDataCenter.getMasterPictureBookSpecial["Char01"].Count, album.childCount);
 			Assert.True(album.GetChild(0).Find("New").gameObject.activeSelf);
 			Assert.Equal(1, char01.LookSpecialCount);
@@ -260,7 +242,7 @@ namespace Game.Tests
 			int orb = player.FreeOrb;
 			Assert.True(NGUIHost.Click(plant.Find("BtnGet").gameObject));
 			Assert.Equal(orb + 1, player.FreeOrb);
-			Assert.NotNull(UI.Find("AchieveNpcLetterWindow"));
+			Assert.NotNull(UI("AchieveNpcLetterWindow"));
 			Assert.True(Player.RunUntil(() => plant.Find("BtnGet").GetComponent<UISprite>().spriteName == "btt_getitem_bk" && plant.Find("BtnGet").GetComponent<BoxCollider>().enabled, 3f));
 			Assert.True(NGUIHost.Click(plant.Find("BtnGet").gameObject));
 			Player.Run(0.5f);
@@ -277,7 +259,7 @@ namespace Game.Tests
 			int orb = player.FreeOrb, piece = PlayerDataCenter.PlayerItemData.GetItemCount(CommonConst.ITEM_PIECE);
 
 			CommonFunc.CreateExpStar(GameObject.Find("Building/Signpost"), int.Parse(MasterDataCenter.getMasterLevelUp["5"].ExpLine) - player.NowExp + 10, false);
-			Transform window = UI.Find("LvUpWindow");
+			Transform window = UI("LvUpWindow").transform;
 			Assert.Equal(5, player.Lv);
 			Assert.Equal(orb + 1, player.FreeOrb);
 			Assert.Equal(piece + 5, PlayerDataCenter.PlayerItemData.GetItemCount(CommonConst.ITEM_PIECE));
@@ -288,12 +270,12 @@ namespace Game.Tests
 			// OK counts only once the gauge has filled and the window has come out
 			NGUIHost.Click(window.Find("Window/BtnOk").gameObject);
 			Player.Run(0.5f);
-			Assert.NotNull(UI.Find("LvUpWindow"));
+			Assert.NotNull(UI("LvUpWindow"));
 			Assert.True(Player.RunUntil(() => window.Find("LvUpAnim").gameObject.activeSelf, 10f));
 			Assert.Equal(5, player.ShowLv);
-			Assert.Equal("5", UI.Find("Anchor_TopCenter/ExpGauge/Lv").GetComponent<UILabel>().text);
+			Assert.Equal("5", UI("Anchor_TopCenter/ExpGauge/Lv").GetComponent<UILabel>().text);
 			Assert.True(NGUIHost.Click(window.Find("Window/BtnOk").gameObject));
-			Assert.True(Player.RunUntil(() => UI.Find("LvUpWindow") == null, 3f));
+			Assert.True(Player.RunUntil(() => UI("LvUpWindow") == null, 3f));
 			Assert.False(player.LvUpFlg);
 		}
 	}

@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text.RegularExpressions;
@@ -11,23 +10,21 @@ namespace Game.Tests
 	// the opening movie, the friend code), its push window and the local notifications scheduled on pause, the island name change
 	// and the serial code; then their refusals.
 	[Collection("Player")]
-	public class SettingsTests : IDisposable
+	public class SettingsTests : GameTest
 	{
-		readonly GameServerHost host = GameWorld.NewPlayer();
 		readonly List<string> log = new List<string>();
 
-		public SettingsTests()
+		public SettingsTests() : base(GameWorld.NewPlayer())
 		{
 			PlayerDataCenter.PlayerData.MysteryProgress = 7;	// the story opens the settings' functions at 7
 			Application.logMessageReceived += Logged;
 		}
 
-		public void Dispose()
+		public override void Dispose()
 		{
 			Application.logMessageReceived -= Logged;
 			PlayerDataCenter.CropGrowEndPush = 1;	// a static the next install would read as it is
-			Assert.Empty(Player.Exceptions);
-			host.Dispose();
+			base.Dispose();
 		}
 
 		void Logged(string condition, string stackTrace, LogType type) => log.Add(condition);

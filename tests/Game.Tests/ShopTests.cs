@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
@@ -9,12 +8,11 @@ namespace Game.Tests
 	// Job 18: the shop (UIController.GoShop → ShopWindowManager, its tabs and ShopItems): buy a field, a tree, a building and a decoration,
 	// place them with MoveObject/MoveObjectUI into StageData; move a placed object or put it in stock and place it again; then the refusals.
 	[Collection("Player")]
-	public class ShopTests : IDisposable
+	public class ShopTests : GameTest
 	{
-		readonly GameServerHost host = GameWorld.NewPlayer();
 		static Transform shop => CommonFunc.GetUIRoot().transform.Find("Anchor_BottomLeft/ShopWindow");
 
-		public ShopTests()
+		public ShopTests() : base(GameWorld.NewPlayer())
 		{
 			PlayerData player = PlayerDataCenter.PlayerData;
 			player.MysteryProgress = 7;
@@ -23,12 +21,6 @@ namespace Game.Tests
 			player.FreeOrb = 600;
 			PlayerDataCenter.StageData("AreaHome").RightOpenArea = "R09";	// the ground extended twice: room for two-wide objects
 			GameWorld.OpenArea("AreaHome");
-		}
-
-		public void Dispose()
-		{
-			Assert.Empty(Player.Exceptions);
-			host.Dispose();
 		}
 
 		static void OpenTab(int tab)

@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
@@ -11,20 +10,13 @@ namespace Game.Tests
 	// Job 20: extending the storage, the silo (their windows' extend button) and the area (the extend mark, ExtendAreaController) through
 	// ExtendWindowManager: materials, or orbs for the missing ones; levels and the open ground raised, GroundManager.OpenArea, saved.
 	[Collection("Player")]
-	public class StorageTests : IDisposable
+	public class StorageTests : GameTest
 	{
-		readonly GameServerHost host = GameWorld.NewPlayer();
 
-		public StorageTests()
+		public StorageTests() : base(GameWorld.NewPlayer())
 		{
 			CommonFunc.AddItem("2010011005", 7);	// a crop: the silo
 			CommonFunc.AddItem("2024030002", 3);	// a material: the storage (and what the first area extension takes)
-		}
-
-		public void Dispose()
-		{
-			Assert.Empty(Player.Exceptions);
-			host.Dispose();
 		}
 
 		static Transform Page(string name) => CommonFunc.GetUIRoot().transform.Find("CommonScrollWindow/Scroll View/" + name);

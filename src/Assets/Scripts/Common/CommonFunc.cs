@@ -1094,10 +1094,7 @@ public static class CommonFunc
 		PlayerData player = PlayerDataCenter.PlayerData;
 		player.EventStatus = EventState.WAIT_KEYQUEST_BEFORE_EVENT;
 		player.NowEventId = MasterDataCenter.getMasterKeyQuest[player.KeyQuest].StartEventId;
-		NpcData npc;
-		if (PlayerDataCenter.NpcList.TryGetValue("Char" + player.KeyQuest.Substring(4, 2), out npc)) {
-			npc.KeyQuestState = NpcData.QuestStatus.BEFORE_EVENT;
-		}
+		SetKeyQuestNpcState(NpcData.QuestStatus.BEFORE_EVENT);
 		UpdateQuest();
 	}
 
@@ -1108,11 +1105,18 @@ public static class CommonFunc
 	{
 		PlayerData player = PlayerDataCenter.PlayerData;
 		player.EventStatus = EventState.WAIT_ORDER_KEYQUSET;
-		NpcData npc;
-		if (PlayerDataCenter.NpcList.TryGetValue("Char" + player.KeyQuest.Substring(4, 2), out npc)) {
-			npc.KeyQuestState = NpcData.QuestStatus.WAIT_DELIVERY;
-		}
+		SetKeyQuestNpcState(NpcData.QuestStatus.WAIT_DELIVERY);
 		UpdateQuest();
+	}
+
+	// 鍵クエストを出している住人のクエスト状態
+	static void SetKeyQuestNpcState(NpcData.QuestStatus status)
+	{
+		string keyQuest = PlayerDataCenter.PlayerData.KeyQuest;
+		NpcData npc;
+		if (!string.IsNullOrEmpty(keyQuest) && PlayerDataCenter.NpcList.TryGetValue("Char" + keyQuest.Substring(4, 2), out npc)) {
+			npc.KeyQuestState = status;
+		}
 	}
 
 	/// <summary>
@@ -1121,11 +1125,7 @@ public static class CommonFunc
 	public static void EndKeyQuestEventEnd()
 	{
 		PlayerData player = PlayerDataCenter.PlayerData;
-		string keyQuest = player.KeyQuest;
-		NpcData npc;
-		if (!string.IsNullOrEmpty(keyQuest) && PlayerDataCenter.NpcList.TryGetValue("Char" + keyQuest.Substring(4, 2), out npc)) {
-			npc.KeyQuestState = NpcData.QuestStatus.NONE;
-		}
+		SetKeyQuestNpcState(NpcData.QuestStatus.NONE);
 		player.MysteryProgress++;
 		player.EventStatus = EventState.FINISH_KEYQUEST_END_EVENT;
 		mysteryMeterMoveFlg = true;
