@@ -57,7 +57,7 @@ namespace Game.Tests
 			Player.Step();
 			Transform grid = UI("PresentWindow/Window/Grid").transform;
 			Assert.Equal(new[] { "チュートリアル報酬 × 10", "お礼の手紙 × 100", "クエスト報酬 × 3" }, grid.Cast<Transform>().Select(t => t.Find("Title").GetComponent<UILabel>().text));
-			Assert.StartsWith("29日23時間", grid.GetChild(0).Find("Day").GetComponent<UILabel>().text);
+			Assert.Matches("^(29日23時間|30日0時間)", grid.GetChild(0).Find("Day").GetComponent<UILabel>().text);	// 30 days from the server's now, by the game's clock
 
 			foreach (string taken in new[] { "オーブ ×10", "ゴールド ×100", MasterDataCenter.getMasterItemText["2010011002"].Name + " ×3" })
 			{
