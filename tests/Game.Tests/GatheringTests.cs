@@ -43,7 +43,7 @@ namespace Game.Tests
 		{
 			Items.AddItem(Sickle, 1);
 			GameWorld.OpenArea("AreaForest");
-			CollectingManager point = Find("GroundObject/CollectingPoint").GetComponent<CollectingManager>();
+			CollectingManager point = Find("GroundObject/FollenTree1").GetComponent<CollectingManager>();
 			Assert.Equal("s-f1", point.PointId);
 
 			List<string> drops = UseTool(point, Sickle, CommonConst.AchieveAction.COLLECTING, "f1");
@@ -72,7 +72,7 @@ namespace Game.Tests
 		public void WithoutTheToolTheOrbsAreOffered()
 		{
 			GameWorld.OpenArea("AreaForest");
-			GameObject point = Find("GroundObject/CollectingPoint");
+			GameObject point = Find("GroundObject/FollenTree1");
 			Tap(point);
 			Drag(BalloonItem(Sickle), point);
 			Assert.Equal(LocalizeManager.LoadText("GATHERINGTEXT_1_GatheringErrorTitle"), UI("CommonNotifyWindow/Window/Title").GetComponent<UILabel>().text);

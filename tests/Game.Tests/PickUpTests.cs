@@ -30,7 +30,7 @@ namespace Game.Tests
 		public void DropsWaitOnThePointAndBeforeTheWorkshopForATap()
 		{
 			LeaveDrops();
-			GameObject point = Find("GroundObject/CollectingPoint");
+			GameObject point = Find("GroundObject/FollenTree1");
 			Assert.Equal(2, point.GetComponentsInChildren<DropItem>().Length);
 			int exp = Data.NowExp;
 			Tap(point);
@@ -52,7 +52,7 @@ namespace Game.Tests
 		{
 			LeaveDrops();
 			Items.AddItem(Berry, Items.StorageMax);
-			Tap(Find("GroundObject/CollectingPoint"));
+			Tap(Find("GroundObject/FollenTree1"));
 			Assert.Equal(2, PointGround.GetDropItem().Count);
 			Assert.Equal(LocalizeManager.LoadText("STORAGETEXT_0"), UI("StorageFullWindow/Window/Title").GetComponent<UILabel>().text);
 			Assert.True(NGUIHost.Click(UI("StorageFullWindow/Window/BtnClose")));
