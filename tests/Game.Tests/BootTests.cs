@@ -72,6 +72,8 @@ namespace Game.Tests
 			Assert.Equal("Title", Application.loadedLevelName);
 			Assert.Equal(GameMain.GameStep.Waiting, main.getStep());
 			Assert.Equal(LocalizeManager.LoadText("ERRORTEXT_0_ErrorTitle"), window.transform.Find("Window/Normal/Title").GetComponent<UILabel>().text);
+			var check = (DebugNetworkCheckWindow)UnityEngine.Object.FindObjectOfType(typeof(DebugNetworkCheckWindow));	// a debug build shows the failed call
+			Assert.StartsWith("system/time\n", check.transform.Find("Detail").GetComponent<UILabel>().text);
 
 			host.Server.Start(0);
 			NetworkManager.ServerRoot = host.Server.Root;

@@ -30,7 +30,7 @@ namespace Game.Tests
 			return UI(path.Substring(0, path.IndexOf('/') < 0 ? path.Length : path.IndexOf('/')));
 		}
 
-		static Transform Items => UI("BuyWindow/Window/ItemGrid").transform;
+		static Transform Items => (UI("OrbWindow") ?? UI("BuyWindow")).transform.Find("Window/ItemGrid");
 
 		static void Closed(string window) => Assert.True(Player.RunUntil(() => UI(window) == null, 2f), window + " is still open");
 
@@ -61,7 +61,7 @@ namespace Game.Tests
 			Click("Anchor_TopRight/GameObject/Gold");
 			Assert.True(NGUIHost.Click(Items.Find("Gold5500").gameObject));
 			Click("BuyWindow/Window/Confirm/BtnYes");
-			Assert.Equal("オーブを買う", UI("BuyWindow/Window/Title").GetComponent<UILabel>().text);
+			Assert.Equal("オーブを買う", UI("OrbWindow/Window/Title").GetComponent<UILabel>().text);
 			Assert.Equal(1000, PlayerDataCenter.PlayerData.Gold);
 			Assert.Equal(40, PlayerDataCenter.PlayerData.Orb);
 		}
@@ -71,11 +71,11 @@ namespace Game.Tests
 		{
 			Click("Anchor_TopRight/GameObject/Orb");
 			Assert.True(NGUIHost.Click(Items.Find(item).gameObject));
-			Click("BuyWindow/Window/Confirm/BtnYes");
-			Assert.True(Player.RunUntil(() => UI("BuyWindow/Window/Result").activeSelf, 5f));
-			string result = UI("BuyWindow/Window/Result/Detail").GetComponent<UILabel>().text;
-			Click("BuyWindow/Window/Result/BtnOk");
-			Closed("BuyWindow");
+			Click("OrbWindow/Window/Confirm/BtnYes");
+			Assert.True(Player.RunUntil(() => UI("OrbWindow/Window/Result").activeSelf, 5f));
+			string result = UI("OrbWindow/Window/Result/Detail").GetComponent<UILabel>().text;
+			Click("OrbWindow/Window/Result/BtnOk");
+			Closed("OrbWindow");
 			return result;
 		}
 
@@ -83,24 +83,24 @@ namespace Game.Tests
 		public void OrbsAskTheAgeFirstAndWithTheStoreUnpaidNothingIsBought()
 		{
 			Click("Anchor_TopRight/GameObject/Orb");
-			Assert.True(UI("BuyWindow/Window/AgeConfirm").activeSelf);
+			Assert.True(UI("OrbWindow/Window/AgeConfirm").activeSelf);
 			Assert.False(Items.gameObject.activeSelf);
-			Click("BuyWindow/Window/AgeConfirm/BtnOver20");
+			Click("OrbWindow/Window/AgeConfirm/BtnOver20");
 			Assert.Equal(new[] { "Orb0", "Orb5000000201", "Orb5000000202", "Orb5000000203", "Orb5000000204" }, Items.Cast<Transform>().Select(t => t.name));
 			Assert.Equal("6オーブおまけ", Items.Find("Orb5000000201/Sale/SaleLabel").GetComponent<UILabel>().text);	// the first purchase's bonus
 			Assert.True(NGUIHost.Click(Items.Find("Orb5000000201").gameObject));
-			Click("BuyWindow/Window/Confirm/BtnYes");
-			Assert.True(Player.RunUntil(() => UI("BuyWindow/Window/Result").activeSelf, 5f));
-			Assert.Equal("購入キャンセル", UI("BuyWindow/Window/Title").GetComponent<UILabel>().text);
-			Assert.Equal("[4C2408]購入をキャンセルしました。", UI("BuyWindow/Window/Result/Detail").GetComponent<UILabel>().text);
+			Click("OrbWindow/Window/Confirm/BtnYes");
+			Assert.True(Player.RunUntil(() => UI("OrbWindow/Window/Result").activeSelf, 5f));
+			Assert.Equal("購入キャンセル", UI("OrbWindow/Window/Title").GetComponent<UILabel>().text);
+			Assert.Equal("[4C2408]購入をキャンセルしました。", UI("OrbWindow/Window/Result/Detail").GetComponent<UILabel>().text);
 			Assert.Equal(100, PlayerDataCenter.PlayerData.Orb);
 			Assert.Equal(0, PlayerDataCenter.PlayerData.PayOrb);
-			Click("BuyWindow/Window/Result/BtnOk");
-			Closed("BuyWindow");
+			Click("OrbWindow/Window/Result/BtnOk");
+			Closed("OrbWindow");
 
 			// the free orbs of an advertisement: the ad network has nothing to show
 			Click("Anchor_TopRight/GameObject/Orb");
-			Assert.True(UI("BuyWindow/Window/ItemGrid").activeSelf);	// the age is asked once
+			Assert.True(UI("OrbWindow/Window/ItemGrid").activeSelf);	// the age is asked once
 			Assert.True(NGUIHost.Click(Items.Find("Orb0").gameObject));
 			Player.Run(0.5f);
 			Assert.Equal(100, PlayerDataCenter.PlayerData.Orb);
@@ -123,9 +123,9 @@ namespace Game.Tests
 			Store.NextAnswer = StoreResult.PaidFor("orb_1200");
 			Click("Anchor_TopRight/GameObject/Orb");
 			Assert.True(NGUIHost.Click(Items.Find("Orb5000000104").gameObject));
-			Click("BuyWindow/Window/Confirm/BtnYes");
-			Assert.True(UI("BuyWindow/Window/LimitOver").activeSelf);
-			Assert.False(UI("BuyWindow/Window/Result").activeSelf);
+			Click("OrbWindow/Window/Confirm/BtnYes");
+			Assert.True(UI("OrbWindow/Window/LimitOver").activeSelf);
+			Assert.False(UI("OrbWindow/Window/Result").activeSelf);
 			Assert.NotNull(Store.NextAnswer);	// the store was not asked
 		}
 

@@ -169,6 +169,8 @@ namespace Game.Tests
 			Assert.Contains("今日の自分の宝箱取得回数0 ", Text("Pages/Treasure/Label"));
 			Click("Pages/Treasure/FriendDrop");
 			Assert.Contains("友達の島の宝箱:あり", Text("Pages/Treasure/Label"));
+			Click("Pages/Treasure/Drop");	// the debug scene has no chest places: one of the island's areas is drawn
+			Assert.Matches("自分の島の宝箱:\nArea[A-Za-z]+:", Text("Pages/Treasure/Label"));
 
 			Page("TreasureTest");
 			Click("Pages/TreasureTest/Treasure1");

@@ -55,11 +55,11 @@ namespace Game.Tests
 			Tap(field.gameObject);
 			Drag(BalloonItem(Onion), field.gameObject);	// none left, and the other fields grow onions: the orbs can fill in
 			Assert.Null(field.CropManager);
-			Assert.True(NGUIHost.Click(UI("CommonNotifyWindow/Window/BtnOrb")));
+			Assert.True(NGUIHost.Click(UI("NotifyWindow/Window/BtnOrb")));
 			Assert.Equal(2, Data.Orb);
 			Assert.Equal(0, Count(Onion));
 			Assert.Equal(Onion, Ground("R03", 0).CropId);
-			Assert.True(Player.RunUntil(() => UI("CommonNotifyWindow") == null, 2f));
+			Assert.True(Player.RunUntil(() => UI("NotifyWindow") == null, 2f));
 
 			Items.AddItem(Onion, Items.SiloMax);	// the silo is full: the ripe crop stays on its field
 			FieldRidgeManager ripe = Field("R040");

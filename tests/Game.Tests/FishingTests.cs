@@ -57,8 +57,8 @@ namespace Game.Tests
 			Tap(spot.gameObject);
 			Drag(BalloonItem(Bait), spot.gameObject);
 			Assert.Equal(CommonFunc.GameState.NORMAL, CommonFunc.gameState);
-			Assert.Equal(LocalizeManager.LoadText("FISHINGTEXT_1_FishingErrorTitle"), UI("CommonNotifyWindow/Window/Title").GetComponent<UILabel>().text);
-			Assert.True(NGUIHost.Click(UI("CommonNotifyWindow/Window/BtnClose")));
+			Assert.Equal(LocalizeManager.LoadText("FISHINGTEXT_1_FishingErrorTitle"), UI("NotifyWindow/Window/Title").GetComponent<UILabel>().text);
+			Assert.True(NGUIHost.Click(UI("NotifyWindow/Window/BtnClose")));
 			Assert.True(Player.RunUntil(() => CommonFunc.UIWindow == null, 2f));
 
 			Items.AddItem(Bait, Items.StorageMax);

@@ -75,9 +75,9 @@ namespace Game.Tests
 			GameObject point = Find("GroundObject/FollenTree1");
 			Tap(point);
 			Drag(BalloonItem(Sickle), point);
-			Assert.Equal(LocalizeManager.LoadText("GATHERINGTEXT_1_GatheringErrorTitle"), UI("CommonNotifyWindow/Window/Title").GetComponent<UILabel>().text);
+			Assert.Equal(LocalizeManager.LoadText("GATHERINGTEXT_1_GatheringErrorTitle"), UI("NotifyWindow/Window/Title").GetComponent<UILabel>().text);
 			Assert.Empty(point.GetComponent<CollectingManager>().GetGround().GetDropItem());
-			Assert.True(NGUIHost.Click(UI("CommonNotifyWindow/Window/BtnClose")));
+			Assert.True(NGUIHost.Click(UI("NotifyWindow/Window/BtnClose")));
 			Assert.True(Player.RunUntil(() => CommonFunc.UIWindow == null, 2f));
 
 			ReachLevel(10);
@@ -85,7 +85,7 @@ namespace Game.Tests
 			GameObject rock = Find("GroundObject/MiningPoint");
 			Tap(rock);
 			Drag(BalloonItem(Pickaxe), rock);
-			Assert.Equal(LocalizeManager.LoadText("MININGTEXT_1_MiningErrorTitle"), UI("CommonNotifyWindow/Window/Title").GetComponent<UILabel>().text);
+			Assert.Equal(LocalizeManager.LoadText("MININGTEXT_1_MiningErrorTitle"), UI("NotifyWindow/Window/Title").GetComponent<UILabel>().text);
 			Assert.Empty(rock.GetComponent<MiningManager>().GetGround().GetDropItem());
 		}
 	}

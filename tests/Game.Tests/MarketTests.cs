@@ -105,7 +105,7 @@ namespace Game.Tests
 			Assert.True(NGUIHost.Click(racks.GetChild(3).gameObject));
 			Assert.True(NGUIHost.Click(Window("MarketGoldNotifyWindow").Find("Window/BtnOrb").gameObject));
 			Player.Run(0.5f);
-			Assert.NotNull(Window("BuyWindow"));
+			Assert.NotNull(Window("OrbWindow"));
 			Assert.Null(Window("MarketGoldNotifyWindow"));
 			Assert.Equal(CommonConst.MarketItemStatus.SELL, PlayerDataCenter.GetMarketStoreData()[3].ItemStatus);
 		}

@@ -209,7 +209,7 @@ namespace Game.Tests
 			int orbs = CommonFunc.CalcOrbShortCutTimeForMysteryQuest(player.MysteryQuestEndCoolTime - CommonFunc.GetNowTime(), 1f);
 			Assert.Equal(orbs.ToString(), gauge.Find("BtnOrb/Count").GetComponent<UILabel>().text);
 			Assert.True(NGUIHost.Click(gauge.Find("BtnOrb").gameObject));
-			Assert.NotNull(CommonFunc.GetUIRoot().transform.Find("BuyWindow"));
+			Assert.NotNull(CommonFunc.GetUIRoot().transform.Find("OrbWindow"));
 			Assert.NotEqual(0, player.MysteryQuestEndCoolTime);
 
 			player.AddFreeOrb(orbs);

@@ -101,5 +101,25 @@ namespace Game.Tests
 			Assert.False(heart.activeSelf);
 			Assert.Equal(4, PlayerDataCenter.GetAchieveData(((int)CommonConst.AchieveAction.FRIEND_CHAR03).ToString()).Count);
 		}
+
+		[Fact]
+		public void AfterATalkTheIslandTakesAPinchAgain()
+		{
+			((HomeController)CommonFunc.GetSceneRootTran().GetComponent<SceneBase>()).ShowTalkWindow("3020010011");
+			Assert.True(EventTests.Play(() => !UI("TalkWindow").activeSelf));
+			EasyTouch.RaisePinchIn(new Gesture { deltaPinch = 60f });
+			EasyTouch.RaisePinchEnd(new Gesture());
+			Player.Run(0.1f);
+			Assert.Equal(1.04f, CommonFunc.GetMainCamera().GetComponent<Camera>().orthographicSize, 4);
+		}
+
+		[Fact]
+		public void AnAreaEnteredByTheSignpostHasItsResidentsOut()
+		{
+			Tap(Find("Building/Signpost"));
+			Assert.True(NGUIHost.Click(UI("SignpostWindow/Window/Grid/AreaMine")));
+			Assert.True(Player.RunUntil(() => Application.loadedLevelName == "AreaMine" && !CommonFunc.isLoad, 3f));
+			Assert.Equal(new[] { "Char07", "Char08" }, Find("Charactor").transform.Cast<Transform>().Select(t => t.name).OrderBy(n => n));
+		}
 	}
 }

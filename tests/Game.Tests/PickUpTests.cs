@@ -63,5 +63,14 @@ namespace Game.Tests
 			Assert.Equal(0, Count(SickleTool));
 			Assert.NotNull(UI("StorageFullWindow"));
 		}
+
+		[Fact]
+		public void AWorkshopsDropStillWaitsAfterTheAreaLoadsAgain()
+		{
+			LeaveDrops();
+			GameWorld.OpenArea("AreaForest");
+			Tap(Find("Building/mach15/DropWorkItemArea"));
+			Assert.Equal(1, Count(SickleTool));
+		}
 	}
 }

@@ -97,6 +97,21 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void ThePostListsTheNewsAndATappedOneIsMarkedRead()
+		{
+			host.Server.News.Add(new GameServer.Server.NewsItem { Title = "島のお知らせ", Url = "http://127.0.0.1/news/1", Date = host.Server.Now.AddHours(-1), Important = true });
+			Assert.True(GameServerHost.Wait<bool>(NetworkManager.NetworkCheckBoot));	// the news are read with the boot's network check
+			GameObject.Find("Building/Post/Post").SendMessage("OnClickEvent");
+			Player.Step();
+			PostNewsItem news = UI("PresentWindow/Window/Grid").GetComponentInChildren<PostNewsItem>();
+			Assert.Equal("島のお知らせ", news.titleLabel.text);
+			Assert.True(news.importantLabel.activeSelf);
+			Assert.True(NGUIHost.Click(news.btn));
+			Assert.True(PlayerDataCenter.GetNewsList()[0].IsRead);
+			Assert.Equal("mk_check", news.iconSprite.spriteName);
+		}
+
+		[Fact]
 		public void TheMenusNewsButtonShowsTheInformationPageInTheWebView()
 		{
 			Assert.True(NGUIHost.Click(UI("Anchor_BottomRight/Menu/Grid/BtnPost")));

@@ -197,11 +197,11 @@ namespace Game.Tests
 			player.FreeOrb = player.PayOrb = 0;
 			CommonFunc.CreateKeyQuestWindow();
 			Assert.True(NGUIHost.Click(QuestPage<KeyQuestWindowManager>().Find("BtnDelivery").gameObject));
-			Transform offer = UI("CommonNotifyWindow").transform;
+			Transform offer = UI("NotifyWindow").transform;
 			Assert.Equal(1, offer.Find("Window/Grid").childCount);
 			Assert.Equal(CommonFunc.CalcOrbToBuyItem("2010011002", CommonConst.NotifyKind.QUEST).ToString(), offer.Find("Window/BtnOrb/OrbCount").GetComponent<UILabel>().text);
 			Assert.True(NGUIHost.Click(offer.Find("Window/BtnOrb").gameObject));
-			Assert.NotNull(UI("BuyWindow"));
+			Assert.NotNull(UI("OrbWindow"));
 			Assert.Equal(2, items.GetItemCount("2010011002"));
 			Assert.Equal(CommonFunc.EventState.WAIT_ORDER_KEYQUSET, player.EventStatus);
 			Assert.False(EventManager.IsEvent);
@@ -221,7 +221,7 @@ namespace Game.Tests
 			Transform random = QuestPage<RandomQuestWindowManager>();
 			Assert.True(NGUIHost.Click(random.Find("Grid/Quest0").gameObject));
 			Assert.True(NGUIHost.Click(random.Find("BtnDelivery").gameObject));
-			Assert.Equal(3, CommonFunc.GetUIRoot().transform.Cast<Transform>().Count(t => t.name == "CommonNotifyWindow"));
+			Assert.Equal(3, CommonFunc.GetUIRoot().transform.Cast<Transform>().Count(t => t.name == "NotifyWindow"));
 			Assert.Equal((0, NpcData.QuestStatus.WAIT_ORDER), (npc.PeopleQuestProgress, npc.PeopleQuestState));
 			Assert.Equal(CommonConst.QuestStatus.NORMAL, PlayerDataCenter.RandomQuestStatus[0].QuestStatus);
 			Assert.Equal(gold, player.Gold);
@@ -262,7 +262,7 @@ namespace Game.Tests
 			Assert.Equal("2/3", window.Find("Page").GetComponent<UILabel>().text);
 			player.AddFreeOrb(100);
 			Assert.True(NGUIHost.Click(window.Find("EventQuestInfo/BtnDelivery").gameObject));
-			Assert.True(NGUIHost.Click(UI("CommonNotifyWindow/Window/BtnOrb")));
+			Assert.True(NGUIHost.Click(UI("NotifyWindow/Window/BtnOrb")));
 			Player.Run(1f);
 			Assert.Equal(gold + 600, player.Gold);
 			TapAwayQuestClear();

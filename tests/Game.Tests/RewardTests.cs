@@ -86,9 +86,9 @@ namespace Game.Tests
 			Assert.Equal("2", offer.Find("Window/BtnOrb/OrbCount").GetComponent<UILabel>().text);
 			Assert.True(NGUIHost.Click(offer.Find("Window/BtnOrb").gameObject));
 			Player.Step();
-			Assert.NotNull(UI("BuyWindow"));
+			Assert.NotNull(UI("OrbWindow"));
 			Assert.NotNull(Chest);
-			Close("BuyWindow");
+			Close("OrbWindow");
 
 			// two orbs open it
 			player.AddFreeOrb(2);

@@ -85,6 +85,10 @@ namespace Game.Tests
 			Assert.Equal(1, PlayerPrefs.GetInt("Bgm"));
 			Assert.True(bgm.CurrentAudioSource.isPlaying);
 			Assert.Equal("AreaHome", bgm.CurrentAudioSource.clip.name);
+
+			Click("SettingWindow/Window/Record");	// the records ask the platform's sign-in, which no service answers here
+			Player.Run(1f);
+			Assert.Contains("PlatformSocialGameService Login : False", log);
 		}
 
 		[Fact]

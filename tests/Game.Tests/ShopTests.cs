@@ -141,7 +141,7 @@ namespace Game.Tests
 
 			MoveObject field = Pick(2, "2030001001");
 			Ok(field);
-			Transform notify = CommonFunc.GetUIRoot().transform.Find("CommonNotifyWindow");
+			Transform notify = CommonFunc.GetUIRoot().transform.Find("NotifyWindow");
 			Assert.Equal(4, player.Gold);
 			Assert.Equal(0, PlayerDataCenter.ShopData.GetBuyItemCount("2030001001"));
 			Assert.True(NGUIHost.Click(notify.Find("Window/BtnClose").gameObject));
@@ -152,7 +152,7 @@ namespace Game.Tests
 			field = Pick(2, "2030001001");
 			string area = field.areaNo; int partition = field.partitionNo;
 			Ok(field);
-			notify = CommonFunc.GetUIRoot().transform.Find("CommonNotifyWindow");
+			notify = CommonFunc.GetUIRoot().transform.Find("NotifyWindow");
 			int orbs = int.Parse(notify.Find("Window/BtnOrb/OrbCount").GetComponent<UILabel>().text);
 			Assert.Equal(CommonFunc.CalcOrbToFillGold(10 - 4, 0.05f), orbs);
 			Assert.True(NGUIHost.Click(notify.Find("Window/BtnOrb").gameObject));
@@ -183,6 +183,18 @@ namespace Game.Tests
 			Assert.Equal("ホームで建てられます", Item("2030001001").itemDetailLabel.text);
 			Assert.True(NGUIHost.Click(Item("2030001001").gameObject));
 			Assert.Null(CommonFunc.moveObject);
+		}
+
+		[Fact]
+		public void TheOrbShopThatANotifyWindowOpenedClosesItWhenNothingWasBought()
+		{
+			PlayerDataCenter.PlayerData.Gold = 4;
+			PlayerDataCenter.PlayerData.FreeOrb = 0;
+			Ok(Pick(2, "2030001001"));
+			Assert.True(NGUIHost.Click(UI("NotifyWindow/Window/BtnOrb")));	// too few orbs for the difference: the orb shop opens over it
+			Assert.NotNull(UI("OrbWindow"));
+			Assert.True(NGUIHost.Click(UI("OrbWindow/Window/BtnClose")));
+			Assert.True(Player.RunUntil(() => UI("OrbWindow") == null && UI("NotifyWindow") == null, 3f));
 		}
 	}
 }

@@ -75,7 +75,7 @@ namespace Game.Tests
 			FieldRidgeManager ridge = Find("GroundObject/FieldRidgeR030").GetComponent<FieldRidgeManager>();
 			Tap(ridge.gameObject);
 			Assert.True(NGUIHost.Click(Gauge("/BtnOrb")));
-			Assert.NotNull(UI("BuyWindow"));
+			Assert.NotNull(UI("OrbWindow"));
 			Player.Run(0.1f);
 			Assert.Equal(CommonConst.CropGrowStatus.GROW, ridge.CropManager.CropGrowStatus);
 			Assert.NotNull(Gauge());

@@ -98,9 +98,9 @@ namespace Game.Tests
 			Tap(tree.gameObject);
 			Drag(BalloonItem(Axe), tree.gameObject);
 			Assert.Equal(CommonConst.CropGrowStatus.DEATH, tree.CropGrowStatus);
-			Assert.Equal(LocalizeManager.LoadText("FELLINGTEXT_0_FellingErrorTitle"), UI("CommonNotifyWindow/Window/Title").GetComponent<UILabel>().text);
+			Assert.Equal(LocalizeManager.LoadText("FELLINGTEXT_0_FellingErrorTitle"), UI("NotifyWindow/Window/Title").GetComponent<UILabel>().text);
 			Data.AddFreeOrb(1);
-			Assert.True(NGUIHost.Click(UI("CommonNotifyWindow/Window/BtnOrb")));	// an axe for its orbs, and the tree is felled with it
+			Assert.True(NGUIHost.Click(UI("NotifyWindow/Window/BtnOrb")));	// an axe for its orbs, and the tree is felled with it
 			Assert.Equal(0, Data.Orb);
 			Assert.Equal(0, Count(Axe));
 			Assert.False(Home.GetAreaData("R06").IsBuilding);
@@ -111,7 +111,7 @@ namespace Game.Tests
 			Tap(log);
 			Drag(UI("HarvestBalloon"), log);
 			Assert.True(log.GetComponent<LoggingManager>().IsReady);
-			Assert.NotNull(UI("CommonNotifyWindow"));
+			Assert.NotNull(UI("NotifyWindow"));
 		}
 
 		[Fact]

@@ -70,16 +70,16 @@ namespace Game.Tests
 			PlaceWorkshopAndOpenIt();
 			Drag(Recipe(SickleTool), Rack(1));
 			Assert.Empty(Shop.CreateItemList);
-			Assert.Equal(LocalizeManager.LoadText("PROCESSINGTEXT_2_ProcessingErrorTitle"), UI("CommonNotifyWindow/Window/Title").GetComponent<UILabel>().text);
-			Assert.True(NGUIHost.Click(UI("CommonNotifyWindow/Window/BtnOrb")));	// no orbs to fill in: the orb shop
-			Assert.NotNull(UI("BuyWindow"));
+			Assert.Equal(LocalizeManager.LoadText("PROCESSINGTEXT_2_ProcessingErrorTitle"), UI("NotifyWindow/Window/Title").GetComponent<UILabel>().text);
+			Assert.True(NGUIHost.Click(UI("NotifyWindow/Window/BtnOrb")));	// no orbs to fill in: the orb shop
+			Assert.NotNull(UI("OrbWindow"));
 			Assert.Empty(Shop.CreateItemList);
-			Assert.True(NGUIHost.Click(UI("CommonNotifyWindow/Window/BtnClose")));
-			Assert.True(Player.RunUntil(() => UI("CommonNotifyWindow") == null, 2f));
+			Assert.True(NGUIHost.Click(UI("NotifyWindow/Window/BtnClose")));
+			Assert.True(Player.RunUntil(() => UI("NotifyWindow") == null, 2f));
 
 			Data.AddFreeOrb(2);	// two grass for an orb each
 			Drag(Recipe(SickleTool), Rack(1));
-			Assert.True(NGUIHost.Click(UI("CommonNotifyWindow/Window/BtnOrb")));
+			Assert.True(NGUIHost.Click(UI("NotifyWindow/Window/BtnOrb")));
 			Assert.Equal(0, Data.Orb);
 			Assert.Equal(0, Count(Grass));
 			Assert.Equal(new[] { SickleTool }, Shop.CreateItemList);

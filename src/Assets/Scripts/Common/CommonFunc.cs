@@ -65,8 +65,9 @@ public static class CommonFunc
 	public static int TutorialActionCount = 1;
 	public static int TutorialNowActionCount;
 
-	/// <summary>一番前に開いているウインドウ</summary>
-	public static GameObject UIWindow;
+	/// <summary>一番前に開いているウインドウ（隠したウインドウ、終わった会話のウインドウは数えない）</summary>
+	public static GameObject UIWindow { get { return uiWindow != null && uiWindow.activeSelf ? uiWindow : null; } set { uiWindow = value; } }
+	static GameObject uiWindow;
 	public static GameObject dragItem;
 	public static GameObject actionObject;
 	/// <summary>配置物を動かすUI（MoveObjUI）</summary>
@@ -508,7 +509,7 @@ public static class CommonFunc
 
 	public static void CreateBuyWindow(CommonConst.BuyKind buyKind)
 	{
-		BuyWindowManager manager = CreateWindow(CommonConst.PREFAB_BUY_WINDOW, "BuyWindow", SoundManager.SeName.WindowOpen, false).GetComponent<BuyWindowManager>();	// 購入ウィンドウから別の購入ウィンドウ（オーブ）を開くことがある
+		BuyWindowManager manager = CreateWindow(CommonConst.PREFAB_BUY_WINDOW, buyKind == CommonConst.BuyKind.ORB ? "OrbWindow" : "BuyWindow", SoundManager.SeName.WindowOpen, false).GetComponent<BuyWindowManager>();	// 購入ウィンドウから別の購入ウィンドウ（オーブ）を開くことがある
 		manager.SetData(buyKind);
 		if (buyKind != CommonConst.BuyKind.ORB) {
 			return;
@@ -526,7 +527,7 @@ public static class CommonFunc
 	public static GameObject CreateNotifyWindow(string title, string detail, string btnText, List<string> itemIdList, List<int> itemCountList,
 		CommonConst.BuyKind buyKind = CommonConst.BuyKind.ITEM, float factor = 1f, CommonConst.NotifyKind notifyKind = CommonConst.NotifyKind.MATERIAL)
 	{
-		GameObject window = CreateWindow(CommonConst.PREFAB_COMMON_NOTIFY_WINDOW, "CommonNotifyWindow", SoundManager.SeName.WindowOpen, false);
+		GameObject window = CreateWindow(CommonConst.PREFAB_COMMON_NOTIFY_WINDOW, "NotifyWindow", SoundManager.SeName.WindowOpen, false);
 		window.GetComponent<CommonNotifyWindowManager>().SetData(title, detail, btnText, itemIdList, itemCountList, buyKind, factor, notifyKind);
 		return window;
 	}
@@ -977,6 +978,97 @@ public static class CommonFunc
 			eventChara = GetSceneRootTran().FindChild("EventCharactor");
 		}
 		CreateChara(eventChara, charaId, pos);
+	}
+
+	/// <summary>
+	/// 今のエリアの住人をMasterCharaPositionのとおりに出す（イベントのResetSettingsとエリアの開始から）
+	/// </summary>
+	public static void SetAreaChara()
+	{
+        StageData thisStageData = PlayerDataCenter.StageData(Application.loadedLevelName);
+        Dictionary<string, NpcData> npcList = PlayerDataCenter.NpcList;
+        Dictionary<string, AreaData> areaList = PlayerDataCenter.StageData(Application.loadedLevelName).GetAreaDataList();
+
+        int rNum = int.Parse(thisStageData.RightOpenArea.Replace("R", string.Empty));
+        int lNum = int.Parse(thisStageData.LeftOpenArea.Replace("L", string.Empty));
+        const int areaW = 294;
+        const int areaH = 200;
+        int RHouse = areaW * rNum + areaW; //定位置
+        int LHouse = (areaW * -1) * lNum + areaW - areaH; //定位置
+        Transform buildings = CommonFunc.GetSceneRootTran().gameObject.transform.FindChild("Building");
+
+        foreach (string npcId in npcList.Keys)
+        {
+            // キャラクター表示の解放条件を満たしているかをチェック
+            int systemIndex = int.Parse(npcId.Replace("Char", string.Empty)) - 1;
+            if (systemIndex >= CommonConstSystem.SYSTEM_CHAR_LIST.Length || !(CommonFunc.SystemOpenCheckSystem(CommonConstSystem.SYSTEM_CHAR_LIST[systemIndex])))
+            {
+                continue;
+            }
+
+            // マスタにキャラクターがいなかったら表示しないので、チェックを行う
+            if (!MasterDataCenter.getMasterCharaPosition.ContainsKey(npcId))
+            {
+                continue;
+            }
+
+            MasterCharaPosition mcp = MasterDataCenter.getMasterCharaPosition[npcId][PlayerDataCenter.PlayerData.MysteryProgress];
+
+            // 準要人として配置される場合は一時的に上書き
+            if (PlayerDataCenter.PlayerData.EventStatus == CommonFunc.EventState.KEYQUEST_BEFORE_EVENT)
+            {
+                mcp.secondary = true;
+            }
+            Debug.Log(mcp.meter_id + " " + mcp.area_id + " " + npcId + "\n" + mcp.secondary);
+
+            //エリアが今の現在配置されているエリアかどうかをチェック
+            if (mcp.area_id == Application.loadedLevelName)
+            {
+                MasterCharaActionPattern actPtn = MasterDataCenter.getMasterCharaActionPattern[mcp.action_pattern];
+                int xRand = 0; //X座標
+                int xPlace = 0; //建物座標
+                mcp.offset = 0;
+                if (mcp.point_type1 == 1) //エリア内の場合
+                {
+                    if (npcList[npcId].IsHouse) //キャラを配置する建物があるかどうかをチェック
+                    {
+                        foreach (string areaId in areaList.Keys)
+                        {
+                            if (npcList[npcId].HouseId == areaList[areaId].BuildingId) //建物IDとエリアデータの建物IDがあっているかチェック
+                            {
+                                // それぞれの建物の座標を取得する
+                                string PrefabName = MasterDataCenter.getMasterBuilding[npcList[npcId].HouseId].PrefabName;
+                                xPlace = (int)buildings.FindChild(PrefabName).localPosition.x;
+
+                                if (Mathf.Sign(mcp.pos_x1) == -1) //マイナス座標をもっていた場合ランダムな配置
+                                {
+                                    xRand = UnityEngine.Random.Range(LHouse, RHouse);
+                                }
+                                else//正常に配置
+                                {
+                                    mcp.offset = xPlace;
+                                    xRand = UnityEngine.Random.Range(((-mcp.pos_x1) + xPlace), (mcp.pos_x1 + xPlace));
+                                }
+                            }
+                        }
+                    }
+                    else if (mcp.point_type2 == 2)//#AL7の建物はひとつなので絶対座標
+                    {
+                        xRand = mcp.pos_x2;
+                    }
+                    else //なにか入っていたら
+                    {
+                        Debug.LogWarning("MasterCharaPosition " + npcList[npcId].NpcId);
+                        xRand = 0;
+                    }
+                }
+                else if (mcp.point_type1 == 2) //エリア外の場合
+                {
+                    xRand = mcp.pos_x1;
+                }
+                CommonFunc.ShowChara(npcId, new Vector3(xRand, npcList[npcId].Pos.y, npcList[npcId].Pos.z), actPtn, mcp);
+            }
+        }
 	}
 
 	/// <summary>
@@ -1629,16 +1721,23 @@ public static class CommonFunc
 		if (!isForce && next != null && NetworkManager.GetNetworkDateTime() < NetworkCommon.ParseDate(next)) {
 			return;
 		}
+		// 場所のないシーン（デバッグ画面など）では場所のある島のエリアから選ぶ
+		string area = Application.loadedLevelName;
 		List<MasterTreasureDropPoint> points;
-		if (!MasterDataCenter.getMasterTreasureDropPoint.TryGetValue(Application.loadedLevelName, out points) || points.Count == 0) {
-			return;
+		if (!MasterDataCenter.getMasterTreasureDropPoint.TryGetValue(area, out points) || points.Count == 0) {
+			string[] areas = CommonConst.SCENE_LIST.Where(a => MasterDataCenter.getMasterTreasureDropPoint.ContainsKey(a) && MasterDataCenter.getMasterTreasureDropPoint[a].Count > 0).ToArray();
+			if (areas.Length == 0) {
+				return;
+			}
+			area = areas[UnityEngine.Random.Range(0, areas.Length)];
+			points = MasterDataCenter.getMasterTreasureDropPoint[area];
 		}
 		MasterTreasureDropPoint point = points[UnityEngine.Random.Range(0, points.Count)];
 		Vector3 pos = new Vector3(float.Parse(point.X), float.Parse(point.Y), 0f);
 		if (isMyIsland) {
-			data.SetMyIslandTreasureData(Application.loadedLevelName, pos);
+			data.SetMyIslandTreasureData(area, pos);
 		} else {
-			data.SetFriendIslandTreasureData(Application.loadedLevelName, pos);
+			data.SetFriendIslandTreasureData(area, pos);
 		}
 	}
 

@@ -1,11 +1,12 @@
 using UnityEngine;
+using System.Collections.Generic;
 
 /// <summary>
 /// プレゼントボックス（郵便局）
 /// </summary>
 public class PresentWindowManager : WindowBase
 {
-	/// <summary>プレゼント一覧</summary>
+	/// <summary>プレゼントとお知らせの一覧</summary>
 	public UIGrid grid;
 
 	// 受け取り通信中
@@ -17,7 +18,7 @@ public class PresentWindowManager : WindowBase
 	}
 
 	/// <summary>
-	/// プレゼント一覧を作り直す
+	/// プレゼントとお知らせの一覧を作り直す
 	/// </summary>
 	public void UpdateWindow()
 	{
@@ -32,6 +33,14 @@ public class PresentWindowManager : WindowBase
 			item.transform.parent = grid.transform;
 			item.transform.localScale = Vector3.one;
 			item.GetComponent<PostPresentItem>().SetData(this, present);
+		}
+		List<NewsData> newsList = PlayerDataCenter.GetNewsList();
+		for (int i = 0; newsList != null && i < newsList.Count; i++)
+		{
+			GameObject item = Instantiate(ResourceManager.Load(CommonConst.PREFAB_POST_NEWS_ITEM)) as GameObject;
+			item.transform.parent = grid.transform;
+			item.transform.localScale = Vector3.one;
+			item.GetComponent<PostNewsItem>().SetData(i, newsList[i].Title, newsList[i].Url, newsList[i].DeliveryDate, newsList[i].IsRead, newsList[i].IsImportant);
 		}
 		grid.Reposition();
 	}

@@ -2,16 +2,18 @@ using UnityEngine;
 
 /// <summary>
 /// Game Center / Google Play ゲームサービス（サインインと実績）
-/// サインインのサービスはこの環境にないので、サインインは成功せず、認証済みにもならない
+/// エンジンのSocial（ローカルユーザーの認証、実績画面）で行う。一度サインインできたらPlayerPrefsに覚えて、次の起動で自動でサインインする
 /// </summary>
 public class PlatformSocialGameServiceManager : SingletonMonoBehaviour<PlatformSocialGameServiceManager>
 {
+    const string PREFS_KEY_AUTHED = "PlayerPrefs_PlatformSocialAuthed";
+
     /// <summary>
     /// 以前に認証したことがあるか
     /// </summary>
     public bool IsAuthed()
     {
-        return false;
+        return PlayerPrefs.GetInt(PREFS_KEY_AUTHED, 0) == 1;
     }
 
     /// <summary>
@@ -19,12 +21,12 @@ public class PlatformSocialGameServiceManager : SingletonMonoBehaviour<PlatformS
     /// </summary>
     public bool IsLogin()
     {
-        return false;
+        return Social.localUser.authenticated;
     }
 
     public void Login()
     {
-        Debug.Log("PlatformSocialGameService Login : no service");
+        LoginWithDispAchievement(false);
     }
 
     /// <summary>
@@ -32,11 +34,19 @@ public class PlatformSocialGameServiceManager : SingletonMonoBehaviour<PlatformS
     /// </summary>
     public void LoginWithDispAchievement(bool isDisp)
     {
-        Login();
-        if (isDisp && IsLogin())
+        Social.localUser.Authenticate(success =>
         {
-            ShowAchievements();
-        }
+            Debug.Log("PlatformSocialGameService Login : " + success);
+            if (success)
+            {
+                PlayerPrefs.SetInt(PREFS_KEY_AUTHED, 1);
+                PlayerPrefs.Save();
+                if (isDisp)
+                {
+                    ShowAchievements();
+                }
+            }
+        });
     }
 
     /// <summary>
@@ -47,6 +57,8 @@ public class PlatformSocialGameServiceManager : SingletonMonoBehaviour<PlatformS
         if (!IsLogin())
         {
             Debug.Log("PlatformSocialGameService ShowAchievements : not login");
+            return;
         }
+        Social.ShowAchievementsUI();
     }
 }

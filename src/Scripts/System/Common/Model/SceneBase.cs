@@ -60,7 +60,18 @@ public abstract class SceneBase : MonoBehaviour
 			if (workShop.WorkShopId != null)
 			{
 				AddWorkShopList(workShop.WorkShopId);
+				// できて拾われていないアイテムを工房の前に出す
+				List<string> dropItemList = PlayerDataCenter.GetWorkShopData(workShop.WorkShopId).DropItemList;
+				for (int i = 0; i < dropItemList.Count; i++)
+				{
+					CommonFunc.WorkItemDrop(dropItemList[i], workShop.WorkShopId, i);
+				}
 			}
+		}
+		// 自分の島では住人を出す
+		if (groundManager != null && CommonFunc.islandKind == CommonConst.IslandKind.MY_ISLAND)
+		{
+			CommonFunc.SetAreaChara();
 		}
 		DoStart();
 		if (CommonFunc.SystemOpenCheckSystem("6010200013"))

@@ -235,6 +235,7 @@ public class NetworkManager : SingletonMonoBehaviour<NetworkManager>
 		byte[] body = Encoding.UTF8.GetBytes(JsonWriter.Serialize(request));
 
 		NetworkWWWHelper helper = new NetworkWWWHelper();
+		float startTime = Time.realtimeSinceStartup;
 		WWW www;
 		do
 		{
@@ -261,6 +262,12 @@ public class NetworkManager : SingletonMonoBehaviour<NetworkManager>
 		};
 		if (res == null)
 		{
+			if (Debug.isDebugBuild)
+			{
+				// デバッグビルドでは失敗した通信（API、かかった時間、エラー）を出す
+				GameObject check = Instantiate(ResourceManager.Load(CommonConst.PREFAB_DEBUG_NETWORK_CHECK_WINDOW)) as GameObject;
+				check.GetComponent<DebugNetworkCheckWindow>().SetDetailLabel(path + "\n" + (Time.realtimeSinceStartup - startTime).ToString("0.00") + "s\n" + (helper.IsTimeOut ? "TimeOut" : www.error));
+			}
 			ShowError(NetworkMessageWindow.NetworkMessageType.NETWORK_DOWN, 1, retry);
 			yield break;
 		}
