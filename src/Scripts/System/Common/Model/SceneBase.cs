@@ -60,17 +60,19 @@ public abstract class SceneBase : MonoBehaviour
 			if (workShop.WorkShopId != null)
 			{
 				AddWorkShopList(workShop.WorkShopId);
-				// できて拾われていないアイテムを工房の前に出す
-				List<string> dropItemList = PlayerDataCenter.GetWorkShopData(workShop.WorkShopId).DropItemList;
-				for (int i = 0; i < dropItemList.Count; i++)
-				{
-					CommonFunc.WorkItemDrop(dropItemList[i], workShop.WorkShopId, i);
-				}
 			}
 		}
-		// 自分の島では住人を出す
+		// 自分の島では、工房でできて拾われていないアイテムを工房の前に、住人をエリアに出す
 		if (groundManager != null && CommonFunc.islandKind == CommonConst.IslandKind.MY_ISLAND)
 		{
+			foreach (string workShopId in workShopList)
+			{
+				List<string> dropItemList = PlayerDataCenter.GetWorkShopData(workShopId).DropItemList;
+				for (int i = 0; i < dropItemList.Count; i++)
+				{
+					CommonFunc.WorkItemDrop(dropItemList[i], workShopId, i);
+				}
+			}
 			CommonFunc.SetAreaChara();
 		}
 		DoStart();
