@@ -1,7 +1,7 @@
 #!/usr/bin/env bash
 # Starts the game on the stand-ins: builds the stand-in game server and the Player, starts the server on 127.0.0.1 (a free port, or
 # PORT=<n>), runs the Player against it (stubs/Player/Program.cs) and stops the server when the Player stops.
-# The Player gets a fresh data folder, so it boots as a new player, unless --data <folder> is given (keep one to boot the same player again).
+# The Player keeps its PlayerPrefs in a fresh data folder, or in --data <folder>; the server is new each run, so each run boots a new player.
 # Usage: ./start.sh [--data <folder>] [--time <seconds>]
 set -euo pipefail
 cd "$(dirname "$0")"

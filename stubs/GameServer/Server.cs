@@ -35,12 +35,12 @@
 //   quest/list      S  events not yet ended with the user's last_quest_id (null before a clear), next_request_time (seconds to the next change)
 //   quest/clear     S  event_id, quest_id, data (event open now): the event's prize as a present
 //   area/change     S  weather (CommonConst.Weather index), now
-//   purchase/exec   S  product_id, price, data (receipt), signature: the product's paid orbs as a present
+//   purchase/exec   S  product_id, sell_id, price, data (receipt), signature: the sell's paid orbs, and a sale's bonus, as presents
 //   purchase/amount S  the user's purchases this month    news/list S  news delivered by now (NewsData's field names)
 // Codes: -1 bad request, -2 hash does not match, -3 no such user or session, -4 not found, -17 no such takeover code,
 //   -33 a takeover code of the wrong length, -29 takeover code expired, -3000 purchase refused, -3002 receipt used,
 //   -10001 this install's data was taken over.
-// Operator data the host sets: Events, News, Products (product id -> paid orbs); Maintenance, RequiredVersion, Shift; Weather (the
+// Operator data the host sets: Events, News, Products (sell id -> store product, paid orbs, a sale's bonus; the game's MasterBuyOrb* rows); Maintenance, RequiredVersion, Shift; Weather (the
 // weather area/change answers; none set: a random one of sunny, rainy and storm, the ones the client's clouds have).
 using System;
 using System.Collections.Generic;
@@ -65,6 +65,12 @@ namespace GameServer
 			public int PrizeNum;
 			public DateTime Start, End;
 			public Dictionary<string, string> Params = new Dictionary<string, string>();
+		}
+
+		public class Product
+		{
+			public string Id, BonusItemId;
+			public int Orbs, BonusNum;
 		}
 
 		public class NewsItem
@@ -117,7 +123,15 @@ namespace GameServer
 
 		public readonly List<Event> Events = new List<Event>();
 		public readonly List<NewsItem> News = new List<NewsItem>();
-		public readonly Dictionary<string, int> Products = new Dictionary<string, int>();
+		public readonly Dictionary<string, Product> Products = new Dictionary<string, Product>
+		{
+			["5000000101"] = new Product { Id = "orb_0060", Orbs = 60 }, ["5000000102"] = new Product { Id = "orb_0250", Orbs = 250 },
+			["5000000103"] = new Product { Id = "orb_0550", Orbs = 550 }, ["5000000104"] = new Product { Id = "orb_1200", Orbs = 1200 },
+			["5000000201"] = new Product { Id = "orbplus_0060", Orbs = 66 }, ["5000000202"] = new Product { Id = "orbplus_0250", Orbs = 275 },
+			["5000000203"] = new Product { Id = "orbplus_0550", Orbs = 605 }, ["5000000204"] = new Product { Id = "orbplus_1200", Orbs = 1320 },
+			["5000000301"] = new Product { Id = "orbsale_0300", Orbs = 300, BonusItemId = "2025002901", BonusNum = 5 },
+			["5000000401"] = new Product { Id = "orbbegin_0100", Orbs = 100, BonusItemId = "2025002901", BonusNum = 3 },
+		};
 		public bool Maintenance;
 		public int RequiredVersion = 100001000;
 		public TimeSpan Shift;
@@ -397,17 +411,20 @@ namespace GameServer
 		JObject Purchase(JObject r, User me)
 		{
 			string product = (string)r["product_id"] ?? "", receipt = (string)r["data"] ?? "";
+			Products.TryGetValue((string)r["sell_id"] ?? "", out Product sell);
 			if (receipts.Contains(receipt))
 				throw new Fail(-3002, "this receipt was used");
 			string bought;
 			try { bought = (string)JObject.Parse(receipt)["productId"]; }
 			catch (JsonException) { bought = null; }
-			if (!Products.TryGetValue(product, out int orbs) || bought != product || !int.TryParse((string)r["price"], out int price)
+			if (sell == null || sell.Id != product || bought != product || !int.TryParse((string)r["price"], out int price)
 				|| (string)r["signature"] != Convert.ToBase64String(SHA256.HashData(Encoding.UTF8.GetBytes(product))))
 				throw new Fail(-3000, "the purchase does not hold");
 			receipts.Add(receipt);
 			purchases.Add((me.Id, price, Now));
-			Give(me, PayOrb, orbs, "オーブ購入", "ご購入のオーブ" + orbs + "個をお届けします。", 0);
+			Give(me, PayOrb, sell.Orbs, "オーブ購入", "ご購入のオーブ" + sell.Orbs + "個をお届けします。", 0);
+			if (sell.BonusNum > 0)
+				Give(me, sell.BonusItemId, sell.BonusNum, "オーブ購入のおまけ", "セールのおまけをお届けします。", 0);
 			JObject d = Common(me, me);
 			d["data"] = me.Data;
 			return Data(d);

@@ -82,6 +82,14 @@ namespace Game.Tests
 			string code = IssueCode();
 			GameObject window = OpenCodeInput(host, out GameMain main);
 
+			UIInput input = At(window, "Window/Code/Input").GetComponent<UIInput>();
+			foreach (char key in "ZZZZ-ZZZZZZ") input.value += key;	// typed key by key, with a dash: the input takes it out
+			Assert.Equal("ZZZZZZZZZZ", input.value);
+			Click(window, "Window/Code/Execute");
+			Assert.True(Player.RunUntil(() => At(window, "Window/Error").activeSelf, 3f));
+			Assert.Equal(LocalizeManager.LoadText("DATAMIGRATIONTEXT_37_CodeMismatchText"), Text(window, "Window/Error/Title"));
+			Click(window, "Window/Error/Button");
+
 			EnterCode(window, code.Substring(0, 9) + (code[9] == 'A' ? 'B' : 'A'));
 			Assert.True(Player.RunUntil(() => At(window, "Window/Error").activeSelf, 3f));
 			Assert.Equal(LocalizeManager.LoadText("DATAMIGRATIONTEXT_37_CodeMismatchText"), Text(window, "Window/Error/Title"));

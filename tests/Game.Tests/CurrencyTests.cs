@@ -110,8 +110,6 @@ namespace Game.Tests
 		public void PaidOrbsArriveAsPresentsUntilTheMonthsLimitForTheAgeIsReached()
 		{
 			PurchaseManager.SaveBillingAmountType(PurchaseManager.BillingAmountType.Type_5000);	// under 16, asked on an earlier visit
-			host.Server.Products["orbplus_1200"] = 1320;
-			host.Server.Products["orb_1200"] = 1200;
 			Store.NextAnswer = StoreResult.PaidFor("orbplus_1200");
 			Assert.Equal("[4C2408]オーブを受け取りました。", BuyOrbs("Orb5000000204"));
 			Store.NextAnswer = StoreResult.PaidFor("orb_1200");
@@ -130,6 +128,22 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void TheLimitAnsweredOnScreenIsKeptAndAPurchasePastItIsRefusedBeforeTheStore()
+		{
+			PlayerPrefs.SetInt("PlayerPrefs_BillingAmount", 19000);	// spent this month on this device
+			PlayerPrefs.SetString("PlayerPrefs_BillingMonth", NetworkManager.GetNetworkDateTime().ToString("yyyyMM"));
+			Click("Anchor_TopRight/GameObject/Orb");
+			Click("OrbWindow/Window/AgeConfirm/BtnUnder20");
+			Click("OrbWindow/Window/Under20/BtnOk");
+			Assert.Equal(PurchaseManager.BillingAmountType.Type_20000, (PurchaseManager.BillingAmountType)PlayerPrefs.GetInt("PlayerPrefs_BillingAmountType"));
+			Store.NextAnswer = StoreResult.PaidFor("orbplus_1200");
+			Assert.True(NGUIHost.Click(Items.Find("Orb5000000204").gameObject));
+			Click("OrbWindow/Window/Confirm/BtnYes");
+			Assert.True(UI("OrbWindow/Window/LimitOver").activeSelf);
+			Assert.NotNull(Store.NextAnswer);	// the store was not asked
+		}
+
+		[Fact]
 		public void AnEventSaleOnTheServerShowsItsBannerAndSellsItsOrbsOnce()
 		{
 			PlayerDataCenter.PlayerData.MysteryProgress = 7;
@@ -142,14 +156,14 @@ namespace Game.Tests
 			Click("SaleWindow/Window/AgeConfirm/BtnOver20");
 			Assert.Equal("[000000]300オーブを480円で販売中！", UI("SaleWindow/Window/TimeSale/Detail").GetComponent<UILabel>().text);
 			Assert.Equal("のこり1回", UI("SaleWindow/Window/TimeSale/Limit").GetComponent<UILabel>().text);
-			host.Server.Products["orbsale_0300"] = 300;
 			Store.NextAnswer = StoreResult.PaidFor("orbsale_0300");
 			Click("SaleWindow/Window/BtnBuy");
 			Assert.True(Player.RunUntil(() => UI("SaleWindow/Window/Result").activeSelf, 5f));
 			Assert.Equal("[4C2408]オーブを受け取りました。", UI("SaleWindow/Window/Result/Detail").GetComponent<UILabel>().text);
 			Click("SaleWindow/Window/Result/BtnOk");
 			Closed("SaleWindow");
-			Assert.Equal(300, GameServerHost.Wait<List<PresentData>>(cb => NetworkManager.UpdatePresentList((ok, list) => cb(list))).Single().Amount);
+			List<PresentData> presents = GameServerHost.Wait<List<PresentData>>(cb => NetworkManager.UpdatePresentList((ok, list) => cb(list)));
+			Assert.Equal(new[] { ("2000000000", 300), (CommonConst.ITEM_PIECE, 5) }, presents.Select(p => (p.ItemId, p.Amount)).OrderBy(p => p.Item1));	// the sale's bonus pieces
 			Assert.False(UI("Anchor_BottomRight/TimeSale").activeSelf);	// sold its once
 		}
 

@@ -211,7 +211,6 @@ namespace Game.Tests
 			Assert.Equal(new[] { "課金On", "レシート破損:ON", "同一レシート:ON", "消費なしテスト:ON" }, Switches());
 			Assert.Equal(new[] { 1, 1, 1, 1 }, new[] { "ConfigPurchase", "ReceiptBroken", "ReceiptSame", "AndroidConsumeSkip" }.Select(k => PlayerPrefs.GetInt(k)));
 
-			host.Server.Products["orb_0060"] = 60;
 			PurchaseManager.SaveBillingAmountType(PurchaseManager.BillingAmountType.Type_NoLimit);
 			Assert.False(GameServerHost.Wait<bool>(cb => PurchaseManager.Start("5000000101", (ok, message) => cb(ok))));
 			Assert.True(PurchaseManager.IsCancel());

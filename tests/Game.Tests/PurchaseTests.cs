@@ -27,8 +27,9 @@ namespace Game.Tests
 			host.Dispose();
 		}
 
-		static void AddOrb(string sellId, string productId, int orbs, int price)
+		void AddOrb(string sellId, string productId, int orbs, int price)
 		{
+			host.Server.Products[sellId] = new GameServer.Server.Product { Id = productId, Orbs = orbs };
 			MasterBuyOrbStandardList m = new MasterBuyOrbStandardList();
 			m.setData(new[] { "sell_id", "pay_orb", "price", "product_id_android" }, new[] { sellId, orbs.ToString(), price.ToString(), productId });
 			MasterDataCenter.getMasterBuyOrbStandardList[sellId] = m;
@@ -47,7 +48,6 @@ namespace Game.Tests
 		[Fact]
 		public void UnpaidStoreAnswerChangesNothingAndReportsTheCancel()
 		{
-			host.Server.Products["orb_10"] = 10;
 			PurchaseManager.SaveBillingAmountType(PurchaseManager.BillingAmountType.Type_5000);
 
 			Assert.False(Buy("5000000101").Item1);
@@ -64,7 +64,6 @@ namespace Game.Tests
 		[Fact]
 		public void PurchaseOverTheMonthlyLimitIsRefusedUntilTheNextMonth()
 		{
-			host.Server.Products["orb_30"] = 30;
 			Assert.True(PurchaseManager.IsDispBillingAmountWindow());
 			Assert.False(PurchaseManager.CheckBillingAmount("5000000101"));
 			PurchaseManager.SaveBillingAmountType(PurchaseManager.BillingAmountType.Type_5000);
@@ -93,6 +92,8 @@ namespace Game.Tests
 		{
 			PurchaseManager.SaveBillingAmountType(PurchaseManager.BillingAmountType.Type_NoLimit);
 			StoreResult paid = StoreResult.PaidFor("orb_10");
+			GameServer.Server.Product sold = host.Server.Products["5000000101"];
+			host.Server.Products.Remove("5000000101");
 			Store.NextAnswer = paid;
 
 			// the server does not sell orb_10 yet: -3000
@@ -109,7 +110,7 @@ namespace Game.Tests
 			Assert.Equal("5000000101", PurchaseManager.GetRepurchaseOrbSellId());
 			Assert.Equal(10, PurchaseManager.GetRepurchaseOrbBuyCount());
 
-			host.Server.Products["orb_10"] = 10;
+			host.Server.Products["5000000101"] = sold;
 			Assert.True(GameServerHost.Wait<bool>(cb => PurchaseManager.ReStart((ok, message) => cb(ok))));
 			Assert.True(PurchaseManager.IsPurchaseEnable());
 			Assert.False(PurchaseManager.IsRepurchaseProccesing());

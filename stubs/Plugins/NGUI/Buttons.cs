@@ -57,7 +57,8 @@ public class UIInput : MonoBehaviour
 	public List<EventDelegate> onChange = new List<EventDelegate>();
 	[SerializeField] string mValue = "";
 
-	// Setting a new text shows it on the label and runs onChange with UIInput.current set, as typing does.
+	// Setting a new text shows it on the label and runs onChange with UIInput.current set, as typing does; a text set while an
+	// onChange runs (UIInput.current not null) runs no onChange of its own, as in NGUI.
 	public string value
 	{
 		get { return mValue; }
@@ -66,10 +67,10 @@ public class UIInput : MonoBehaviour
 			if (mValue == value) return;
 			mValue = value;
 			UpdateLabel();
-			UIInput before = current;
+			if (current != null) return;
 			current = this;
 			EventDelegate.Execute(onChange);
-			current = before;
+			current = null;
 		}
 	}
 
