@@ -1,13 +1,13 @@
 // Stand-in for the game's server: a plain HTTP server on 127.0.0.1 that keeps its state in memory (users, sessions,
-// takeover codes, follows and likes, presents, cut-down requests, shrine draws, events and their clears, news, purchases)
+// takeover codes, follows and likes, presents, cut-down requests, shrine draws, events and their clears, news, purchase receipts)
 // and answers the client's own NetworkManager.
 //
 // Wire (the same in src/MysteryIsland_Data/Source/System/Network/Core/NetworkManager.cs): every call is
 //   POST <Root><path>, body = the client's Request* object as JsonFx writes it (UTF-8 JSON, the field names of its class),
 //   header PROJ_MI_APP_VERSION (NetworkCommon.CreateHeaderKey("app_version")) = the client's Version.internalversion.
 // The answer is the ResponseObject envelope as JSON: code "1" on success or a negative code, message, app_version (the
-// header echoed), server_version (the lowest version the server accepts), maintenance ("false"; "true" answers nothing
-// else), api_url, reset_treasure_time, session_id, asset_bundle_version, force_reload, and the call's payload in "data"
+// header echoed), server_version (the lowest version the server accepts), maintenance ("false"), api_url,
+// reset_treasure_time, session_id, asset_bundle_version, force_reload, and the call's payload in "data"
 // (friend/add, friend/search and cutdown/request|execute put theirs beside it, as their Response* classes have them).
 // Dates are "yyyy/MM/dd-HH:mm:ss" (NetworkCommon.DateTimeFormat), server time = local time + Shift.
 // Hash (as RequestObjectBase/RequestObject make it): L = sha1hex(client_id + server_id + KEY1); S and H =
@@ -36,11 +36,11 @@
 //   quest/clear     S  event_id, quest_id, data (event open now): the event's prize as a present
 //   area/change     S  weather (CommonConst.Weather index), now
 //   purchase/exec   S  product_id, sell_id, price, data (receipt), signature: the sell's paid orbs, and a sale's bonus, as presents
-//   purchase/amount S  the user's purchases this month    news/list S  news delivered by now (NewsData's field names)
+//   news/list       S  news delivered by now (NewsData's field names)
 // Codes: -1 bad request, -2 hash does not match, -3 no such user or session, -4 not found, -17 no such takeover code,
 //   -33 a takeover code of the wrong length, -29 takeover code expired, -3000 purchase refused, -3002 receipt used,
 //   -10001 this install's data was taken over.
-// Operator data the host sets: Events, News, Products (sell id -> store product, paid orbs, a sale's bonus; the game's MasterBuyOrb* rows); Maintenance, RequiredVersion, Shift; Weather (the
+// Operator data the host sets: Events, News, Products (sell id -> store product, paid orbs, a sale's bonus; the game's MasterBuyOrb* rows); RequiredVersion, Shift; Weather (the
 // weather area/change answers; none set: a random one of sunny, rainy and storm, the ones the client's clouds have).
 using System;
 using System.Collections.Generic;
@@ -132,7 +132,6 @@ namespace GameServer
 			["5000000301"] = new Product { Id = "orbsale_0300", Orbs = 300, BonusItemId = "2025002901", BonusNum = 5 },
 			["5000000401"] = new Product { Id = "orbbegin_0100", Orbs = 100, BonusItemId = "2025002901", BonusNum = 3 },
 		};
-		public bool Maintenance;
 		public int RequiredVersion = 100001000;
 		public TimeSpan Shift;
 		public int? Weather;
@@ -143,7 +142,6 @@ namespace GameServer
 		readonly List<Present> presents = new List<Present>();
 		readonly List<CutDown> cutDowns = new List<CutDown>();
 		readonly HashSet<string> takenOver = new HashSet<string>(), receipts = new HashSet<string>();
-		readonly List<(int User, int Price, DateTime At)> purchases = new List<(int, int, DateTime)>();
 		readonly Random random = new Random();
 		readonly Dictionary<string, (Auth Auth, Func<JObject, User, JObject> Run)> routes;
 		HttpListener listener;
@@ -278,8 +276,6 @@ namespace GameServer
 					return Data(prizes); }),
 				["area/change"] = (Auth.Session, (r, me) => Data(new JObject { ["weather"] = (Weather ?? random.Next(3)).ToString(), ["now"] = D(Now) })),
 				["purchase/exec"] = (Auth.Session, Purchase),
-				["purchase/amount"] = (Auth.Session, (r, me) => Data(new JObject {
-					["price"] = purchases.Where(p => p.User == me.Id && p.At.Year == Now.Year && p.At.Month == Now.Month).Sum(p => p.Price).ToString() })),
 				["news/list"] = (Auth.Session, (r, me) => Data(new JArray(News.Where(n => n.Date <= Now).OrderByDescending(n => n.Date).Select(n => new JObject {
 					["title"] = n.Title, ["url"] = n.Url, ["deliveryDate"] = D(n.Date), ["isImportant"] = n.Important })))),
 			};
@@ -345,11 +341,9 @@ namespace GameServer
 			var answer = new JObject
 			{
 				["code"] = "1", ["message"] = "", ["app_version"] = appVersion ?? "", ["server_version"] = RequiredVersion.ToString(),
-				["maintenance"] = Maintenance ? "true" : "false", ["api_url"] = Root, ["reset_treasure_time"] = "04:00:00",
+				["maintenance"] = "false", ["api_url"] = Root, ["reset_treasure_time"] = "04:00:00",
 				["session_id"] = "", ["asset_bundle_version"] = "1", ["force_reload"] = "0",
 			};
-			if (Maintenance)
-				return answer.ToString(Formatting.None);
 			try
 			{
 				if (!routes.TryGetValue(path, out var route))
@@ -417,11 +411,10 @@ namespace GameServer
 			string bought;
 			try { bought = (string)JObject.Parse(receipt)["productId"]; }
 			catch (JsonException) { bought = null; }
-			if (sell == null || sell.Id != product || bought != product || !int.TryParse((string)r["price"], out int price)
+			if (sell == null || sell.Id != product || bought != product || !int.TryParse((string)r["price"], out _)
 				|| (string)r["signature"] != Convert.ToBase64String(SHA256.HashData(Encoding.UTF8.GetBytes(product))))
 				throw new Fail(-3000, "the purchase does not hold");
 			receipts.Add(receipt);
-			purchases.Add((me.Id, price, Now));
 			Give(me, PayOrb, sell.Orbs, "オーブ購入", "ご購入のオーブ" + sell.Orbs + "個をお届けします。", 0);
 			if (sell.BonusNum > 0)
 				Give(me, sell.BonusItemId, sell.BonusNum, "オーブ購入のおまけ", "セールのおまけをお届けします。", 0);

@@ -9,7 +9,6 @@ namespace Facebook.Unity
 	public interface IResult
 	{
 		string Error { get; }
-		bool Cancelled { get; }
 		string RawResult { get; }
 	}
 
@@ -20,7 +19,6 @@ namespace Facebook.Unity
 	class Result : ILoginResult, IGraphResult
 	{
 		public string Error { get; set; }
-		public bool Cancelled { get; set; }
 		public string RawResult { get; set; }
 	}
 
@@ -43,7 +41,7 @@ namespace Facebook.Unity
 
 		public static void LogInWithReadPermissions(IEnumerable<string> permissions, Action<ILoginResult> callback)
 		{
-			callback?.Invoke(new Result { Cancelled = true, RawResult = "{\"cancelled\":true}" });
+			callback?.Invoke(new Result { RawResult = "{\"cancelled\":true}" });
 		}
 
 		public static void API(string query, HttpMethod method, Action<IGraphResult> callback)

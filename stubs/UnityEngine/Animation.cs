@@ -18,7 +18,6 @@ namespace UnityEngine
 		public string name;
 		public AnimationClip clip;
 		public WrapMode wrapMode;
-		public float time;
 		public float normalizedTime;
 		public float length => clip.length;
 	}
@@ -52,7 +51,7 @@ namespace UnityEngine
 				States.Add(s = NewState(animation));
 				clips = clips.Append(animation).ToArray();
 			}
-			s.time = s.normalizedTime = 0f;
+			s.normalizedTime = 0f;
 			last = s;
 			playedFrame = Time.frameCount;
 			return true;
@@ -65,7 +64,7 @@ namespace UnityEngine
 		}
 
 		public void Stop() => playedFrame = -1;
-		public void Rewind() { foreach (AnimationState s in States) s.time = s.normalizedTime = 0f; }
+		public void Rewind() { foreach (AnimationState s in States) s.normalizedTime = 0f; }
 	}
 
 	public struct AnimatorStateInfo
@@ -75,8 +74,7 @@ namespace UnityEngine
 
 	public class Animator : Behaviour
 	{
-		public readonly HashSet<string> triggers = new HashSet<string>();
-		public void SetTrigger(string name) => triggers.Add(name);
+		public void SetTrigger(string name) { }
 		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) => default;
 	}
 }

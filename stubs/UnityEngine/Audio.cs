@@ -1,7 +1,7 @@
 // Stand-in for Unity (UnityEngine): audio sources, clips and the listener. No sound is made; a source plays from Play until Stop (a clip has no length here).
 namespace UnityEngine
 {
-	public enum AudioRolloffMode { Logarithmic, Linear, Custom }
+	public enum AudioRolloffMode { Logarithmic, Linear }
 
 	public class AudioClip : Object { }
 

@@ -1,4 +1,4 @@
-// Stand-in for Unity (UnityEngine): Input. The device gives nothing: the host queues key presses, clicks and touches, each seen in the frame it is queued for.
+// Stand-in for Unity (UnityEngine): Input. The device gives nothing: the host queues key presses and clicks, each seen in the frame it is queued for.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -18,7 +18,6 @@ namespace UnityEngine
 			public KeyCode key;
 			public bool mouse, up, move;
 			public Vector3 position;
-			public Vector2[] touches;
 		}
 
 		static readonly List<Event> queue = new List<Event>();
@@ -58,9 +57,6 @@ namespace UnityEngine
 			Queue(new Event { mouse = true, up = true, position = to }, 3 + (int)Math.Round(holdSeconds * 60.0));
 		}
 
-		/// <summary>Fingers on the screen at these positions during the next frame.</summary>
-		public static void QueueTouch(params Vector2[] positions) => Queue(new Event { touches = positions }, 1);
-
 		static void Queue(Event e, int frames)
 		{
 			e.frame = Time.frameCount + frames;
@@ -72,12 +68,10 @@ namespace UnityEngine
 			keysDown.Clear();
 			keysUp.Clear();
 			mouseDown = mouseUp = false;
-			touches = new Touch[0];
 			foreach (Event e in queue.Where(e => e.frame <= Time.frameCount).ToList())
 			{
 				queue.Remove(e);
-				if (e.touches != null) touches = e.touches.Select(p => new Touch { position = p }).ToArray();
-				else if (!e.mouse) (e.up ? keysUp : keysDown).Add(e.key);
+				if (!e.mouse) (e.up ? keysUp : keysDown).Add(e.key);
 				else
 				{
 					mousePosition = e.position;

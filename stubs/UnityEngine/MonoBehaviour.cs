@@ -11,7 +11,7 @@ namespace UnityEngine
 
 		public static void print(object message) => Debug.Log(message);
 
-		public Coroutine StartCoroutine(IEnumerator routine) => Run(routine, null);
+		public Coroutine StartCoroutine(IEnumerator routine) => Run(routine);
 		public Coroutine StartCoroutine(string methodName, object value = null)
 		{
 			var m = Player.Methods(GetType(), methodName);
@@ -21,18 +21,18 @@ namespace UnityEngine
 				return null;
 			}
 			var method = value != null ? m[1] ?? m[0] : m[0] ?? m[1];
-			return Run((IEnumerator)method.Invoke(this, method.GetParameters().Length == 1 ? new[] { value } : null), methodName);
+			return Run((IEnumerator)method.Invoke(this, method.GetParameters().Length == 1 ? new[] { value } : null));
 		}
 
 		// The coroutine runs at once up to its first yield, as in Unity.
-		Coroutine Run(IEnumerator routine, string methodName)
+		Coroutine Run(IEnumerator routine)
 		{
 			if (!gameObject.inScene || !gameObject.activeInHierarchy)
 			{
 				Debug.LogError("Coroutine couldn't be started because the game object '" + name + "' is inactive!");
 				return null;
 			}
-			var c = new Coroutine(this, routine, methodName);
+			var c = new Coroutine(this, routine);
 			Player.coroutines.Add(c);
 			c.Advance();
 			return c;
@@ -40,7 +40,6 @@ namespace UnityEngine
 
 		public void StopCoroutine(IEnumerator routine) => Stop(c => c.routine == routine);
 		public void StopCoroutine(Coroutine routine) => Stop(c => c == routine);
-		public void StopCoroutine(string methodName) => Stop(c => c.method == methodName);
 		public void StopAllCoroutines() => Stop(c => true);
 		void Stop(System.Func<Coroutine, bool> which)
 		{
@@ -51,7 +50,5 @@ namespace UnityEngine
 		public void Invoke(string methodName, float time) => InvokeRepeating(methodName, time, 0f);
 		public void InvokeRepeating(string methodName, float time, float repeatRate) =>
 			Player.timers.Add(new Player.Timer { owner = this, method = methodName, at = Time.now + time, repeat = repeatRate });
-		public void CancelInvoke() => Player.timers.RemoveAll(t => (object)t.owner == this);
-		public void CancelInvoke(string methodName) => Player.timers.RemoveAll(t => (object)t.owner == this && t.method == methodName);
 	}
 }

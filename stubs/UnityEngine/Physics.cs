@@ -8,7 +8,6 @@ namespace UnityEngine
 	public abstract class Collider : Component
 	{
 		public bool enabled = true;
-		public bool isTrigger;
 		internal abstract void Box(out Vector3 min, out Vector3 max);
 		internal static Vector3 WorldScale(Transform t)
 		{
@@ -33,7 +32,6 @@ namespace UnityEngine
 	{
 		public Collider collider { get; internal set; }
 		public float distance { get; internal set; }
-		public Transform transform => collider != null ? collider.transform : null;
 	}
 
 	public static class Physics

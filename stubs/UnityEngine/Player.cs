@@ -95,9 +95,6 @@ namespace UnityEngine
 		/// <summary>The application goes to the background (true) or comes back (false): OnApplicationPause to every script.</summary>
 		public static void Pause(bool paused) => SendAll("OnApplicationPause", paused);
 
-		/// <summary>The application closes: OnApplicationQuit to every script.</summary>
-		public static void Quit() => SendAll("OnApplicationQuit", null);
-
 		/// <summary>Drops every object (DontDestroyOnLoad ones too; no messages), coroutines, timers, time, input, the PlayerPrefs and Resources caches and the recorded exceptions.</summary>
 		public static void Reset()
 		{

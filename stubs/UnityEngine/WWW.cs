@@ -14,10 +14,8 @@ namespace UnityEngine
 		static readonly HttpClient client = new HttpClient();
 
 		public WWW(string url) : this(url, null, null) { }
-		public WWW(string url, byte[] postData) : this(url, postData, null) { }
 		public WWW(string url, byte[] postData, Dictionary<string, string> headers)
 		{
-			this.url = url;
 			try
 			{
 				if (url.StartsWith("file://")) { bytes = File.ReadAllBytes(new Uri(url).LocalPath); return; }
@@ -43,7 +41,6 @@ namespace UnityEngine
 			}
 		}
 
-		public string url { get; }
 		public bool isDone => true;
 		public string error { get; }
 		public byte[] bytes { get; } = new byte[0];

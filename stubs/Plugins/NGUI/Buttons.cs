@@ -19,14 +19,10 @@ public class UIButton : MonoBehaviour
 
 public class UIButtonMessage : MonoBehaviour
 {
-	public enum Trigger { OnClick, OnPress, OnRelease }
-
 	public GameObject target;
 	public string functionName;
-	public Trigger trigger;
 
-	void OnClick() { if (trigger == Trigger.OnClick) Send(); }
-	void OnPress(bool isPressed) { if (trigger == (isPressed ? Trigger.OnPress : Trigger.OnRelease)) Send(); }
+	void OnClick() { Send(); }
 
 	// Sends functionName, with this object as argument, to the target or else to this object.
 	void Send()
@@ -98,8 +94,6 @@ public class TypewriterEffect : MonoBehaviour
 {
 	public List<EventDelegate> onFinished = new List<EventDelegate>();
 	bool mActive = true;
-
-	public bool isActive { get { return mActive; } }
 
 	public void ResetToBeginning() { mActive = true; }
 

@@ -23,8 +23,6 @@ public class EventDelegate
 	}
 	public EventDelegate(MonoBehaviour target, string methodName) { Set(target, methodName); }
 
-	public bool isValid { get { return mCachedCallback != null || (mTarget != null && !string.IsNullOrEmpty(mMethodName)); } }
-
 	public void Set(MonoBehaviour target, string methodName)
 	{
 		mTarget = target;

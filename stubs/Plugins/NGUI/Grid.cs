@@ -9,16 +9,8 @@ public class UIGrid : MonoBehaviour
 	public int maxPerLine;
 	public float cellWidth = 200f;
 	public float cellHeight = 200f;
-	public bool repositionNow;
 
 	void Start() { Reposition(); }
-
-	void Update()
-	{
-		if (!repositionNow) return;
-		repositionNow = false;
-		Reposition();
-	}
 
 	// Active children in their order, row by row (or column by column), cells growing right and down.
 	public void Reposition()

@@ -3,7 +3,7 @@ using UnityEngine;
 
 public class UIPanel : MonoBehaviour
 {
-	public enum RenderQueue { Automatic, StartAt, Explicit }
+	public enum RenderQueue { Automatic, StartAt }
 
 	public float alpha = 1f;
 	public int depth;
@@ -23,7 +23,6 @@ public class UIRoot : MonoBehaviour
 	public int manualWidth = 1280;
 	public int manualHeight = 720;
 	public bool fitWidth;
-	public bool fitHeight = true;
 
 	// The virtual screen height: the design height, or the one that keeps the design width on screen.
 	public int activeHeight
@@ -32,7 +31,7 @@ public class UIRoot : MonoBehaviour
 		{
 			if (scalingStyle == Scaling.Flexible) return Screen.height;
 			float aspect = (float)Screen.width / Screen.height, design = (float)manualWidth / manualHeight;
-			bool byWidth = fitWidth ? (!fitHeight || design > aspect) : (!fitHeight && design < aspect);
+			bool byWidth = fitWidth && design > aspect;
 			return byWidth ? Mathf.RoundToInt(manualWidth / aspect) : manualHeight;
 		}
 	}

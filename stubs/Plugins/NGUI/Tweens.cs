@@ -6,17 +6,12 @@ public abstract class UITweener : MonoBehaviour
 {
 	public enum Style { Once, Loop, PingPong }
 
-	public static UITweener current;
-
 	public Style style;
 	public AnimationCurve animationCurve;
 	public bool ignoreTimeScale = true;
-	public float delay;
 	public float duration = 1f;
 	public List<EventDelegate> onFinished = new List<EventDelegate>();
 
-	bool mStarted;
-	float mDelayLeft;
 	float mFactor;
 	float mDuration;
 	float mAmountPerDelta = 1000f;
@@ -40,16 +35,6 @@ public abstract class UITweener : MonoBehaviour
 	void Update()
 	{
 		float delta = ignoreTimeScale ? Time.unscaledDeltaTime : Time.deltaTime;
-		if (!mStarted)
-		{
-			mStarted = true;
-			mDelayLeft = delay;
-		}
-		if (mDelayLeft > 0f)
-		{
-			mDelayLeft -= delta;
-			return;
-		}
 		mFactor += amountPerDelta * delta;
 		if (style == Style.Loop)
 		{
@@ -73,10 +58,7 @@ public abstract class UITweener : MonoBehaviour
 			mFactor = Mathf.Clamp01(mFactor);
 			Sample(mFactor, true);
 			enabled = false;
-			UITweener before = current;
-			current = this;
 			EventDelegate.Execute(onFinished);
-			current = before;
 		}
 		else Sample(mFactor, false);
 	}
@@ -99,7 +81,6 @@ public abstract class UITweener : MonoBehaviour
 
 	public void ResetToBeginning()
 	{
-		mStarted = false;
 		mFactor = amountPerDelta < 0f ? 1f : 0f;
 		Sample(mFactor, false);
 	}
@@ -111,7 +92,6 @@ public abstract class UITweener : MonoBehaviour
 	{
 		T comp = go.GetComponent<T>();
 		if (comp == null) comp = go.AddComponent<T>();
-		comp.mStarted = false;
 		comp.mFactor = 0f;
 		comp.duration = duration;
 		comp.mAmountPerDelta = Mathf.Abs(comp.amountPerDelta);

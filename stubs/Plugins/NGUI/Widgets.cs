@@ -3,7 +3,7 @@ using UnityEngine;
 
 public class UIWidget : MonoBehaviour
 {
-	public enum Pivot { TopLeft, Top, TopRight, Left, Center, Right, BottomLeft, Bottom, BottomRight }
+	public enum Pivot { TopLeft, Top, Center = 4, Bottom = 7 }
 	public enum AspectRatioSource { Free, BasedOnWidth, BasedOnHeight }
 
 	public Color color = Color.white;
@@ -27,8 +27,8 @@ public class UIWidget : MonoBehaviour
 
 public class UIBasicSprite : UIWidget
 {
-	public enum Type { Simple, Sliced, Tiled, Filled, Advanced }
-	public enum Flip { Nothing, Horizontally, Vertically, Both }
+	public enum Type { Simple, Sliced }
+	public enum Flip { Nothing, Horizontally }
 
 	public Type type;
 	public Flip flip;
@@ -48,7 +48,7 @@ public class UITexture : UIBasicSprite
 
 public class UILabel : UIWidget
 {
-	public enum Effect { None, Shadow, Outline, Outline8 }
+	public enum Effect { None, Outline8 = 3 }
 
 	public string text = "";
 	public int fontSize = 16;
