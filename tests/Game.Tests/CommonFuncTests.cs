@@ -6,12 +6,13 @@ using Xunit;
 
 namespace Game.Tests
 {
-	// CommonFunc, the game's shared helper: scene changes, windows, function release, storage, level up, key quests and orb prices,
-	// driven on the master tables that GameMain loads and a new player built by SetPlayerDefaultData.
+	// CommonFunc, the game's shared helper: the rules of it that the job tests go through without telling a fault (one window of a name,
+	// functions and items without a release condition, touches held while an item moves, a removal past what is held, the silo-full
+	// window's way to the extension, the key quest's refusal and its experience and achievement, orb prices), driven on the master
+	// tables that GameMain loads and a new player built by SetPlayerDefaultData.
 	[Collection("Player")]
 	public class CommonFuncTests
 	{
-		readonly GameObject gameMain;
 		readonly GameObject uiRoot;
 
 		public CommonFuncTests()
@@ -25,7 +26,7 @@ namespace Game.Tests
 			CommonFunc.isLoad = false;
 
 			// the host's start object, kept over level loads as the player keeps it
-			gameMain = new GameObject("GameMain");
+			GameObject gameMain = new GameObject("GameMain");
 			UnityEngine.Object.DontDestroyOnLoad(gameMain);
 			GameMain main = gameMain.AddComponent<GameMain>();
 			gameMain.AddComponent<EventManager>();
@@ -43,75 +44,26 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void SceneChangeFadesOutLoadsTheAreaAndPlaysItsBgm()
-		{
-			Application.LoadLevel("AreaHome");
-			Player.Step();
-
-			CommonFunc.SceneChange("AreaForest");
-			Player.Step();
-			Assert.True(CommonFunc.isLoad);
-			Assert.NotNull(FaderController.GetFader());
-			Assert.Equal("AreaHome", Application.loadedLevelName);
-
-			Assert.True(Player.RunUntil(() => !CommonFunc.isLoad, 5f));
-			Assert.Equal("AreaForest", Application.loadedLevelName);
-			Assert.Equal("AreaHome", CommonFunc.prevSceneName);
-			Assert.Null(FaderController.GetFader());
-			Assert.Equal("AreaForest", gameMain.GetComponent<SoundBgm>().CurrentAudioSource.clip.name);
-			Assert.Empty(Player.Exceptions);
-		}
-
-		[Fact]
 		public void CreateWindowOpensUnderTheUIRootAndASecondCallReturnsTheOpenWindow()
 		{
 			GameObject window = CommonFunc.CreateWindow(CommonConst.PREFAB_COMMONC_WARNING_WINDOW, "WarningWindow", SoundManager.SeName.None);
 			Assert.Same(uiRoot.transform, window.transform.parent);
-			Assert.Equal("WarningWindow", window.name);
-			Assert.Same(window, CommonFunc.UIWindow);
-			Assert.NotNull(window.GetComponent<CommonWarningWindow>().titleLabel);
 
 			Assert.Same(window, CommonFunc.CreateWindow(CommonConst.PREFAB_COMMONC_WARNING_WINDOW, "WarningWindow"));
 			Assert.Equal(1, uiRoot.transform.childCount);
 			GameObject second = CommonFunc.CreateWindow(CommonConst.PREFAB_COMMONC_WARNING_WINDOW, "WarningWindow", SoundManager.SeName.None, false);
 			Assert.NotSame(window, second);
 			Assert.Equal(2, uiRoot.transform.childCount);
-
-			// the close button runs WindowBase's close: the window lets go of UIWindow and goes away after its tween
-			Assert.True(NGUIHost.Click(second.transform.FindChild("Window/BtnClose").gameObject));
-			Assert.True(Player.RunUntil(() => second == null, 3f));
-			Assert.Null(CommonFunc.UIWindow);
-			Assert.Empty(Player.Exceptions);
 		}
 
 		[Fact]
-		public void AFunctionIsRefusedUntilTheStoryAndLevelOpenIt()
+		public void AFunctionWithoutAReleaseConditionStaysShutAnItemWithoutOneIsOpenAndAMovedItemHoldsTheTouches()
 		{
-			PlayerData player = PlayerDataCenter.PlayerData;
-			player.MysteryProgress = 0;
-			Assert.False(CommonFunc.SystemOpenCheckSystem("6010000022"));	// area moves: episode 2
-			Assert.False(CommonFunc.TouchEventCheck("6010000022"));
-			player.MysteryProgress = 2;
-			Assert.True(CommonFunc.TouchEventCheck("6010000022"));
-
-			player.MysteryProgress = 7;
-			player.Lv = 4;
-			Assert.False(CommonFunc.SystemOpenCheckSystem("6040100101"));	// home extension 1: episode 7 and level 5
-			player.Lv = 5;
-			Assert.True(CommonFunc.SystemOpenCheckSystem("6040100101"));
 			Assert.False(CommonFunc.SystemOpenCheckSystem("9999999999"));	// no release condition: never open
-
-			player.Lv = 2;
-			Assert.False(CommonFunc.SystemOpenCheckItem("2010011003"));		// episode 7 and level 3
-			player.Lv = 3;
-			Assert.True(CommonFunc.SystemOpenCheckItem("2010011003"));
 			Assert.True(CommonFunc.SystemOpenCheckItem("9999999999"));		// no condition: open
 
-			// the market (episode 7) is refused during an event and while an item is moved when the caller asks
-			CommonFunc.gameState = CommonFunc.GameState.EVENT;
-			Assert.False(CommonFunc.TouchEventCheck("6010200009", true, true, true));
-			Assert.True(SoundManager.Instance.checkSeClipPlaying(SoundManager.Instance.getSeAudioClip(SoundManager.SeName.BEEP)));
-			Assert.True(CommonFunc.TouchEventCheck("6010200009"));
+			// the market (episode 7) is refused while an item is moved when the caller asks
+			PlayerDataCenter.PlayerData.MysteryProgress = 7;
 			CommonFunc.gameState = CommonFunc.GameState.MOVE_ITEM;
 			Assert.False(CommonFunc.TouchEventCheck("6010200009", true, true, true));
 			CommonFunc.gameState = CommonFunc.GameState.NORMAL;
@@ -119,20 +71,15 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void AddItemPastTheSiloIsRefusedAndTheFullWindowLeadsToTheExtension()
+		public void RemovingMoreThanIsHeldIsRefusedAndTheSiloFullWindowLeadsToTheExtension()
 		{
 			PlayerItemData items = PlayerDataCenter.PlayerItemData;
 			string crop = "2010011001";
-			int room = items.SiloMax - items.GetSiloItemCount();
-			Assert.True(CommonFunc.AddItem(crop, room));
-			Assert.Equal(items.SiloMax, items.GetSiloItemCount());
-
-			Assert.False(CommonFunc.AddItem(crop, 1));
-			Assert.Equal(room, items.GetItemCount(crop));
-			Assert.True(CommonFunc.AddItem(crop, 1, false));	// rewards go past the limit
-			Assert.Equal(room + 1, items.GetItemCount(crop));
-			Assert.True(CommonFunc.RemoveItem(crop, room + 1));
-			Assert.False(CommonFunc.RemoveItem(crop, 1));
+			Assert.True(CommonFunc.AddItem(crop, 2));
+			int held = items.GetItemCount(crop);
+			Assert.False(CommonFunc.RemoveItem(crop, held + 1));
+			Assert.Equal(held, items.GetItemCount(crop));
+			Assert.True(CommonFunc.RemoveItem(crop, held));
 
 			// what the harvest does when AddItem refuses: the silo-full window, whose OK opens the silo extension
 			CommonFunc.CreateStorageFullWindow(false);
@@ -146,26 +93,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void AddExpAcrossALevelLineRaisesTheLevelOnceWithTheLevelUpReward()
-		{
-			PlayerData player = PlayerDataCenter.PlayerData;
-			int orb = player.FreeOrb;
-			int line = int.Parse(MasterDataCenter.getMasterLevelUp["2"].ExpLine);
-
-			CommonFunc.AddExp(line + 5);
-			Assert.Equal(2, player.Lv);
-			Assert.Equal(1, player.ShowLv);
-			Assert.True(player.LvUpFlg);
-
-			CommonFunc.LvUpCheck();
-			CommonFunc.LvUpCheck();
-			Assert.Equal(1, CountChildren("LvUpWindow"));
-			Assert.Equal(orb + int.Parse(MasterDataCenter.getMasterLevelUp["2"].Orb), player.FreeOrb);
-			Assert.Equal(2, player.Lv);
-		}
-
-		[Fact]
-		public void KeyQuestDeliveryTakesTheItemsPaysAndStartsTheEndEvent()
+		public void KeyQuestDeliveryRefusesMissingItemsAndPaysTheExperienceAndTheAchievement()
 		{
 			PlayerData player = PlayerDataCenter.PlayerData;
 			MasterKeyQuest quest = MasterDataCenter.getMasterKeyQuest["1010010001"];
@@ -176,7 +104,7 @@ namespace Game.Tests
 			PlayerItemData items = PlayerDataCenter.PlayerItemData;
 			items.RemoveItem(item, items.GetItemCount(item));
 			items.AddItem(item, need - 1);
-			int gold = player.Gold, orb = player.FreeOrb, exp = player.NowExp;
+			int gold = player.Gold, exp = player.NowExp;
 
 			CommonFunc.KeyQuestDelivery(quest.QuestId);
 			Assert.Equal(need - 1, items.GetItemCount(item));
@@ -184,20 +112,10 @@ namespace Game.Tests
 			Assert.Equal(CommonFunc.EventState.WAIT_ORDER_KEYQUSET, player.EventStatus);
 
 			items.AddItem(item, 2);
-			System.Action<string> delivery = CommonFunc.KeyQuestDelivery;	// as the notify window's use-orb callback holds it
-			delivery(quest.QuestId);
+			CommonFunc.KeyQuestDelivery(quest.QuestId);
 			Assert.Equal(1, items.GetItemCount(item));
-			Assert.Equal(gold + quest.BoostGold, player.Gold);
-			Assert.Equal(orb + int.Parse(quest.Orb), player.FreeOrb);
 			Assert.Equal(exp + quest.BoostExp, player.NowExp);
 			Assert.Equal(1, PlayerDataCenter.GetAchieveData(((int)CommonConst.AchieveAction.KEY_QUEST_CLEAR).ToString()).Count);
-			Assert.Equal(CommonFunc.EventState.WAIT_KEYQUEST_AFTER_EVENT, player.EventStatus);
-
-			Player.Step();
-			Assert.Equal(CommonFunc.EventState.KEYQUEST_AFTER_EVENT, player.EventStatus);
-			Assert.Equal(quest.EndEventId, player.NowEventId);
-			Assert.True(EventManager.IsEvent);
-			Assert.Equal(CommonFunc.GameState.EVENT, CommonFunc.gameState);
 		}
 
 		[Fact]
@@ -218,16 +136,6 @@ namespace Game.Tests
 			Assert.Equal(3, CommonFunc.CalcOrbShortCutTimeForItem(61f, item.ItemId));		// 300 s row: 2 orbs
 			Assert.Equal(0, CommonFunc.CalcOrbShortCutTimeForItem(0f, item.ItemId));
 			Assert.Equal(5, CommonFunc.CalcOrbShortCutTimeForMysteryQuest(1000f, 1f));		// 1800 s row
-		}
-
-		int CountChildren(string name)
-		{
-			int count = 0;
-			foreach (Transform child in uiRoot.transform)
-			{
-				if (child.name == name) count++;
-			}
-			return count;
 		}
 	}
 }

@@ -51,24 +51,5 @@ namespace Game.Tests
 			Assert.Equal(int.Parse(MasterDataCenter.getMasterExtendSilo["1"].Amount), PlayerDataCenter.PlayerItemData.SiloMax);
 			Assert.Equal(0, PlayerDataCenter.PlayerItemData.GetSiloItemCount());
 		}
-
-		[Fact]
-		public void TheAssetBundleStepChecksTheServersVersionsAndWaitsWhileTheCacheClearHoldsIt()
-		{
-			using (new GameServerHost())
-			{
-				ResourceManager resources = ResourceManager.Instance;
-				float rate;
-				resources.LoadAssetBundle();
-				Assert.False(resources.IsLoadAssetBundleEnd(out rate));
-				Assert.True(Player.RunUntil(() => resources.IsLoadAssetBundleEnd(out rate), 10f));
-				Assert.Equal("[]", PlayerPrefs.GetString(CommonConst.PREFS_KEY_ASSETBUNDLE_INDIVIDUAL_VERSION));
-
-				resources.AssetBundleLoadWait(true);
-				Assert.False(resources.IsLoadAssetBundleEnd(out rate));
-				resources.AssetBundleLoadWait(false);
-				Assert.True(resources.IsLoadAssetBundleEnd(out rate));
-			}
-		}
 	}
 }

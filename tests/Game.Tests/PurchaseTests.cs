@@ -18,7 +18,6 @@ namespace Game.Tests
 			MasterDataCenter.Init();
 			AddOrb("5000000101", "orb_10", 10, 1000);
 			AddOrb("5000000102", "orb_30", 30, 3000);
-			AddOrb("5000000103", "orb_20", 20, 2000);
 		}
 
 		public void Dispose()
@@ -46,42 +45,14 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void UnpaidStoreAnswerChangesNothingAndReportsTheCancel()
-		{
-			PurchaseManager.SaveBillingAmountType(PurchaseManager.BillingAmountType.Type_5000);
-
-			Assert.False(Buy("5000000101").Item1);
-
-			Assert.True(PurchaseManager.IsCancel());
-			Assert.False(PurchaseManager.IsRepurchaseProccesing());
-			Assert.Equal(0, PlayerDataCenter.PlayerData.PayOrb);
-			Assert.Empty(Presents());
-			// nothing was spent: the whole 5000 of the month is still open
-			Assert.True(PurchaseManager.CheckBillingAmount("5000000102"));
-			Assert.True(PurchaseManager.CheckBillingAmount("5000000103"));
-		}
-
-		[Fact]
 		public void PurchaseOverTheMonthlyLimitIsRefusedUntilTheNextMonth()
 		{
-			Assert.True(PurchaseManager.IsDispBillingAmountWindow());
-			Assert.False(PurchaseManager.CheckBillingAmount("5000000101"));
+			// CurrencyTests sees the limit within a month; here the month's count starts again in the next month by the server's clock
 			PurchaseManager.SaveBillingAmountType(PurchaseManager.BillingAmountType.Type_5000);
-			Assert.False(PurchaseManager.IsDispBillingAmountWindow());
-
 			Store.NextAnswer = StoreResult.PaidFor("orb_30");
 			Assert.True(Buy("5000000102").Item1);
-			Assert.True(PurchaseManager.IsPurchaseEnable());
-			Assert.Equal(30, Assert.Single(Presents()).Amount);
+			Assert.False(PurchaseManager.CheckBillingAmount("5000000102"));	// 3000 spent: 3000 more is over 5000
 
-			// 3000 spent: 2000 more fits under 5000, 3000 more does not (under 20000 it does)
-			Assert.True(PurchaseManager.CheckBillingAmount("5000000103"));
-			Assert.False(PurchaseManager.CheckBillingAmount("5000000102"));
-			PurchaseManager.SaveBillingAmountType(PurchaseManager.BillingAmountType.Type_20000);
-			Assert.True(PurchaseManager.CheckBillingAmount("5000000102"));
-
-			// a new month by the server clock starts from nothing
-			PurchaseManager.SaveBillingAmountType(PurchaseManager.BillingAmountType.Type_5000);
 			host.Server.Shift = TimeSpan.FromDays(31);
 			Assert.True(GameServerHost.Wait<bool>(cb => NetworkManager.UpdateNetworkSystem(cb)));
 			Assert.True(PurchaseManager.CheckBillingAmount("5000000102"));

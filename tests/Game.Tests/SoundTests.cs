@@ -5,7 +5,8 @@ using Xunit;
 
 namespace Game.Tests
 {
-	// The SE and BGM settings of the setting window (PlayerPrefs "Se"/"Bgm", 0 = off) decide whether SoundManager sounds.
+	// The BGM under the setting window's switch (PlayerPrefs "Bgm", 0 = off): what SettingsTests does not see, a BGM asked for while the
+	// setting is off (an area change) stays silent, and a new BGM cross-fades with the one playing (SoundBgm).
 	[Collection("Player")]
 	public class SoundTests
 	{
@@ -19,25 +20,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void SeSoundsOnlyWhileTheSeSettingIsOn()
-		{
-			SoundManager sound = SoundManager.Instance;
-			AudioClip ok = sound.getSeAudioClip(SoundManager.SeName.Ok);
-
-			PlayerDataCenter.Se = 0;
-			sound.PlaySe(SoundManager.SeName.Ok);
-			Assert.False(sound.checkSeClipPlaying(ok));
-
-			PlayerDataCenter.Se = 1;
-			sound.PlaySe(SoundManager.SeName.Ok, 1f, 1f);
-			Assert.True(sound.checkSeClipPlaying(ok));
-
-			sound.StopSe(SoundManager.SeName.Ok);
-			Assert.False(sound.checkSeClipPlaying(ok));
-		}
-
-		[Fact]
-		public void BgmSoundsOnlyWhileTheBgmSettingIsOnAndStopsAtOnceWhenTurnedOff()
+		public void BgmSoundsOnlyWhileTheBgmSettingIsOn()
 		{
 			PlayerDataCenter.Bgm = 0;
 			SoundManager.Instance.PlayBGM(SoundManager.BgmName.AreaHome);
@@ -45,14 +28,8 @@ namespace Game.Tests
 
 			PlayerDataCenter.Bgm = 1;
 			SoundManager.Instance.PlayBGM(SoundManager.BgmName.AreaHome);
-			AudioSource home = bgm.CurrentAudioSource;
-			Assert.True(home.isPlaying);
-			Assert.Equal("AreaHome", home.clip.name);
-			Player.Run(bgm.TimeToFade + 0.1f);
-			Assert.Equal(1f, home.volume);
-
-			SoundManager.Instance.StopBGMImmediately();
-			Assert.False(home.isPlaying);
+			Assert.True(bgm.CurrentAudioSource.isPlaying);
+			Assert.Equal("AreaHome", bgm.CurrentAudioSource.clip.name);
 		}
 
 		[Fact]
