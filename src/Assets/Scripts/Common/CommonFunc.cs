@@ -938,13 +938,21 @@ public static class CommonFunc
 	/// </summary>
 	public static GameObject CreateHand(Transform parent, Vector3 pos, bool isUI = true)
 	{
-		GameObject hand = UnityEngine.Object.Instantiate(ResourceManager.Load(CommonConst.PREFAB_HAND)) as GameObject;
-		hand.name = "Hand";
-		hand.layer = isUI ? CommonConst.LAYER_UI : CommonConst.LAYER_DEFAULT;
-		hand.transform.parent = parent;
-		hand.transform.localPosition = pos;
-		hand.transform.localScale = Vector3.one;
-		return hand;
+		return CreateMark(CommonConst.PREFAB_HAND, "Hand", parent, pos, isUI);
+	}
+
+	/// <summary>
+	/// 手や波紋などの目印を対象の子に出す。isUIならUIレイヤー
+	/// </summary>
+	static GameObject CreateMark(string path, string name, Transform parent, Vector3 pos, bool isUI)
+	{
+		GameObject mark = UnityEngine.Object.Instantiate(ResourceManager.Load(path)) as GameObject;
+		mark.name = name;
+		mark.layer = isUI ? CommonConst.LAYER_UI : CommonConst.LAYER_DEFAULT;
+		mark.transform.parent = parent;
+		mark.transform.localPosition = pos;
+		mark.transform.localScale = Vector3.one;
+		return mark;
 	}
 	#endregion
 
@@ -1881,12 +1889,7 @@ public static class CommonFunc
 	/// <summary>波紋（タップを促す）</summary>
 	public static void CreateRipple(Transform parent, Vector3 pos, bool isUI = true)
 	{
-		GameObject ripple = UnityEngine.Object.Instantiate(ResourceManager.Load(CommonConst.EFFECT_RIPPLE)) as GameObject;
-		ripple.name = "EffectRipple";
-		ripple.layer = isUI ? CommonConst.LAYER_UI : CommonConst.LAYER_DEFAULT;
-		ripple.transform.parent = parent;
-		ripple.transform.localPosition = pos;
-		ripple.transform.localScale = Vector3.one;
+		CreateMark(CommonConst.EFFECT_RIPPLE, "EffectRipple", parent, pos, isUI);
 	}
 
 	/// <summary>
