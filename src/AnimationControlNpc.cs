@@ -11,7 +11,7 @@ public class AnimationControlNpc
     const string animationJoy = "joy";
     const string animationAsk = "ask";
     const string animationSelect = "select";
-    private static string animationSome = string.Empty;
+    private string animationSome = string.Empty;
     private Animation animation;
     public System.Action<bool> callbackFlipDidChange = null;
 
