@@ -33,8 +33,11 @@ public class RandomQuestWindowManager : MonoBehaviour
 	/// <summary>依頼の一覧を作り直す</summary>
 	public void UpdateWindow()
 	{
-		foreach (Transform child in gridTran) {
+		for (int c = gridTran.childCount - 1; c >= 0; c--) {
+			Transform child = gridTran.GetChild(c);
 			if (child.gameObject != questObj) {
+				child.gameObject.SetActive(false);
+				child.parent = null;
 				Destroy(child.gameObject);
 			}
 		}
