@@ -100,7 +100,11 @@ public partial class DebugPrint : MonoBehaviour
     {
         if( bool.Parse(str) == true )
         {
-            Sbuject(_report + _logcat);
+            Sbuject(_report + _logcat + PlayerPrefs.GetString(LOG_DATA, string.Empty));
+
+            CrashReport.RemoveAll();
+            PlayerPrefs.DeleteKey(LOG_DATA);
+            PlayerPrefs.DeleteKey( LOGCAT_DATA );
 
 
             GameObject title = GameObject.Find( "/UI Root Title" );
@@ -199,6 +203,9 @@ public partial class DebugPrint : MonoBehaviour
             {
                 title.GetComponent<Animation>().Play();
             }
+
+            Application.logMessageReceived -= Log;
+            Destroy( gameObject );
         }
 
     }
