@@ -110,6 +110,7 @@ public class InputCodeWindowManager : WindowBase
 	/// </summary>
 	public void FailureBtnClick()
 	{
+		closeBtn.SetActive (true);
 		ShowInput();
 	}
 	/// <summary>
