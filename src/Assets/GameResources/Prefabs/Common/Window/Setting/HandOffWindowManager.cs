@@ -145,6 +145,7 @@ public class HandOffWindowManager : WindowBase
 						else
 						{
 							Debug.LogError("引き継ぎコードの取得に失敗しました");
+							CommonFunc.IsAutoSave = true;
 							this.okBtn.SetActive(true);
 							this.closeBtn.SetActive(true);
 							this.First();
@@ -158,6 +159,8 @@ public class HandOffWindowManager : WindowBase
 				else
 				{
 					Debug.LogError("Data Save Failure");
+					CommonFunc.DeleteLoading(false);
+					CommonFunc.IsAutoSave = true;
 					this.okBtn.SetActive(true);
 					this.closeBtn.SetActive(true);
 					this.First();
@@ -170,6 +173,7 @@ public class HandOffWindowManager : WindowBase
 		{
 			Debug.LogException(ex);
 			CommonFunc.DeleteLoading(false);
+			CommonFunc.IsAutoSave = true;
 			this.okBtn.SetActive(true);
 			this.closeBtn.SetActive(true);
 			this.First();
@@ -212,6 +216,7 @@ public class HandOffWindowManager : WindowBase
 	public override void CloseWindow()
 	{
 		SoundManager.Instance.PlaySe(SoundManager.SeName.Ok, 1f, 1f);
+		CommonFunc.IsAutoSave = true;
 		SingletonMonoBehaviour<NetworkEventManager>.Instance.IsEventQuestCheck = true;
 		SingletonMonoBehaviour<GameMain>.Instance.IsResumeCommunication = true;
 		base.CloseWindow();
