@@ -175,7 +175,7 @@ public class EventQuestManager : SingletonMonoBehaviour<EventQuestManager> {
                     float posY = float.Parse(opData.PosY);
 
                     if (!_EventQuest.ContainsKey(key)) {
-                        DateTime now = DateTime.Now;
+                        DateTime now = NetworkManager.GetNetworkDateTime();
                         if ((openDic[key].dateTimeStart - now).TotalSeconds > 0.0d) { continue; }
                         eventQuestData newData = new eventQuestData();
                         newData.EventID = key;
@@ -443,6 +443,8 @@ public class EventQuestManager : SingletonMonoBehaviour<EventQuestManager> {
                         this._isEventQuest = false;
                     } else {
                         Debug.LogError("イベントクエストクリア通知失敗");
+                        CommonFunc.Obstruction(false, true);
+                        this._isPerforming = false;
                     }
                 } catch (Exception ex) {
                     Debug.LogException(ex);
