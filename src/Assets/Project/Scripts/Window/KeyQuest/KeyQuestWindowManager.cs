@@ -39,6 +39,7 @@ public class KeyQuestWindowManager : MonoBehaviour {
 				else
 				{
 						btnDelivery.GetComponent<UISprite>().spriteName = "btt_nohin";
+						btnDelivery.GetComponent<BoxCollider>().enabled = !deliveryFlg && keyQuestId != null && keyQuestId != string.Empty;
 						if (clearFlg)
 						{
 								//trueにしてトゥイーンさせる
