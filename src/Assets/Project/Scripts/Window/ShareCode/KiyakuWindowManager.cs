@@ -320,7 +320,7 @@ public class KiyakuWindowManager : WindowBase
         
             //文字列置換
             string text3 = string.Empty;
-            foreach (var ch in (text)) {
+            foreach (var ch in (text2)) {
                 if (!Char.IsSurrogate(ch)) {
                     //文字( 例え:🆗)以外
                     text3 += ch;
