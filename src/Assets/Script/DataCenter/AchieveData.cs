@@ -48,6 +48,6 @@ public class AchieveData
 
 	public void AddGetAchieveCount()
 	{
-		getCount += count;
+		getCount += 1;
 	}
 }
