@@ -33,7 +33,7 @@ public class CommandEffect : EventCommand
 		posY = float.Parse(param[3]);
 
 		UnityEngine.Object obj = ResourceManager.Load( "Prefabs/Effect/" + effect_name);
-		if( obj == null ){ return; }
+		if( obj == null ){ CommandEnd(); return; }
 
 		switch ((EffectStatus)kind){
 		case EffectStatus.PLAY:
