@@ -337,6 +337,9 @@ public class CollectingWindowManager : WindowBase
 
 		public void ShowFish ()
 		{
+			if (loadFlg) {
+					return;
+			}
 			if (!CommonFunc.TouchEventCheck("6010200012",true,true,true))
 			{
 					return;
@@ -362,6 +365,9 @@ public class CollectingWindowManager : WindowBase
 		public void ShowPeople ()
 		{
 			//タブ切り替え制限チェック
+			if (loadFlg) {
+					return;
+			}
 			if (!CommonFunc.TouchEventCheck("6010200010",true,true,true))
 			{
 					return;
@@ -481,9 +487,9 @@ public class CollectingWindowManager : WindowBase
 
 				nowPage = pageNo;
 				int count = 1;
-				foreach (Transform tran in centerObj.transform) {
+				foreach (Transform tran in centerObj.transform.parent) {
 						if (count == nowPage + 1) {
-								centerObj.GetComponent<UICenterOnChild> ().CenterOn (tran);
+								centerObj.transform.parent.GetComponent<UICenterOnChild> ().CenterOn (tran);
 								break;
 						}
 						count++;
