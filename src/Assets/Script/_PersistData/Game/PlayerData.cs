@@ -282,7 +282,7 @@ public class PlayerData
 	{
 		int freeOrbUseCount = 0;
 		if ( (Orb - count) >= 0) {
-			int payOrbCount = payOrb - count;
+			int payOrbCount = Math.Max(payOrb - count, 0);
 			int diff = payOrb - payOrbCount;
 			payOrb -= count;
 			AnalysisManager.Instance.SendEvent(AnalysisManager.EventType.CONSUMPTION_PAY_ORB, new object[]{diff});
