@@ -270,7 +270,7 @@ public static class CommonFunc
 	/// </summary>
 	public static void ChangeSceneSelectObject(GameObject frame, GameObject obj)
 	{
-		if (selectFrame != null && selectFrame != frame) {
+		if (selectFrame != null && (selectFrame != frame || obj == null)) {
 			selectFrame.SetActive(false);
 		}
 		selectFrame = obj != null ? frame : null;
