@@ -38,8 +38,6 @@ public class DebugVgtbTest : MonoBehaviour {
         LoadObject();
         AllObjectSetting();
 
-        LoadObjectButton();
-
         _animationButtonReference.SetActive(false);
         _objectButtonReference.SetActive(false);
         _stepButtonReference.SetActive(false);
@@ -55,15 +53,20 @@ public class DebugVgtbTest : MonoBehaviour {
         for (int i = 1; i <= maxFlowerCount; ++i) {
 
             var loadItemNo = string.Format("item{0:000}", i);
+            var index = i;
 
             ResourceManager.LoadResourceAsync("Prefabs/Crop/" + loadItemNo, (obj) => {
                 Debug.Log("loaded " + loadItemNo);
                 GameObject load            = Instantiate(obj) as GameObject;
                 load.transform.parent      = _objectLayer.transform;
-                load.transform.localPosition     = MakePosition(i);
+                load.transform.localPosition     = MakePosition(index);
                 load.transform.localScale  = Vector3.one * 1.5f;
 
                 _objectList.Add(load);
+
+                if (_objectList.Count == maxFlowerCount) {
+                    LoadObjectButton();
+                }
             });
         }
     }
