@@ -8,6 +8,7 @@ public class Debugger : SingletonMonoBehaviour<Debugger> {
     private string DebugLogFilePath = null;
     private string DebugLogFileFormat = "yyyyMMddHHmmss";
     private bool is_change_area;
+    private bool is_logging_write_error;
 
     private static FileInfo debugUILabelFileInfo = null;
     private static Dictionary<string, int> objectList;
@@ -122,7 +123,11 @@ public class Debugger : SingletonMonoBehaviour<Debugger> {
             sw = null;
         }
         catch (Exception e) {
-            Debug.LogException(e);
+            if (!is_logging_write_error) {
+                is_logging_write_error = true;
+                Debug.LogException(e);
+                is_logging_write_error = false;
+            }
         }
     }
 }
