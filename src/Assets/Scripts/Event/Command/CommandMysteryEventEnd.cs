@@ -63,6 +63,13 @@ public class CommandMysteryEventEnd : EventCommand
             if(!CommonFunc.SystemOpenCheckSystem("6010200046")) 
             { 
                 Debug.LogError("ミニゲーム機能解放条件を満たしていません。6010200046");
+                PlayerDataCenter.SavePlayerData(6, (b) =>
+                {
+                    Debug.Log("RequestUserSave : " + (b ? "Success" : "Failed"));
+                    // コマンド終了
+                    eventManager.Status = EventManager.StatusType.Command;
+                    Finish();
+                });
                 return;
             }
 
