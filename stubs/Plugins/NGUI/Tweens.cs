@@ -63,7 +63,7 @@ public abstract class UITweener : MonoBehaviour
 		else Sample(mFactor, false);
 	}
 
-	void Sample(float factor, bool isFinished)
+	public void Sample(float factor, bool isFinished)
 	{
 		float val = Mathf.Clamp01(factor);
 		OnUpdate(animationCurve != null ? animationCurve.Evaluate(val) : val, isFinished);

@@ -227,7 +227,9 @@ public class CommandShakeScreen : EventCommand
     private void CommandEnd()
     {
         CommonFunc.talkEventOnFlg = false;
+        quake_anime.from = camera_pos;
         quake_anime.to = camera_pos;
+        quake_anime.Sample(1f, true);
         time = 0;
         Destroy(quake_anime);
         eventManager.Status = EventManager.StatusType.Command;
