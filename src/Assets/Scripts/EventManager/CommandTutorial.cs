@@ -336,7 +336,7 @@ public class CommandTutorial : EventCommand
 			{
 				for(int i=0; i<fieldRidgeList.Count; i++)
 				{
-					if(fieldRidgeList[i].CropManager.CropGrowStatus == CommonConst.CropGrowStatus.COMPLETE)
+					if(fieldRidgeList[i].CropManager != null && fieldRidgeList[i].CropManager.CropGrowStatus == CommonConst.CropGrowStatus.COMPLETE)
 					{
 						if(fieldRidgeList[i].transform.FindChild("Hand") != null)
 							UnityEngine.Object.Destroy(fieldRidgeList[i].transform.FindChild("Hand").gameObject);
