@@ -28,7 +28,7 @@ public class CommandViewImage : EventCommand
         END = 3,
     };
     
-	public static readonly string Id = typeof(CommandAddItem).Name.Replace(Tag, string.Empty);
+	public static readonly string Id = typeof(CommandViewImage).Name.Replace(Tag, string.Empty);
 
 
     private static GameObject view_image = null;
