@@ -3,7 +3,7 @@ using System.Collections;
 
 public class CommandViewMovie : EventCommand
 {
-	public static readonly string Id = typeof(CommandAddItem).Name.Replace(Tag, string.Empty);
+	public static readonly string Id = typeof(CommandViewMovie).Name.Replace(Tag, string.Empty);
 
     private static string movie_name;
 
