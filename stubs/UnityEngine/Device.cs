@@ -27,14 +27,14 @@ namespace UnityEngine
 		public static bool supportsImageEffects => true;
 	}
 
-	// No asset bundle is ever cached here, so there is never anything to clean.
+	// No asset bundle is ever cached here: a clean finds nothing in use and succeeds.
 	public static class Caching
 	{
 		public static bool ready => true;
 		public static long spaceOccupied => 0;
 		public static long maximumAvailableDiskSpace { get; set; } = 4L * 1024 * 1024 * 1024;
 		public static long spaceFree => maximumAvailableDiskSpace - spaceOccupied;
-		public static bool CleanCache() => false;
+		public static bool CleanCache() => true;
 	}
 
 	public static class QualitySettings

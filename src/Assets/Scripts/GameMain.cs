@@ -1648,7 +1648,7 @@ public class GameMain : SingletonMonoBehaviour<GameMain>
     public static IEnumerator ResetAndQuitGameSub()
     {
         yield return new WaitForSeconds(0.2f);
-        while (Caching.CleanCache())
+        while (!Caching.CleanCache())
         {
             yield return null;
         }
