@@ -279,7 +279,15 @@ public class FishingManager : GroundActionBase
 			else if (!this.isHit)
 			{
 				//ゲージが残ってる状態でここに来るならば釣りをやめた
-				this.ActionCancel();
+				FishingManager fishingPoint = CommonFunc.actionObject != null ? CommonFunc.actionObject.GetComponent<FishingManager>() : null;
+				if (fishingPoint != null)
+				{
+					fishingPoint.ActionCancel();
+				}
+				else
+				{
+					this.ActionCancel();
+				}
 			}
 		}
 		else if(isActive&&!isFish&&!isFishingAnim){
