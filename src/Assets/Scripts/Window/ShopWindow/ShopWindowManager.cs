@@ -337,6 +337,9 @@ public class ShopWindowManager : MonoBehaviour
 					MasterShop shopItemData = dataList[i];
 					
 					string itemId = shopItemData.ItemId;
+					if (!MasterDataCenter.getMasterFunctionReleaseItemCondition.ContainsKey(itemId)) {
+						continue;
+					}
 					int sellCount = PlayerDataCenter.ShopData.GetBuyItemCount(itemId);
 					int sellLimit = GetSellLimit(dataList[i]);
 					
@@ -488,6 +491,10 @@ public class ShopWindowManager : MonoBehaviour
 		scroll_now = true;
 		
 		yield return new WaitForSeconds(0.1f);
+		if (scrollTarget == null) {
+			scroll_now = false;
+			yield break;
+		}
 		float targetPos = scrollTarget.transform.localPosition.y;
 		
 		float diff = scrollView.transform.localPosition.y - 273f - targetPos;
