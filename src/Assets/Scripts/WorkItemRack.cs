@@ -199,7 +199,7 @@ public class WorkItemRack : MonoBehaviour
                     return;
                 }
 
-                workItemId = dropItem.name.Substring(14, dropItem.name.Length - 14);
+                string workItemId = dropItem.name.Substring(14, dropItem.name.Length - 14);
 
                 Dictionary<string, int> itemList = PlayerDataCenter.PlayerItemData.GetItemList;
                 MasterItem masterItem = itemData[workItemId];
