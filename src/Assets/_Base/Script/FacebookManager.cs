@@ -386,7 +386,12 @@ public class FacebookManager : MonoBehaviour
 
     public bool LogOut(System.Action<bool> onFinish)
     {
+        string currentUserId = facebookUserId;
         Debug.Log("FacebookManager:LogOut() : " + Instance.FacebookUserId);
+        if (facebookUserId == string.Empty)
+        {
+            facebookUserId = currentUserId;
+        }
 
         if (facebookUserId != string.Empty)
         {
