@@ -61,7 +61,7 @@ public class CE_WeatherEffect : MonoBehaviour
 
     private void OnRenderImage(RenderTexture src, RenderTexture dest)
     {
-        Graphics.Blit(src, dest, _material);
+        Graphics.Blit(src, dest, material);
     }
 
     void OnDisable()
