@@ -407,10 +407,12 @@ public class GroundManager : MonoBehaviour {
 				
 				if(!extendArea[Application.loadedLevelName + nextAreaName].AtlasName.Contains("Common"))
 				{
-					var resourceMaster = ResourceManager.Load(extendArea[Application.loadedLevelName + areaName].AtlasName,typeof(GameObject),true) as GameObject;
+					var resourceMaster = ResourceManager.Load(extendArea[Application.loadedLevelName + nextAreaName].AtlasName,typeof(GameObject),true) as GameObject;
 					UIAtlas atlas = resourceMaster.GetComponent<UIAtlas>();
 					sprite.atlas = atlas.GetComponent<UIAtlas>();
 				}
+				sprite.spriteName = extendArea[Application.loadedLevelName + nextAreaName].SpriteName;
+				sprite.MakePixelPerfect();
 				
 				float posX = float.Parse(extendArea[Application.loadedLevelName + nextAreaName].X);
 				float posY = float.Parse(extendArea[Application.loadedLevelName + nextAreaName].Y);
