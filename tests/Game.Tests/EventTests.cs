@@ -64,6 +64,14 @@ namespace Game.Tests
 			Assert.True(Hud.activeSelf);
 			// the quests looked at again: the resident in its house asks for its first
 			Assert.Equal(("1020010001", NpcData.QuestStatus.BEFORE_EVENT), (hayate.PeopleQuestId, hayate.PeopleQuestState));
+
+			// the house's next step has no thanks: after its opening the island is given back all the same
+			home.GetAreaData("R06").SetBuilding("2031001002", CommonConst.BuildingStatus.OPEN_WAIT, CommonFunc.GetNowTime() - 120, 0, true);
+			GameWorld.OpenArea("AreaHome");
+			Tap(Find("Building/house_01_02"));
+			Player.Run(3.5f);
+			Assert.False(EventManager.IsEvent);
+			Assert.Equal(CommonFunc.GameState.NORMAL, CommonFunc.gameState);
 		}
 
 		// The start of episode 10: its title (ShowTitle) for two seconds, then its talk; the key quest (KeyEventEnd) only once the talk is closed.

@@ -184,6 +184,10 @@ public class HouseBase : BuildingBase
 		{
 			CommonFunc.StartEvent(MasterDataCenter.getMasterBuilding[this.areaData.BuildingId].BuildEndEventId);
 		}
+		else
+		{
+			CommonFunc.gameState = CommonFunc.GameState.NORMAL;
+		}
 		base.GetComponent<BoxCollider2D>().enabled = true;
 		yield break;
 	}
