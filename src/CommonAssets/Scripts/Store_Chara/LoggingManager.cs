@@ -226,7 +226,12 @@ public class LoggingManager : GroundActionBase
 	private IEnumerator DestroyTree()
 	{
 		yield return new WaitForSeconds(3f);
-		IEnumerator e = base.transform.GetEnumerator();
+		Transform[] children = new Transform[base.transform.childCount];
+		for (int c = 0; c < children.Length; c++)
+		{
+			children[c] = base.transform.GetChild(c);
+		}
+		IEnumerator e = children.GetEnumerator();
 		try
 		{
 			while (e.MoveNext())
