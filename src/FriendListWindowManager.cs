@@ -91,13 +91,17 @@ public class FriendListWindowManager : WindowBase
 		if (successFlg)
 		{
 			this.recommendData = data;
+			FriendListWindowManager.PageKind currentKind = this.pageKind;
+			this.pageKind = FriendListWindowManager.PageKind.RECOMMEND;
 			this.dataLoadFlg[(int)this.pageKind] = true;
 			this.CreateData(0, 11);
-			if (this.recommendData.Length == 0)
+			this.pageKind = currentKind;
+			this.RepositionFriendList();
+			if (this.pageKind == FriendListWindowManager.PageKind.RECOMMEND && this.recommendData.Length == 0)
 			{
 				this.resultText.text = LocalizeManager.LoadText("FRIENDTEXT_2_FriendSearchError");
 			}
-			else
+			else if (this.pageKind == FriendListWindowManager.PageKind.RECOMMEND)
 			{
 				this.resultText.text = string.Empty;
 			}
@@ -110,15 +114,23 @@ public class FriendListWindowManager : WindowBase
 
 	public void FavoriteLoadEnd(bool successFlg, FriendData[] data)
 	{
+		if (!successFlg)
+		{
+			return;
+		}
 		this.favoriteData = data;
 		NetworkManager.UpdateFriendList();
+		FriendListWindowManager.PageKind currentKind = this.pageKind;
+		this.pageKind = FriendListWindowManager.PageKind.FAVORITE;
 		this.dataLoadFlg[(int)this.pageKind] = true;
 		this.CreateData(0, 12);
-		if (this.favoriteData.Length == 0)
+		this.pageKind = currentKind;
+		this.RepositionFriendList();
+		if (this.pageKind == FriendListWindowManager.PageKind.FAVORITE && this.favoriteData.Length == 0)
 		{
 			this.resultText.text = LocalizeManager.LoadText("FRIENDTEXT_6_FriendNullLike");
 		}
-		else
+		else if (this.pageKind == FriendListWindowManager.PageKind.FAVORITE)
 		{
 			this.resultText.text = string.Empty;
 		}
@@ -126,14 +138,22 @@ public class FriendListWindowManager : WindowBase
 
 	public void FollowerLoadEnd(bool successFlg, FriendData[] data)
 	{
+		if (!successFlg)
+		{
+			return;
+		}
 		this.followerData = data;
+		FriendListWindowManager.PageKind currentKind = this.pageKind;
+		this.pageKind = FriendListWindowManager.PageKind.FOLLOWER;
 		this.dataLoadFlg[(int)this.pageKind] = true;
 		this.CreateData(0, 12);
-		if (this.followerData.Length == 0)
+		this.pageKind = currentKind;
+		this.RepositionFriendList();
+		if (this.pageKind == FriendListWindowManager.PageKind.FOLLOWER && this.followerData.Length == 0)
 		{
 			this.resultText.text = LocalizeManager.LoadText("FRIENDTEXT_9_FriendNullFollower");
 		}
-		else
+		else if (this.pageKind == FriendListWindowManager.PageKind.FOLLOWER)
 		{
 			this.resultText.text = string.Empty;
 		}

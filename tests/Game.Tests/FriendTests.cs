@@ -90,6 +90,22 @@ namespace Game.Tests
 			Search(window, "000000000");
 			Assert.Equal("[FF4600]" + LocalizeManager.LoadText("FRIENDTEXT_16_FriendCodeError"), window.Find("Window/Search/Detail").GetComponent<UILabel>().text);
 			Assert.Null(UI("FriendSearchResultWindow"));
+
+			// tabs tapped before their lists arrive: each list goes to its own page, and the page last tapped stays shown
+			Assert.True(NGUIHost.Click(window.Find("Window/BtnClose").gameObject));
+			Assert.True(Player.RunUntil(() => UI("FriendListWindow") == null, 2f));
+			Assert.True(NGUIHost.Click(UI("Anchor_BottomRight/Menu/Grid/BtnFriend")));
+			window = UI("FriendListWindow").transform;
+			Assert.True(NGUIHost.Click(window.Find("Window/Tabs/3Follower/Tab").gameObject));	// refused while the recommended islands load
+			Assert.True(NGUIHost.Click(window.Find("Window/Tabs/4Search/Tab").gameObject));
+			Player.Run(1f);
+			Assert.Equal(new[] { "Mio" }, Islands(window.Find("Window/Recommend")));	// Ren is a favourite now
+			Assert.True(NGUIHost.Click(window.Find("Window/Tabs/3Follower/Tab").gameObject));
+			Assert.True(NGUIHost.Click(window.Find("Window/Tabs/4Search/Tab").gameObject));
+			Player.Run(1f);
+			Assert.Equal(new[] { "Ren" }, Islands(window.Find("Window/Follower")));
+			Assert.True(window.Find("Window/Search").gameObject.activeSelf);
+			Assert.False(window.Find("Window/Follower").gameObject.activeSelf);
 		}
 
 		[Fact]
