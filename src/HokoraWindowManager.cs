@@ -93,11 +93,11 @@ public class HokoraWindowManager : WindowBase
 		}
 		PlayerDataCenter.SavePlayerData(5, delegate(bool c)
 		{
-			PlayerDataCenter.PlayerItemData.RemoveItem("2025002901", this.selectUseNegeiPoint);
 			NetworkManager.RequestShrineExec(this.selectUseNegeiPoint, delegate(bool b, ResponseObjectShrineExecObject data)
 			{
 				if (b)
 				{
+					PlayerDataCenter.PlayerItemData.RemoveItem("2025002901", this.selectUseNegeiPoint);
 					SingletonMonoBehaviour<AnalysisManager>.Instance.SendEvent(AnalysisManager.EventType.LOTTERY, new object[0]);
 					this.hitItemKind = data.data.kind;
 					this.hitItemId = data.data.item_id;
@@ -109,6 +109,12 @@ public class HokoraWindowManager : WindowBase
 				else
 				{
 					CommonFunc.gameState = CommonFunc.GameState.NORMAL;
+					CommonFunc.DeleteLoading(false);
+					this.isClick = false;
+					foreach (Transform child in this.gridTran)
+					{
+						child.GetComponent<BoxCollider>().enabled = true;
+					}
 				}
 			});
 		});
