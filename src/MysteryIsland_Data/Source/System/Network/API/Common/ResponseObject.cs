@@ -61,7 +61,7 @@ public class ResponseObject
 				if(bool.TryParse(maintenance, out b)){
 
 				}else{
-					b = true;
+					b = maintenance != "0";
 				}
 
 			}
