@@ -177,7 +177,7 @@ public class PanoramaticViewScroll : MonoBehaviour
 					if(_isSelfCenter)
 					{
 						gameObject.transform.localPosition = new Vector3(
-						Mathf.Lerp(_centerx, _centerx + (588f + s ), moveParam), 
+						Mathf.Lerp(_centerx, _centerx + (588f * s ), moveParam), 
 						gameObject.transform.localPosition.y ,
 						gameObject.transform.localPosition.z);
 						return;
