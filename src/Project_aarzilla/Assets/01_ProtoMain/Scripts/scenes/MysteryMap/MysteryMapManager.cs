@@ -681,7 +681,7 @@ public class MysteryMapManager : SceneBase
 			int progress = data[i].MysteryProgress;
 
 			// 次の進捗で表示を行うように+1する(最大は足さない)
-			if (progress < masterMeterList.Count)
+			if (progress < masterMeterList.Count - (masterMeterList.ContainsKey("-1") ? 1 : 0))
 			{
 				progress += 1;
 			}
