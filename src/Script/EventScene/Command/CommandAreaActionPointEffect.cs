@@ -3,7 +3,7 @@ using UnityEngine;
 public class CommandAreaActionPointEffect : EventCommand
 {
 	//コマンド名
-	public static readonly string Id = typeof(CommandMoveTo).Name.Replace(Tag, string.Empty);
+	public static readonly string Id = typeof(CommandAreaActionPointEffect).Name.Replace(Tag, string.Empty);
 
 	public override void Exec()
 	{
