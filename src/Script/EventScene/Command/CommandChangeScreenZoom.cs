@@ -56,6 +56,7 @@ public class CommandChangeScreenZoom : EventCommand
 	
 	public override void Exec()
 	{
+		mainCamera = GameObject.Find("MainCamera");
 		if(!EventManager.IsEvent)
 		{
 			CommandEnd();
