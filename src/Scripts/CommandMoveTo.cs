@@ -17,6 +17,7 @@ public class CommandMoveTo : Command {
     CommonFunc.talkSceneChangeFlg = false;
     
     //トークウィンドウのトークスピード1設定1のために
+    idx = int.Parse(param[ 0 ]);
     talk.talkWindow[idx].transform.FindChild("AnchorBottom/NamePlate/Bg").gameObject.SetActive(true);
     talk.talkObj[idx].transform.Find("TalkBg").gameObject.SetActive(true);
     talk.charaSprite[idx].gameObject.SetActive(true);
