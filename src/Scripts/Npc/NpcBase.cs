@@ -356,6 +356,7 @@ public class NpcBase : MonoBehaviour
     {
         this.callback = callback;
         this.callbackParam = callbackParam;
+        ResetMoveTimer();
         SetTargetPositon(target2d, speed);
     }
     protected virtual void Awake()
@@ -616,7 +617,7 @@ public class NpcBase : MonoBehaviour
                     float runPosX = 0f;
                     if (_pos.point_type1 == 1)
                     {
-                        if (my.IsHouse == true)
+                        if (my != null && my.IsHouse == true)
                         {
                             runPosX = UnityEngine.Random.Range(-_pos.pos_x1 + _pos.offset, _pos.pos_x1 + _pos.offset);
                         }
