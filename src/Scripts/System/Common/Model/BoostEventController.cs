@@ -5,6 +5,7 @@ using UnityEngine;
 public class BoostEventController : MonoBehaviour
 {
 	Transform charactorTran;
+	bool isIconVisible = true;
 	void Awake(){
 		//キャラ取得
 		this.charactorTran = transform.parent.parent.FindChild("Charactor");
@@ -27,9 +28,19 @@ public class BoostEventController : MonoBehaviour
 	void LateUpdate(){
 		//キャラが非表示の場合はアイコンも非表示にする
 		if( this.charactorTran.gameObject.activeSelf ){
-			this.gameObject.SetActive( true );
+			SetIconVisible( true );
 		}else{
-			this.gameObject.SetActive( false );
+			SetIconVisible( false );
 		}
+	}
+
+	private void SetIconVisible( bool visible ){
+		if( this.isIconVisible == visible ) return;
+		this.isIconVisible = visible;
+		foreach( Behaviour b in GetComponentsInChildren<Behaviour>( true ) ){
+			if( b != this ) b.enabled = visible;
+		}
+		foreach( Renderer r in GetComponentsInChildren<Renderer>( true ) ) r.enabled = visible;
+		foreach( Collider c in GetComponentsInChildren<Collider>( true ) ) c.enabled = visible;
 	}
 }
