@@ -63,7 +63,9 @@ public class WishBottleWindow : WindowBase {
 
 		string id = itemID [index];
 
-		if (masterBottleReward[id].Num > 0 && masterBottleReward[id].Num <= 99) {
+		if (id == "0") {
+			count = 0;
+		} else if (masterBottleReward[id].Num > 0 && masterBottleReward[id].Num <= 99) {
 			count = masterBottleReward[id].Num;
 		}
 		else {
@@ -86,6 +88,7 @@ public class WishBottleWindow : WindowBase {
             CommonFunc.SetItemTexture(itemSprite, id);
 			_ItemID = id;
 		} else if(id == "0") {
+			kind = -1;
 			_iconBg.SetActive(false);
 			itemSprite.gameObject.SetActive(false);
 		} else {
