@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-	// Jobs 3 to 7: the account and the app around the game. Receive a hand-off code in the terms window of a new install (KiyakuWindow),
+	// The account and the app around the game. Receive a hand-off code in the terms window of a new install (KiyakuWindow),
 	// issue one (HandOffWindow), clear the cache or reset from the title (TitleController, CacheClearWindow), quit (Escape, ExitConfirmWindow),
 	// and the network error window for an error code from the server (NetworkMessageWindow: retry, back to the title); then their refusals.
 	[Collection("Player")]

@@ -6,9 +6,9 @@ using Xunit;
 
 namespace Game.Tests
 {
-	// Job 23: the currency shop (BuyWindowManager from the UI's gold, orb and wish piece buttons): gold and wish pieces for orbs, orbs through
+	// The currency shop (BuyWindowManager from the UI's gold, orb and wish piece buttons): gold and wish pieces for orbs, orbs through
 	// PurchaseManager and the store stand-in (unpaid unless the test says otherwise), the ad button on the Tapjoy stand-in.
-	// Job 24: the limited orb sales (the UI's sale banners → SaleWindowManager): the event sale of a server event and the beginner sale.
+	// The limited orb sales (the UI's sale banners → SaleWindowManager): the event sale of a server event and the beginner sale.
 	[Collection("Player")]
 	public class CurrencyTests : GameTest
 	{

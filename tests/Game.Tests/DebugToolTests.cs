@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-	// Job 50: the debug menu (DebugManager) on its scene "Debug" (Scenes/Debug: the menu's page buttons, the pages and their buttons), reached
+	// The debug menu (DebugManager) on its scene "Debug" (Scenes/Debug: the menu's page buttons, the pages and their buttons), reached
 	// from an area with CommonFunc.SceneChange: a page's change, saved by Back on the way back to that area; then Back from outside the areas,
 	// the key quest jump, the treasure drop away from the island, the shrine's refusals and purchase switches that buy nothing.
 	[Collection("Player")]
@@ -120,7 +120,7 @@ namespace Game.Tests
 		}
 	}
 
-	// Job 51: the on-screen debug overlay (DebugPrint, with DebugText, DebugDisplay and _DebugUIRoot) as its scene holds it (Scenes/DebugOverlay):
+	// The on-screen debug overlay (DebugPrint, with DebugText, DebugDisplay and _DebugUIRoot) as its scene holds it (Scenes/DebugOverlay):
 	// the crash reporter's dialog mails what the last run left, and the overlay shows the log, keeping an error for the next run's report. The
 	// Android plug-in's calls are plain stand-ins. (The network check window that NetworkManager shows on a failed call: BootTests.)
 	[Collection("Player")]
@@ -163,7 +163,7 @@ namespace Game.Tests
 		}
 	}
 
-	// Job 52: the debug log file. Nothing in the game calls Debugger.Init; started, it writes the log under persistentDataPath and keeps the newest files.
+	// The debug log file. Nothing in the game calls Debugger.Init; started, it writes the log under persistentDataPath and keeps the newest files.
 	[Collection("Player")]
 	public class DebugLogFileTests : GameTest
 	{
@@ -191,7 +191,7 @@ namespace Game.Tests
 		}
 	}
 
-	// Job 53: the asset viewer scenes, each built from its scene description; art they list from Resources comes as blank placeholders and
+	// The asset viewer scenes, each built from its scene description; art they list from Resources comes as blank placeholders and
 	// prefab descriptions. Every viewer's buttons switch the object, its step and its animation.
 	[Collection("Player")]
 	public class AssetViewerTests : GameTest

@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-	// Job 49: the event script player. EventManager runs an event's MasterEvent rows, each by the EventCommand class the row names, under
+	// The event script player. EventManager runs an event's MasterEvent rows, each by the EventCommand class the row names, under
 	// its black background (EventBg) with the HUD hidden, and the talk window's TalkManager runs MasterTalk rows by the Command classes; at the
 	// end the quests are looked at again and the HUD comes back. A finished house plays its resident's thanks as the game starts it; then the
 	// rule that a title and a talk hold the rows after them.

@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-	// Job 10: farming on the home island's fields (FieldRidgeManager, CropManager): a seed dragged from the field's balloon onto the
+	// Farming on the home island's fields (FieldRidgeManager, CropManager): a seed dragged from the field's balloon onto the
 	// field is planted, grows on the server's clock and is cut with the sickle (a press on the ripe field); then its refusals.
 	[Collection("Player")]
 	public class FarmingTests : IslandTest

@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-	// Job 14: fishing at the beach (FishingManager, FishingResultWindowManager): bait dragged from the spot's balloon onto it starts the line,
+	// Fishing at the beach (FishingManager, FishingResultWindowManager): bait dragged from the spot's balloon onto it starts the line,
 	// a tap once the fish bites lands one from MasterFishing for that spot and bait, records it in the picture book and shows its size, a new
 	// size stamp paying the orbs of MasterCollectingFishBonus. Then the refusals: no bait, a full storage.
 	[Collection("Player")]

@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-	// Jobs 32 to 35: the friend list and the search by friend code, a visit to a friend's island (like, favourite, home), sharing the
+	// The friend list and the search by friend code, a visit to a friend's island (like, favourite, home), sharing the
 	// friend code, Facebook; each from the menu or the window that starts it, then the refusals their code checks. The friends are other
 	// users on the stand-in server, registered from other devices.
 	[Collection("Player")]

@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-	// Jobs 12 and 13: gathering in the forest (CollectingManager) and mining in the cave (MiningManager). A tool dragged from the point's
+	// Gathering in the forest (CollectingManager) and mining in the cave (MiningManager). A tool dragged from the point's
 	// balloon onto it is used up and drops what MasterAreaObjectDrop holds there, as many as MasterToolDropCount draws for the tool; a tap on
 	// the point takes them one by one. Then the refusal without the tool.
 	[Collection("Player")]

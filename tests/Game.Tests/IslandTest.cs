@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-	// The base of the production-loop tests (jobs 10–17): a new player far enough in the story for every island action, and a finger
+	// The base of the production-loop tests: a new player far enough in the story for every island action, and a finger
 	// on the screen: taps, presses and drags queued for the frames, so that TouchEventManager raycasts them to the objects as a device would.
 	public abstract class IslandTest : GameTest
 	{

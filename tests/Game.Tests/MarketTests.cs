@@ -6,9 +6,9 @@ using Xunit;
 
 namespace Game.Tests
 {
-	// Job 21: the town market (MarketController → MarketWindowManager, MarketItem): the day's lineup from MasterMarketStore*, bought with gold or
+	// The town market (MarketController → MarketWindowManager, MarketItem): the day's lineup from MasterMarketStore*, bought with gold or
 	// with orbs for the missing gold (MarketGoldNotifyWindow); a market event of the server's (MarketEventWindowManager).
-	// Job 22: the street market: an item put on a rack (MarketStreetSelectCountWindow) is bought by a neighbour after a while (gold, the
+	// The street market: an item put on a rack (MarketStreetSelectCountWindow) is bought by a neighbour after a while (gold, the
 	// favourite's letter with a wish piece: MarketNpcLetterWindow) or taken back for an orb (MarketStreetCancelWindow); then the refusals.
 	[Collection("Player")]
 	public class MarketTests : GameTest

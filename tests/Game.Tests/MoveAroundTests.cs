@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-	// Jobs 8 and 9: moving between the areas (signpost window, area gate, the UI's back and map buttons, HomeController.GoForest) and the
+	// Moving between the areas (signpost window, area gate, the UI's back and map buttons, HomeController.GoForest) and the
 	// camera and touch navigation of an area (TouchEventManager and MainCameraManager with EasyTouch gestures and taps), then their refusals.
 	[Collection("Player")]
 	public class MoveAroundTests : GameTest

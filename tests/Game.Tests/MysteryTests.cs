@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-	// Jobs 29 and 30: the mystery quest (the quest board's riddle: its events, the MysteryQuest scene's mini-game, the cool time after a
+	// The mystery quest (the quest board's riddle: its events, the MysteryQuest scene's mini-game, the cool time after a
 	// failure and its skip with orbs) and the mystery map (the story's episodes, the friends' progress, a friend's island, the clear
 	// after a key quest); then their refusals.
 	[Collection("Player")]

@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-	// Job 43: the residents. A talk (HomeController.ShowTalkWindow: the talk window, TalkManager and MasterTalk) ends in an event whose
+	// The residents. A talk (HomeController.ShowTalkWindow: the talk window, TalkManager and MasterTalk) ends in an event whose
 	// ResetSettings puts the area's residents out as MasterCharaPosition has them at this point of the story (CommonFunc.ShowChara, the
 	// resident prefabs, CharacterManager's limits); each lives by its MasterCharaActionPattern (NpcBase), runs from a tap once the story
 	// allows it, and the friend points a resident gets fill its heart on the HUD (CommonFunc.AddFriendPoint).

@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-	// Job 2: a new player's first play, from GameMain's start (the Title scene as the Player opens it) to GameStep.Game in AreaHome: the terms
+	// A new player's first play, from GameMain's start (the Title scene as the Player opens it) to GameStep.Game in AreaHome: the terms
 	// (KiyakuWindow), the four poems (PoemObject), the prologue event 3070100003 (EventManager, TalkManager, CommandPrologue) with its name
 	// window (CreateUserWindow, RequestUserAdd), then GameMain's FirstPlayScenEnd. Then its refusals: terms declined, an empty name, an NG word.
 	[Collection("Player")]

@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-	// Job 15: picking up drops. What a gathering left on its point (DropItem, kept in the ground's data) shows again when the area loads and a
+	// Picking up drops. What a gathering left on its point (DropItem, kept in the ground's data) shows again when the area loads and a
 	// tap on the point takes it; what a workshop finished waits before it (DropItemSpace, WorkShopDropItem) for a tap. A full storage keeps both.
 	[Collection("Player")]
 	public class PickUpTests : IslandTest

@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-	// Jobs 36 and 37: the post's presents and the news, the shrine's lottery (its prize comes as a present); each from the object on the
+	// The post's presents and the news, the shrine's lottery (its prize comes as a present); each from the object on the
 	// island or the menu that starts it, then the refusals their code checks.
 	[Collection("Player")]
 	public class PresentTests : GameTest

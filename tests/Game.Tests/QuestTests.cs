@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-	// Jobs 25–28 and 31: key quests, resident quests, random quests, the server's event quests and the team quest and airship, from the
+	// Key quests, resident quests, random quests, the server's event quests and the team quest and airship, from the
 	// quest board, the residents' balloons and the menu, through their windows, events and rewards; then their refusals.
 	[Collection("Player")]
 	public class QuestTests : GameTest

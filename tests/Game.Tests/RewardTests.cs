@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-	// Jobs 38 to 42: treasure chests, the wish bottle, the picture book and its achievement rewards, the level up, the boost events;
+	// Treasure chests, the wish bottle, the picture book and its achievement rewards, the level up, the boost events;
 	// each from the object on the island or the UI that starts it, then the refusals their code checks.
 	[Collection("Player")]
 	public class RewardTests : GameTest

@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-	// Jobs 44–47: the setting window that the menu's option button opens (sound switches, the help, terms and law pages in the web view,
+	// The setting window that the menu's option button opens (sound switches, the help, terms and law pages in the web view,
 	// the opening movie, the friend code), its push window and the local notifications scheduled on pause, the island name change
 	// and the serial code; then their refusals.
 	[Collection("Player")]
@@ -159,7 +159,7 @@ namespace Game.Tests
 			finally { MovieController._isPlaying = false; }
 		}
 
-		// Job 45: the push window's switches, then the notifications that a pause schedules from the times the island holds.
+		// The push window's switches, then the notifications that a pause schedules from the times the island holds.
 		[Fact]
 		public void PushWindowSwitchesANotificationOffAndThePauseSchedulesTheOthersFromTheirTimes()
 		{
@@ -211,7 +211,7 @@ namespace Game.Tests
 			Assert.False(PlayerPrefs.HasKey("LocalNotificationIdQuest"));
 		}
 
-		// Job 46: the island name window checks the name and changes it on the server.
+		// The island name window checks the name and changes it on the server.
 		[Fact]
 		public void IslandNameWindowChangesTheNameOnTheServer()
 		{
@@ -257,7 +257,7 @@ namespace Game.Tests
 			Assert.NotNull(Find("SettingWindow"));	// no change: back to the settings
 		}
 
-		// Job 47: the serial code window sends nothing: each code it takes succeeds or fails at random.
+		// The serial code window sends nothing: each code it takes succeeds or fails at random.
 		[Fact]
 		public void SerialCodeWindowAnswersSuccessOrFailureAtRandomWithoutTheServer()
 		{

@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-	// Job 18: the shop (UIController.GoShop → ShopWindowManager, its tabs and ShopItems): buy a field, a tree, a building and a decoration,
+	// The shop (UIController.GoShop → ShopWindowManager, its tabs and ShopItems): buy a field, a tree, a building and a decoration,
 	// place them with MoveObject/MoveObjectUI into StageData; move a placed object or put it in stock and place it again; then the refusals.
 	[Collection("Player")]
 	public class ShopTests : GameTest

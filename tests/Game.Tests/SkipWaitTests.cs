@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-	// Job 17: skipping a wait with orbs (WaitTimeGauge). A tap on a growing crop, a growing tree or a building under construction shows the
+	// Skipping a wait with orbs (WaitTimeGauge). A tap on a growing crop, a growing tree or a building under construction shows the
 	// time left and its price in orbs (MasterTableTimeOrb × the item's factor); paying it ends the wait: the crop and the tree are ripe,
 	// the building is complete (BuildingBase.UseOrb, BuildComplete) and opens at the next tap. Then the refusal: not enough orbs.
 	[Collection("Player")]

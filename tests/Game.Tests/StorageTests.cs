@@ -5,9 +5,9 @@ using Xunit;
 
 namespace Game.Tests
 {
-	// Job 19: what the player holds, in the storage and the silo: the buildings (StorageController, SiloController) and the UI's clover button
+	// What the player holds, in the storage and the silo: the buildings (StorageController, SiloController) and the UI's clover button
 	// open CommonStorageWindowManager pages with StorageWindowManager / SiloWindowManager listing the items.
-	// Job 20: extending the storage, the silo (their windows' extend button) and the area (the extend mark, ExtendAreaController) through
+	// Extending the storage, the silo (their windows' extend button) and the area (the extend mark, ExtendAreaController) through
 	// ExtendWindowManager: materials, or orbs for the missing ones; levels and the open ground raised, GroundManager.OpenArea, saved.
 	[Collection("Player")]
 	public class StorageTests : GameTest

@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-	// Job 11: fruit trees and felling. A tree on the home island (TreeManager) gives its fruit to a press, dies after its third crop and is felled
+	// Fruit trees and felling. A tree on the home island (TreeManager) gives its fruit to a press, dies after its third crop and is felled
 	// with an axe from its balloon; a dead tree can be put up for friends to fell (the cut-down requests through NetworkIslandDataCenter and the
 	// server), also on a friend's island; the forest's log (LoggingManager) is felled with the axe from its balloon. Then the refusals.
 	[Collection("Player")]

@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-	// Job 48: the tutorial. Its steps are the "Tutorial" rows of a story event's bundle (CommandTutorial): each opens the tutorial window with
+	// The tutorial. Its steps are the "Tutorial" rows of a story event's bundle (CommandTutorial): each opens the tutorial window with
 	// its popup text (MasterTutorialPopupText), puts the hand where the step's action is, holds the player to that action and ends with it;
 	// then the tutorial skip of debug builds (the title's TutorialSkip toggle, GameMain.TutorialSkipCore at GotoGame).
 	[Collection("Player")]

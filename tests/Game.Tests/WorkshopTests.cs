@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-	// Job 16: crafting at a workshop (WorkShopBase, WorkWindowManager, SelectWorkItem, WorkItemRack; SceneBase finishes and starts the crafts).
+	// Crafting at a workshop (WorkShopBase, WorkWindowManager, SelectWorkItem, WorkItemRack; SceneBase finishes and starts the crafts).
 	// The new player owns the tool workshop mach15 but has not placed it: it stands in the forest as the shop places it (StageData SetBuilding).
 	// A tap opens its window; a recipe dragged onto a rack takes its materials, the item is made after its time and waits before the workshop
 	// for a tap; a further rack is bought with orbs. Then the refusals: missing materials (orbs offered), not enough orbs.
