@@ -25,7 +25,7 @@ public class CollectingManager : GroundActionBase
 			this.nowGrowTime = CommonFunc.GetNowTime() - base.spawnStartTime;
 			if (this.nowGrowTime > base.spawnRate)
 			{
-				this.growPoint = (GameObject)UnityEngine.Object.Instantiate(ResourceManager.Load("Prefabs/Effect/GrowPoint")) as GameObject;
+				this.growPoint = UnityEngine.Object.Instantiate(ResourceManager.Load("Prefabs/Effect/GrowPoint")) as GameObject;
 				this.growPoint.transform.parent = base.gameObject.transform;
 				this.growPoint.transform.localScale = Vector3.one;
 				this.growPoint.transform.localPosition = new Vector3(0f, 75f, 0f);
@@ -38,7 +38,7 @@ public class CollectingManager : GroundActionBase
 	{
 		if (flg)
 		{
-			this.eventGrowPoint = (GameObject)UnityEngine.Object.Instantiate(ResourceManager.Load("Prefabs/Effect/GrowPoint")) as GameObject;
+			this.eventGrowPoint = UnityEngine.Object.Instantiate(ResourceManager.Load("Prefabs/Effect/GrowPoint")) as GameObject;
 			this.eventGrowPoint.transform.parent = base.gameObject.transform;
 			this.eventGrowPoint.transform.localScale = Vector3.one;
 			this.eventGrowPoint.transform.localPosition = new Vector3(0f, 75f, 0f);
@@ -106,7 +106,7 @@ public class CollectingManager : GroundActionBase
 			}
 			CommonFunc.actionObject = base.gameObject;
 			SoundManager.Instance.PlaySe(SoundManager.SeName.ActionMenuOpen, 1f, 1f);
-			GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(ResourceManager.Load("Prefabs/Common/UI/SelectItemBalloon")) as GameObject;
+			GameObject gameObject = UnityEngine.Object.Instantiate(ResourceManager.Load("Prefabs/Common/UI/SelectItemBalloon")) as GameObject;
 			gameObject.GetComponent<SelectItemBalloon>().SetData(base.gameObject, 5, new Vector3(0f, 150f, -30f));
 			gameObject.name = "SelectItem";
 		}
@@ -272,7 +272,7 @@ public class CollectingManager : GroundActionBase
 			this.nowGrowTime = CommonFunc.GetNowTime() - base.spawnStartTime;
 			if (this.nowGrowTime > base.spawnRate)
 			{
-				this.growPoint = (GameObject)UnityEngine.Object.Instantiate(ResourceManager.Load("Prefabs/Effect/GrowPoint")) as GameObject;
+				this.growPoint = UnityEngine.Object.Instantiate(ResourceManager.Load("Prefabs/Effect/GrowPoint")) as GameObject;
 				this.growPoint.transform.parent = base.gameObject.transform;
 				this.growPoint.transform.localScale = Vector3.one;
 				this.growPoint.transform.localPosition = new Vector3(0f, 55f, 0f);

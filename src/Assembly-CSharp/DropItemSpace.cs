@@ -101,7 +101,7 @@ public class DropItemSpace : MonoBehaviour
 	{
 		if (this.dropItemList.Count < this.maxDropItemColCount * 3)
 		{
-			GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(ResourceManager.Load("Prefabs/Common/UI/WorkShopDropItem")) as GameObject;
+			GameObject gameObject = UnityEngine.Object.Instantiate(ResourceManager.Load("Prefabs/Common/UI/WorkShopDropItem")) as GameObject;
 			gameObject.name = "WorkShopDropItem";
 			gameObject.transform.parent = base.transform;
 			gameObject.transform.localScale = new Vector3(0.8f, 0.8f, 0.8f);

@@ -32,7 +32,7 @@ public class CollectingFishPage : MonoBehaviour
     {
         MasterFish fish = MasterDataCenter.getMasterFish[fishId];
 
-        pageLabel.text = ((int)(pageNo + 1)).ToString();
+        pageLabel.text = (pageNo + 1).ToString();
         this.pageNo = pageNo;
 
         collectingFish = PlayerDataCenter.CollectingFish(fishId);

@@ -42,7 +42,7 @@ public class CollectingPeoplePage : MonoBehaviour
         MasterChara chara = MasterDataCenter.getMasterChara[npcId];
         Dictionary<string, MasterCharaProfileText> textList = MasterDataCenter.getMasterCharaProfileText;
 
-        pageLabel.text = ((int)(pageNo + 1)).ToString();
+        pageLabel.text = (pageNo + 1).ToString();
         this.pageNo = pageNo;
 
         int heartCount = 0;

@@ -76,13 +76,13 @@ public class CreateUserWindowManager : WindowBase {
 
 	public void OkClick() {
 
-		((BoxCollider)nameInput.GetComponent<BoxCollider>()).enabled = false;
+		nameInput.GetComponent<BoxCollider>().enabled = false;
 		SoundManager.Instance.PlaySe(SoundManager.SeName.Ok, 1.0f);
 		
 		if(nameInput.value.Trim().Length > 0) {
 			print("-----------------------------------------------\n" +
 				"新規ユーザー登録処理開始" + NetworkManager.GetNetworkDateTime().ToString("T"));
-			((BoxCollider)OkButton.GetComponent<BoxCollider>()).enabled = false;
+			OkButton.GetComponent<BoxCollider>().enabled = false;
 			
 
 			CommonFunc.CreateLoading(false);
@@ -161,7 +161,7 @@ public class CreateUserWindowManager : WindowBase {
 		_input.SetActive(true);
 		_failure.SetActive(false);
 		_failureText.text = string.Empty;
-		((BoxCollider)nameInput.GetComponent<BoxCollider>()).enabled = true;
+		nameInput.GetComponent<BoxCollider>().enabled = true;
 	}
 
 	protected override void DoUpdate() {

@@ -50,7 +50,7 @@ public class LocalizeManager : SingletonMonoBehaviour<LocalizeManager> {
 		List<string> lines = new List<string>();  // ローカライズデータ格納先(改行区切り)
 	
 		// 改行で区切ったデータをローカライズデータに格納
-		TextAsset fp = ResourceManager.Load<TextAsset>(LocalizationFile) as TextAsset;
+		TextAsset fp = ResourceManager.Load<TextAsset>(LocalizationFile);
 
 		var lineDataList = Encoding.UTF8.GetString(fp.bytes).Split('\n');
 		foreach (var lineData in lineDataList)
