@@ -728,15 +728,15 @@ public class NetworkManager : SingletonMonoBehaviour<NetworkManager>
 
 	static CommonConst.PresentKind PresentKindOf(string itemId)
 	{
-		if (itemId == "2000000002")
+		if (itemId == CommonConst.ITEM_GOLD)
 		{
 			return CommonConst.PresentKind.GOLD;
 		}
-		if (itemId == "2000000000" || itemId == "2000000001")
+		if (itemId == CommonConst.ITEM_ORB || itemId == CommonConst.ITEM_FREE_ORB)
 		{
 			return CommonConst.PresentKind.ORB;
 		}
-		return itemId.IndexOf("2032001") == 0 ? CommonConst.PresentKind.DECORATION : CommonConst.PresentKind.ITEM;
+		return itemId.IndexOf(CommonConst.ITEM_DECORATION) == 0 ? CommonConst.PresentKind.DECORATION : CommonConst.PresentKind.ITEM;
 	}
 
 	public static void UpdatePresentList(Action<bool, List<PresentData>> onFinish)
