@@ -91,20 +91,7 @@ public class FriendListWindowManager : WindowBase
 		if (successFlg)
 		{
 			this.recommendData = data;
-			FriendListWindowManager.PageKind currentKind = this.pageKind;
-			this.pageKind = FriendListWindowManager.PageKind.RECOMMEND;
-			this.dataLoadFlg[(int)this.pageKind] = true;
-			this.CreateData(0, 11);
-			this.pageKind = currentKind;
-			this.RepositionFriendList();
-			if (this.pageKind == FriendListWindowManager.PageKind.RECOMMEND && this.recommendData.Length == 0)
-			{
-				this.resultText.text = LocalizeManager.LoadText("FRIENDTEXT_2_FriendSearchError");
-			}
-			else if (this.pageKind == FriendListWindowManager.PageKind.RECOMMEND)
-			{
-				this.resultText.text = string.Empty;
-			}
+			this.LoadEnd(FriendListWindowManager.PageKind.RECOMMEND, 11, data, "FRIENDTEXT_2_FriendSearchError");
 		}
 		else
 		{
@@ -120,20 +107,7 @@ public class FriendListWindowManager : WindowBase
 		}
 		this.favoriteData = data;
 		NetworkManager.UpdateFriendList();
-		FriendListWindowManager.PageKind currentKind = this.pageKind;
-		this.pageKind = FriendListWindowManager.PageKind.FAVORITE;
-		this.dataLoadFlg[(int)this.pageKind] = true;
-		this.CreateData(0, 12);
-		this.pageKind = currentKind;
-		this.RepositionFriendList();
-		if (this.pageKind == FriendListWindowManager.PageKind.FAVORITE && this.favoriteData.Length == 0)
-		{
-			this.resultText.text = LocalizeManager.LoadText("FRIENDTEXT_6_FriendNullLike");
-		}
-		else if (this.pageKind == FriendListWindowManager.PageKind.FAVORITE)
-		{
-			this.resultText.text = string.Empty;
-		}
+		this.LoadEnd(FriendListWindowManager.PageKind.FAVORITE, 12, data, "FRIENDTEXT_6_FriendNullLike");
 	}
 
 	public void FollowerLoadEnd(bool successFlg, FriendData[] data)
@@ -143,17 +117,23 @@ public class FriendListWindowManager : WindowBase
 			return;
 		}
 		this.followerData = data;
+		this.LoadEnd(FriendListWindowManager.PageKind.FOLLOWER, 12, data, "FRIENDTEXT_9_FriendNullFollower");
+	}
+
+	// 届いた一覧をその一覧のページに作る（表示中のページは切り替えない）
+	private void LoadEnd(FriendListWindowManager.PageKind kind, int endNo, FriendData[] data, string emptyTextKey)
+	{
 		FriendListWindowManager.PageKind currentKind = this.pageKind;
-		this.pageKind = FriendListWindowManager.PageKind.FOLLOWER;
+		this.pageKind = kind;
 		this.dataLoadFlg[(int)this.pageKind] = true;
-		this.CreateData(0, 12);
+		this.CreateData(0, endNo);
 		this.pageKind = currentKind;
 		this.RepositionFriendList();
-		if (this.pageKind == FriendListWindowManager.PageKind.FOLLOWER && this.followerData.Length == 0)
+		if (this.pageKind == kind && data.Length == 0)
 		{
-			this.resultText.text = LocalizeManager.LoadText("FRIENDTEXT_9_FriendNullFollower");
+			this.resultText.text = LocalizeManager.LoadText(emptyTextKey);
 		}
-		else if (this.pageKind == FriendListWindowManager.PageKind.FOLLOWER)
+		else if (this.pageKind == kind)
 		{
 			this.resultText.text = string.Empty;
 		}
