@@ -67,7 +67,6 @@ public class CommandChangeScreenZoom : EventCommand
 		{
 			eventManager.Status = EventManager.StatusType.Wait;
 		}
-		mainCamera = GameObject.Find("MainCamera");
 		switch(state)
 		{
 		case ZoomState.PRE_ZOOM:
