@@ -188,6 +188,13 @@ namespace Game.Tests
 			exp = player.NowExp;
 			CommonFunc.CreateExpStar(GameObject.Find("Building/Signpost"), 10, true);
 			Assert.Equal(exp + 10, player.NowExp);
+
+			// a boost of the farm's growth, named so by the server, is no boost of the quests' experience
+			ServerEvent(5, "5000000002", ("HarvestExp", "2"));
+			Assert.True(Player.RunUntil(() => icon.activeSelf, 3f));
+			exp = player.NowExp;
+			CommonFunc.CreateExpStar(GameObject.Find("Building/Signpost"), 10, true);
+			Assert.Equal(exp + 10, player.NowExp);
 		}
 
 

@@ -142,7 +142,7 @@ public class NetworkEventManager : SingletonMonoBehaviour<NetworkEventManager>
         QuestNPCHeart = 3,  // 調査隊の好感度。動物ののんびりクエに関連
         QuestPiece = 4,  // 蟲ゲーム魔法陣の欠片
         HarvestRareDrop = 5,  // 農場レア卵確率
-        HarvestExp = 2,  // 農場成長量s
+        HarvestExp = 6,  // 農場成長量s
     }
 
     public class NetworkBoostInformation
