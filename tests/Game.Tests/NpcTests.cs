@@ -120,6 +120,13 @@ namespace Game.Tests
 			Assert.True(NGUIHost.Click(UI("SignpostWindow/Window/Grid/AreaMine")));
 			Assert.True(Player.RunUntil(() => Application.loadedLevelName == "AreaMine" && !CommonFunc.isLoad, 3f));
 			Assert.Equal(new[] { "Char07", "Char08" }, Find("Charactor").transform.Cast<Transform>().Select(t => t.name).OrderBy(n => n));
+
+			// Char07 has a pair of eyes for each way it faces: open eyes stay open when it turns
+			NpcBase char07 = Resident("Char07");
+			char07.OpenEyes();
+			char07.BodyRFlip();
+			Assert.True(char07.transform.Find("char07/body/eye/eye_open_RFlip").gameObject.activeSelf);
+			Assert.False(char07.transform.Find("char07/body/eye/eye_close_RFlip").gameObject.activeSelf);
 		}
 	}
 }

@@ -18,9 +18,9 @@ public class NpcChar07 : NpcBase
 
     private void ReloadEyesObject(bool r)
     {
+        bool isOpen = eyesOpen.activeInHierarchy;
         charactorModelRoot.transform.FindChild(string.Format(ModelNameChar07EyesOpenFormat, r ? "L" : "R")).gameObject.SetActive(false);
         charactorModelRoot.transform.FindChild(string.Format(ModelNameChar07EyesCloseFormat, r ? "L" : "R")).gameObject.SetActive(false);
-        bool isOpen = eyesOpen.activeInHierarchy;
         eyesOpen = charactorModelRoot.transform.FindChild(string.Format(ModelNameChar07EyesOpenFormat, r ? "R" : "L")).gameObject;
         eyesClose = charactorModelRoot.transform.FindChild(string.Format(ModelNameChar07EyesCloseFormat, r ? "R" : "L")).gameObject;
         eyesOpen.SetActive(isOpen);
