@@ -98,6 +98,24 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void DuringTheTutorialTheExtendWindowStaysOpenOnCloseAndItsOkStillExtends()
+		{
+			PlayerDataCenter.PlayerData.MysteryProgress = 7;
+			PlayerDataCenter.PlayerData.Lv = 5;
+			CommonFunc.StartTutorial(CommonConstSystem.TUTORIAL_EXTEND_AREA);
+			Assert.True(NGUIHost.Click(CommonFunc.GetUIRoot().transform.Find("TutorialWindow/Window/Button/BtnOk").gameObject));
+			Player.Run(0.5f);
+			GameObject.Find("GroundObject/Extend/R_ExtendAera").SendMessage("OnClickEvent");
+			Player.Run(0.5f);
+			Assert.True(NGUIHost.Click(ExtendWindow.Find("Window/BtnClose").gameObject));
+			Player.Run(0.5f);
+			Assert.NotNull(ExtendWindow);
+			Assert.True(NGUIHost.Click(ExtendWindow.Find("Window/BtnOk").gameObject));
+			Assert.True(Player.RunUntil(() => ExtendWindow == null, 5f));
+			Assert.Equal("R07", PlayerDataCenter.StageData("AreaHome").RightOpenArea);
+		}
+
+		[Fact]
 		public void TheStorageIsExtendedFromItsWindowWithOrbsForTheMissingMaterials()
 		{
 			PlayerDataCenter.PlayerData.FreeOrb = 500;

@@ -487,12 +487,12 @@ public class ExtendWindowManager : WindowBase
             return;
         }
 
-        this.isOkClick = true;
-
         if (CommonFunc.TutorialNo != null)
         {
             return;
         }
+
+        this.isOkClick = true;
 
         if (this.isSave)
         {
