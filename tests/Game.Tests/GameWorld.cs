@@ -164,6 +164,9 @@ namespace Game.Tests
 			if (type == LogType.Error || type == LogType.Exception) errors.Add(condition);
 		}
 
+		/// <summary>An error that the test's input rightly makes the game log: taken off the errors that fail the test.</summary>
+		protected void ExpectLogged(string error) => Assert.True(errors.Remove(error), error);
+
 		protected static PlayerData Data => PlayerDataCenter.PlayerData;
 		protected static GameObject UI(string path) => CommonFunc.GetUIRoot()?.transform.Find(path)?.gameObject;
 		/// <summary>The player's data as last saved on the server.</summary>

@@ -81,7 +81,19 @@ namespace Game.Tests
 		public void APresentPastItsLimitIsNoLongerOfferedAndOneTheSiloCannotHoldStaysInThePost()
 		{
 			EventPrize("9000000002", "2000000002", 500);
+			UpdatePresents();
+			// the gold's limit passes while the post is open: the server refuses the tap on it, and the player keeps no gold
+			GameObject.Find("Building/Post/Post").SendMessage("OnClickEvent");
+			Player.Step();
+			GameObject gold = Assert.Single(UI("PresentWindow/Window/Grid").transform.Cast<Transform>()).Find("Btn").gameObject;
 			host.Server.Shift = TimeSpan.FromDays(31);
+			int before = Data.Gold;
+			Assert.True(NGUIHost.Click(gold));
+			Assert.True(Player.RunUntil(() => gold.GetComponent<BoxCollider>().enabled, 3f));
+			Assert.Equal(before, Data.Gold);
+			ExpectLogged("プレゼント個別受取エラー");
+			Close("PresentWindow");
+
 			EventPrize("9000000003", "2010011002", 999);
 			PresentData crops = Assert.Single(UpdatePresents());
 

@@ -200,6 +200,30 @@ public class PostPresentItem : MonoBehaviour
                 }
                 else
                 {
+                    // 受け取れなかったので、先に加えた分を戻す
+                    if (presentData.ItemId == "2000000002")
+                    {
+                        PlayerDataCenter.PlayerData.AddGold(-amount);
+                    }
+                    else if (presentData.ItemId == "2000000001")
+                    {
+                        PlayerDataCenter.PlayerData.AddFreeOrb(-presentData.Amount);
+                    }
+                    else if (presentData.ItemId == "2000000000")
+                    {
+                        PlayerDataCenter.PlayerData.AddPayOrb(-presentData.Amount);
+                    }
+                    else if (itemId.IndexOf("2032001") == 0)
+                    {
+                        PlayerDataCenter.ShopData.AddStok(itemId, -amount);
+                    }
+                    else
+                    {
+                        CommonFunc.RemoveItem(itemId, amount);
+                    }
+                    // ボタン入力制御解除
+                    btn.GetComponent<BoxCollider>().enabled = true;
+                    btn.GetComponent<UISprite>().spriteName = "btt_L_base_gr";
                     // pending通知終了
                     _windowManager.noticeWaiting(false);
                     Debug.LogError("プレゼント個別受取エラー");
